@@ -1,0 +1,47 @@
+using UnityEngine;
+using System.Collections;
+
+public class TutorialStep8 : TutorialStep {
+    public GameObject duck;
+    public Vector3 duckPos;
+    public GameObject ducksTween;
+    /// <summary>
+    /// Starts false, so _Step returns as soon as the tween is turned on unless something sets
+    /// waiting.
+    /// </summary>
+    bool waiting;
+
+	void Start () {
+        if (skip) return;
+
+        ducksTween.SetActive(false);
+	}
+
+    protected override void _OnStepStart()
+    {
+        // Hides the real duck and moves it into place; AnimEnd shows it again when the tween
+        // finishes.
+        duck.SetActive(false);
+        duck.transform.position = duckPos;
+    }
+    protected override IEnumerator _Step()
+    {
+        ducksTween.SetActive(true);
+        while (waiting)
+        {
+            yield return null;
+        }
+    }
+
+    protected override void _OnStepEnd()
+    {
+
+    }
+
+    public void AnimEnd()
+    {
+        waiting = false;
+        ducksTween.SetActive(false);
+        duck.SetActive(true);;
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class UnityAdsSettings : ScriptableObject
+{
+	public const string defaultIosGameId = "YOUR_IOS_GAME_ID";
+	public const string defaultAndroidGameId = "YOUR_ANDROID_GAME_ID";
+	public string iosGameId;
+	public string androidGameId;
+	/// <summary>
+	/// Test mode is on until it is switched off on the asset.
+	/// </summary>
+	public bool enableTestMode = true;
+	public bool showInfoLogs;
+	public bool showDebugLogs;
+	public bool showWarningLogs = true;
+	public bool showErrorLogs = true;
+
+	/// <summary>
+	/// A newly created asset starts with the default game IDs.
+	/// </summary>
+	public UnityAdsSettings()
+	{
+		iosGameId = defaultIosGameId;
+		androidGameId = defaultAndroidGameId;
+	}
+}
