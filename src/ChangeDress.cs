@@ -7,7 +7,7 @@ public class ChangeDress : MonoBehaviour
 	public void Change()
 	{
 		// Dresses the duck in the dress set on this component.
-		Duck.Instance().DressUp(dress);
+		Duck.Instance().DressUp(dress, true);
 	}
 
 }

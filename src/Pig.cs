@@ -164,9 +164,9 @@ public class Pig : MonoSingleton<Pig>
         if (numLocks < 0)
         {
             Triplet t = currComb.GetCombination();
-            FoodItem f1 = MonoSingleton<AllFoods>.Instance().GetFood(t.i1);
-            FoodItem f2 = MonoSingleton<AllFoods>.Instance().GetFood(t.i2);
-            FoodItem f3 = MonoSingleton<AllFoods>.Instance().GetFood(t.i3);
+            Food f1 = MonoSingleton<AllFoods>.Instance().GetFood(t.i1);
+            Food f2 = MonoSingleton<AllFoods>.Instance().GetFood(t.i2);
+            Food f3 = MonoSingleton<AllFoods>.Instance().GetFood(t.i3);
 
             int price = f1.price + f2.price + f3.price;
 

@@ -81,7 +81,7 @@ public class TaskHint: MonoBehaviour
 		taskDresses.AddRange (task.dresses);
 		toShowDresses.AddRange (predictedDresses);
 
-		List <Dress> duckDresses = Duck.Instance ().NowDressed ();
+		List <Dress> duckDresses = new List <Dress> (Duck.Instance ().NowDressed ());
 		for (int i = 0; i < duckDresses.Count; i ++) {
 			if (taskDresses.Contains (duckDresses [i]) && !toShowDresses.Contains (duckDresses [i]))
 				toShowDresses.Add (duckDresses [i]);

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+
+namespace Tests
+{
+	// Runs a test body in a fresh process-like world: the game, the stand-ins and this assembly are
+	// loaded anew in a collectible context, so the game's static state (singletons, GameAction's
+	// listeners, the engine) starts empty, and PlayerPrefs live in a folder of their own.
+	public static class Fresh
+	{
+		static readonly string[] own = { "DuckGame", "UnityStubs", "Example", "Tests" };
+
+		class Context : AssemblyLoadContext
+		{
+			readonly string dir;
+
+			public Context(string dir) : base(true) { this.dir = dir; }
+
+			protected override Assembly Load(AssemblyName name)
+			{
+				return Array.IndexOf(own, name.Name) >= 0 ? LoadFromAssemblyPath(Path.Combine(dir, name.Name + ".dll")) : null;
+			}
+		}
+
+		// body: a static method of this assembly.
+		public static void Run(Action body)
+		{
+			string data = Path.Combine(Path.GetTempPath(), "duck-test-" + Guid.NewGuid().ToString("N"));
+			var ctx = new Context(AppContext.BaseDirectory);
+			try
+			{
+				Assembly tests = ctx.LoadFromAssemblyName(new AssemblyName("Tests"));
+				Assembly stubs = ctx.LoadFromAssemblyName(new AssemblyName("UnityStubs"));
+				Type runtime = stubs.GetType("UnityStub.Runtime");
+				runtime.GetField("DataPath").SetValue(null, data);
+				runtime.GetField("Echo").SetValue(null, false);
+				MethodBase m = tests.ManifestModule.ResolveMethod(body.Method.MetadataToken);
+				m.Invoke(null, null);
+			}
+			catch (TargetInvocationException e)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+			}
+			finally
+			{
+				ctx.Unload();
+				if (Directory.Exists(data))
+					Directory.Delete(data, true);
+			}
+		}
+	}
+}
