@@ -53,7 +53,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		[SerializeField] bool enabledValue = true;
-		public Material sharedMaterial;
+		public Material sharedMaterial = new Material();
 		public int sortingOrder;
 		public int sortingLayerID;
 

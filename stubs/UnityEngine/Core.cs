@@ -155,8 +155,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 1280;
-		public static int height = 720;
+		public static int width = 720;
+		public static int height = 1280;
 		public static int sleepTimeout;
 	}
 

@@ -87,6 +87,8 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfValue = true;
 		internal bool keepOnLoad;
+		// A prefab: kept out of the scene (never active, never found), cloned by Instantiate.
+		internal bool asset;
 		public int layer;
 		public string tag = "Untagged";
 
@@ -112,7 +114,7 @@ namespace UnityEngine
 			get
 			{
 				Transform p = transform.parent;
-				return activeSelfValue && !destroyed && (p == null || p.gameObject.activeInHierarchy);
+				return activeSelfValue && !destroyed && !asset && (p == null || p.gameObject.activeInHierarchy);
 			}
 		}
 
@@ -130,11 +132,11 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
+			if (typeof(Transform).IsAssignableFrom(type) && components.Count > 0)
+				return components[0].GetType() == type ? components[0] : Runtime.ReplaceTransform(this, type);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
-			if (c is Transform t && components.Count > 1)
-				throw new InvalidOperationException("a GameObject has one Transform");
 			Runtime.Added(c);
 			return c;
 		}

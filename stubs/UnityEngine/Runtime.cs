@@ -46,6 +46,15 @@ namespace UnityStub
 
 		internal static void Register(GameObject go) { objects.Add(go); }
 
+		public static GameObject Prefab(string name)
+		{
+			var go = new GameObject(name);
+			go.asset = true;
+			return go;
+		}
+
+		public static bool IsPrefab(GameObject go) { return go.transform.root.gameObject.asset; }
+
 		internal static void Log(string message, LogType type)
 		{
 			Messages.Add(message);
@@ -160,7 +169,7 @@ namespace UnityStub
 			foreach (AsyncOperation op in loads.Where(l => l.allowSceneActivation).ToArray())
 			{
 				loads.Remove(op);
-				foreach (GameObject go in Objects.Where(g => g.transform.parent == null && !g.keepOnLoad))
+				foreach (GameObject go in Objects.Where(g => g.transform.parent == null && !g.keepOnLoad && !g.asset))
 					DestroyNow(go);
 				SceneLoader?.Invoke(op.scene);
 				op.isDone = true;
@@ -294,7 +303,7 @@ namespace UnityStub
 		internal static void StopCoroutines(MonoBehaviour owner, Func<RoutineState, bool> which)
 		{
 			foreach (Coroutine co in routines.ToArray())
-				if ((owner == null || ReferenceEquals(co.state.owner, owner)) && which(co.state))
+				if ((ReferenceEquals(owner, null) || ReferenceEquals(co.state.owner, owner)) && which(co.state))
 				{
 					co.state.done = true;
 					routines.Remove(co);
@@ -454,7 +463,7 @@ namespace UnityStub
 			return copy;
 		}
 
-		internal static Transform ReplaceTransform(GameObject go, Type type)
+		public static Transform ReplaceTransform(GameObject go, Type type)
 		{
 			Transform old = go.transform;
 			var t = (Transform)Activator.CreateInstance(type, true);

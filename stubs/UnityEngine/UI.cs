@@ -11,12 +11,15 @@ namespace UnityEngine.Events
 
 	public delegate void UnityAction<T0>(T0 arg0);
 
-	// The scene's persistent calls and the listeners added at run time, called in that order.
+	// The scene's persistent calls (a target object, a method's name and an optional argument,
+	// so that a clone calls its own parts) and the listeners added at run time, called in that
+	// order.
 	[Serializable]
 	public class UnityEvent
 	{
-		[SerializeField] List<UnityAction> calls = new List<UnityAction>();
+		[SerializeField] List<Object> targets = new List<Object>();
 		[SerializeField] List<string> names = new List<string>();
+		[SerializeField] List<object> arguments = new List<object>();
 		readonly List<UnityAction> runtime = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { runtime.Add(call); }
@@ -25,21 +28,36 @@ namespace UnityEngine.Events
 
 		public void RemoveAllListeners() { runtime.Clear(); }
 
-		// What the scene's inspector would hold: a call kept with the event, and its method's name.
-		public void AddPersistentListener(UnityAction call)
+		// What the scene's inspector would hold: a method of a scene object, with or without one
+		// argument.
+		public void AddPersistentListener(UnityAction call) { AddPersistentListener((Object)call.Target, call.Method.Name, null); }
+
+		public void AddPersistentListener(Object target, string method, object argument)
 		{
-			calls.Add(call);
-			names.Add(call.Method.Name);
+			targets.Add(target);
+			names.Add(method);
+			arguments.Add(argument);
 		}
 
 		public string GetPersistentMethodName(int index) { return index < names.Count ? names[index] : ""; }
 
-		public int GetPersistentEventCount() { return calls.Count; }
+		public int GetPersistentEventCount() { return targets.Count; }
 
 		public void Invoke()
 		{
-			foreach (UnityAction a in calls.ToArray())
-				a();
+			for (int i = 0; i < targets.Count; i++)
+				if (targets[i] != null)
+				{
+					object[] args = arguments[i] == null ? new object[0] : new[] { arguments[i] };
+					try
+					{
+						UnityStub.Runtime.FindMethod(targets[i].GetType(), names[i], args.Length).Invoke(targets[i], args);
+					}
+					catch (System.Reflection.TargetInvocationException e)
+					{
+						System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+					}
+				}
 			foreach (UnityAction a in runtime.ToArray())
 				a();
 		}
@@ -85,11 +103,12 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
+	[RequireComponent(typeof(RectTransform))]
 	public class Graphic : Behaviour
 	{
 		public Color color = Color.white;
 		public bool raycastTarget = true;
-		public Material material;
+		public Material material = new Material();
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 

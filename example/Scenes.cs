@@ -1,0 +1,369 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using UnityStub;
+
+// The engine scenes, built in code: scene 0 (the splash), "Start" (the spinner) and 2 (the game),
+// with blank placeholder art, a small set of content, and the wiring that the scene would hold.
+// Objects are made inactive and woken in the order the game needs (Compability first, each
+// singleton before the one whose Init reads it).
+public static class Scenes
+{
+	public static void Load(object scene)
+	{
+		if (scene is int index && index == 0)
+			Splash();
+		else if (scene is string name && name == "Start")
+			Spinner();
+		else if (scene is int i2 && i2 == 2)
+			Game.Build();
+	}
+
+	static void Splash()
+	{
+		Make<Start0Scene>("Start0Scene");
+		Make<Analytics>("Analytics");
+		Make<CrashReporter>("CrashReporter");
+	}
+
+	static void Spinner()
+	{
+		var start = Make<StartScene>("StartScene");
+		start.loadImg = new GameObject("loadImg").transform;
+		start.loadImg.SetParent(start.transform);
+	}
+
+	static T Make<T>(string name) where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
+	public static class Game
+	{
+		static readonly List<GameObject> roots = new List<GameObject>();
+
+		public static GameObject Root(string name)
+		{
+			var go = new GameObject(name);
+			go.SetActive(false);
+			roots.Add(go);
+			return go;
+		}
+
+		public static GameObject Child(GameObject parent, string name, bool active = true)
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(parent.transform, false);
+			go.SetActive(active);
+			return go;
+		}
+
+		public static T Add<T>(GameObject parent, string name) where T : Component
+		{
+			return Child(parent, name).AddComponent<T>();
+		}
+
+		static void Set(object target, string field, object value)
+		{
+			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
+		static UnityEvent Event(params UnityAction[] calls)
+		{
+			var e = new UnityEvent();
+			foreach (UnityAction a in calls)
+				e.AddPersistentListener(a);
+			return e;
+		}
+
+		static Sprite Art(string name) { return new Sprite { name = name }; }
+
+		// The content: six foods (the last three locked at first), dresses in several slots, three
+		// combinations, three tasks (the last one the end page), the secrets and the mutations.
+		public static readonly int[] FoodPrices = { 1, 2, 3, 5, 8, 12 };
+		public static Food[] Foods;
+		public static Dictionary<string, Dress> Dresses;
+
+		public static void Build()
+		{
+			roots.Clear();
+			GameObject compability = Root("Compability");
+			compability.AddComponent<Compability>().buildNumber = 46;
+
+			GameObject system = Root("System");
+			system.AddComponent<Camera>().tag = "MainCamera";
+			system.transform.position = new Vector3(0, 0, -10);
+			foreach (Type t in new[] { typeof(Sounds), typeof(AudioPlayer), typeof(DefferedExecution), typeof(Corouter), typeof(SpriteAnimationSynchronizer), typeof(GooglePlay), typeof(IOSGameCenter), typeof(IAPController), typeof(Achievements), typeof(Notify), typeof(UnityAdsExample), typeof(QualityManager) })
+				Child(system, t.Name).AddComponent(t);
+
+			Foods = MakeFoods();
+			Dresses = MakeDresses();
+			GameObject content = Root("Content");
+			content.AddComponent<AllFoods>().foods = Foods.ToList();
+			AllDresses all = content.AddComponent<AllDresses>();
+			foreach (Slot.Type slot in Dresses.Values.Select(d => d.slotType).Distinct())
+				Set(all, slot + "Dresses", Dresses.Values.Where(d => d.slotType == slot).ToList());
+			FoodCombinations combinations = content.AddComponent<FoodCombinations>();
+			combinations.combinations = new List<FoodCombination>
+			{
+				new FoodCombination { name = "fez", combination = new Triplet(0, 1, 2), dress = Dresses["fez"] },
+				new FoodCombination { name = "glasses", combination = new Triplet(1, 1, 1), dress = Dresses["glasses"] },
+				new FoodCombination { name = "scarf", combination = new Triplet(2, 0, 1), dress = Dresses["scarf"] },
+			};
+			// Every other triplet of the six foods gives one of a few more dresses.
+			string[] more = { "hat", "cape", "lamar", "outeye", "skinZebra" };
+			for (int i = 0; i < 216; i++)
+				if (!combinations.combinations.Any(c => c.combination.CompareTo(new Triplet(i / 36, i / 6 % 6, i % 6)) == 0))
+					combinations.combinations.Add(new FoodCombination { name = "c" + i, combination = new Triplet(i / 36, i / 6 % 6, i % 6), dress = Dresses[more[i % more.Length]] });
+			MutationsController mutations = content.AddComponent<MutationsController>();
+
+			Duck duck = MakeDuck();
+			Set(mutations, "mutations", MakeMutations(content));
+
+			GameObject hud = Root("HUD");
+			hud.AddComponent<Canvas>();
+			CurrentCombination current = Add<CurrentCombination>(hud, "CurrentCombination");
+			current.ingredients = new[] { Add<SpriteRenderer>(current.gameObject, "i1"), Add<SpriteRenderer>(current.gameObject, "i2"), Add<SpriteRenderer>(current.gameObject, "i3") };
+			Popup popup = Add<Popup>(hud, "Popup");
+			Pig pig = Add<Pig>(hud, "Pig");
+			Journal journal = Add<Journal>(hud, "Journal");
+			journal.food = Foods;
+			journal.pig = pig;
+			journal.combinationType1 = Prefab<JournalCombination>("JournalCombination1");
+			journal.combinationType2 = Prefab<JournalCombination>("JournalCombination2");
+			Tasker tasker = Add<Tasker>(hud, "Tasker");
+			tasker.tasks = new List<Task>
+			{
+				Task(tasker, "task0", "fez"),
+				Task(tasker, "task1", "glasses", "scarf"),
+				Task(tasker, "task2", "hat"),
+			};
+			Discounts discounts = Add<Discounts>(hud, "Discounts");
+			UI ui = Add<UI>(hud, "UI");
+			ui.foods = Foods.Select((f, i) => Shelf(ui.gameObject, f, i)).ToArray();
+			ui.buttons = new List<UI.Buttons> { new UI.Buttons { url = "https://vk.example/duck" }, new UI.Buttons { url = "https://fb.example/duck" } };
+			ui.dialogs = Enumerable.Range(0, 5).Select(i => new UI.Sprites { name = "dialog" + i }).ToList();
+
+			GameObject game = Root("Game");
+			GameController controller = game.AddComponent<GameController>();
+			controller.tapButton = Button(game, "TapButton");
+			controller.newDressButton = Button(game, "NewDressButton");
+			controller.newDressButton.onPress = Event(controller.NewDress);
+			InflateController inflate = Add<InflateController>(game, "InflateController");
+			inflate.states = Enumerable.Range(0, 9).Select(i => State(inflate.gameObject, new Vector3(0, -2 + 0.3f * i, 0), 1 + 0.1f * i)).ToList();
+			controller.tapButton.onDown = Event(inflate.Press);
+			BoomController boom = Add<BoomController>(game, "BoomController");
+			boom.boomCost = 1;
+			boom.states = Enumerable.Range(0, 3).Select(i => State(boom.gameObject, new Vector3(0, 1, 0), 1.8f - 0.4f * i)).ToList();
+			EggsController eggs = Add<EggsController>(game, "EggsController");
+			eggs.eggPref = new[] { Egg("egg", 3, 100f) };
+			ComeInController comeIn = Add<ComeInController>(game, "ComeInController");
+			DuckAnimation walk = Add<DuckAnimation>(comeIn.gameObject, "walk");
+			walk.speed = 0.3f;
+			walk.frames = new[] { -6f, -3f, 0f }.Select(x => Frame(new DuckSlotState { slot = Slot.Type.duck, position = new Vector3(x, -2, 0) })).ToList();
+			comeIn.animations = new List<DuckAnimation> { walk };
+			NewTutorial tutorial = Add<NewTutorial>(game, "NewTutorial");
+			tutorial.steps = new List<TutorialStep>();
+			GameCycle cycle = game.AddComponent<GameCycle>();
+			tutorial.gameCycle = cycle;
+			cycle.steps = new List<GameCycle.CycleStep>
+			{
+				Step("tutorial", tutorial.gameObject, "Block", "NewTutorial", null, null),
+				Step("walk-in", comeIn.gameObject, "ComeInStep", "ComeInController", comeIn.StartComeInStep, comeIn.EndComeInStep),
+				Step("pump", inflate.gameObject, "InflateStep", "InflateController", inflate.StartInflateStep, inflate.EndInflateStep),
+				Step("boom", boom.gameObject, "BoomStep", "BoomController", boom.StartBoomStep, boom.EndBoomStep),
+				Step("eggs", eggs.gameObject, "EggsStep", "EggsController", eggs.StartEggStep, eggs.EndEggStep),
+			};
+
+			GameObject secrets = Root("Secrets");
+			SecretContentController secretController = secrets.AddComponent<SecretContentController>();
+			secretController.list = new List<SecretContent>();
+			foreach (Type t in new[] { typeof(Fez), typeof(PooHat), typeof(KingPooHat), typeof(Lamar), typeof(Mablehook), typeof(LightSword), typeof(Scorpio), typeof(Oculus), typeof(Outeye), typeof(PewDiePie), typeof(Rainbowtail), typeof(Dipperhat), typeof(Duckhat) })
+				secretController.list.Add((SecretContent)Child(secrets, t.Name).AddComponent(t));
+
+			Fill.Scene(roots);
+			foreach (GameObject root in roots.ToArray())
+				root.SetActive(true);
+		}
+
+		static Food[] MakeFoods()
+		{
+			Type[] creatures = { typeof(Worm), typeof(Spider), typeof(Bug), typeof(Fly), typeof(Dragonfly), typeof(Ant) };
+			var foods = new Food[creatures.Length];
+			for (int i = 0; i < foods.Length; i++)
+			{
+				GameObject go = Runtime.Prefab(creatures[i].Name);
+				go.AddComponent<SpriteRenderer>();
+				go.AddComponent<BoxCollider2D>().isTrigger = true;
+				var creature = (MonoBehaviour)go.AddComponent(creatures[i]);
+				FoodOnField onField = go.AddComponent<FoodOnField>();
+				Food food = go.AddComponent<Food>();
+				food.type = i;
+				food.price = FoodPrices[i];
+				food.onBeginDrag = Event((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), creature, "OnBeginDrag"));
+				food.onDrop = Event((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), creature, "OnDrop"), onField.Dropped);
+				foods[i] = food;
+			}
+			return foods;
+		}
+
+		static Dictionary<string, Dress> MakeDresses()
+		{
+			var list = new Dictionary<string, Dress>();
+			void Add(string name, Slot.Type slot)
+			{
+				GameObject go = Runtime.Prefab(name);
+				go.AddComponent<SpriteRenderer>();
+				Dress d = slot == Slot.Type.skin ? go.AddComponent<Skin>() : go.AddComponent<Dress>();
+				d.slotType = slot;
+				list[name] = d;
+			}
+			Add("skinDefault", Slot.Type.skin);
+			Add("skinZebra", Slot.Type.skin);
+			Add("eyesDefault", Slot.Type.eyes);
+			Add("outeye", Slot.Type.eyes);
+			Add("mouth", Slot.Type.mouth);
+			Add("glasses", Slot.Type.glasses);
+			Add("oculus", Slot.Type.glasses);
+			Add("fez", Slot.Type.hat);
+			Add("hat", Slot.Type.hat);
+			Add("pooHat", Slot.Type.hat);
+			Add("kingPooHat", Slot.Type.hat);
+			Add("firePooHat", Slot.Type.hat);
+			Add("fireKingPooHat", Slot.Type.hat);
+			Add("dipperhat", Slot.Type.hat);
+			Add("duckhat", Slot.Type.hat);
+			Add("scarf", Slot.Type.neck);
+			Add("mablehook", Slot.Type.neck);
+			Add("cape", Slot.Type.back);
+			Add("rainbowtail", Slot.Type.tail);
+			Add("lightsword", Slot.Type.wingItem);
+			Add("scorpio", Slot.Type.tail);
+			Add("lamar", Slot.Type.chest);
+			Add("pewdiepie", Slot.Type.chest);
+			Add("forest", Slot.Type.back);
+			Add("chickenFoot1", Slot.Type.foot1);
+			Add("chickenFoot2", Slot.Type.foot2);
+			Add("foot1", Slot.Type.foot1);
+			Add("foot2", Slot.Type.foot2);
+			list["mouth"].gameObject.AddComponent<Mouth>();
+			list["mouth"].gameObject.AddComponent<SpriteAnimator>();
+			return list;
+		}
+
+		static Duck MakeDuck()
+		{
+			GameObject holder = Root("DuckHolder");
+			GameObject go = Child(holder, "Duck");
+			Duck duck = go.AddComponent<Duck>();
+			go.AddComponent<DuckAnimator>();
+			Slot.Type[] slots = { Slot.Type.duck, Slot.Type.body, Slot.Type.foot1, Slot.Type.foot2, Slot.Type.eyes, Slot.Type.glasses, Slot.Type.hat, Slot.Type.back, Slot.Type.neck, Slot.Type.tail, Slot.Type.wingItem, Slot.Type.mouth, Slot.Type.wing, Slot.Type.chest, Slot.Type.skin };
+			duck.slots = slots.Select(s => { Slot slot = Add<Slot>(go, "slot " + s); slot.type = s; return slot; }).ToArray();
+			duck.defaultDresses = new List<Dress> { Dresses["skinDefault"], Dresses["eyesDefault"], Dresses["mouth"], Dresses["foot1"], Dresses["foot2"] };
+			Exuviation exuviation = Add<Exuviation>(go, "Exuviation");
+			exuviation.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+			return duck;
+		}
+
+		static List<Mutation> MakeMutations(GameObject content)
+		{
+			var list = new List<Mutation>();
+			T Mutation<T>(string name, Slot.Type slot) where T : Mutation
+			{
+				T m = Add<T>(content, name);
+				m.name = name;
+				m.slotType = slot;
+				list.Add(m);
+				return m;
+			}
+			Mutation foot1 = Mutation<Mutation>("chickenFoot1", Slot.Type.foot1);
+			Set(foot1, "originals", new List<Dress> { Dresses["foot1"] });
+			Set(foot1, "mutations", new List<Dress> { Dresses["chickenFoot1"] });
+			Mutation foot2 = Mutation<Mutation>("chickenFoot2", Slot.Type.foot2);
+			Set(foot2, "originals", new List<Dress> { Dresses["foot2"] });
+			Set(foot2, "mutations", new List<Dress> { Dresses["chickenFoot2"] });
+			ChickenFeet feet = Mutation<ChickenFeet>("ChickenFeet", Slot.Type.feet);
+			feet.chickenFoot1 = foot1;
+			feet.chickenFoot2 = foot2;
+			list.Remove(foot1);
+			list.Remove(foot2);
+			return list;
+		}
+
+		static T Prefab<T>(string name) where T : Component
+		{
+			return Runtime.Prefab(name).AddComponent<T>();
+		}
+
+		static Task Task(Tasker tasker, string name, params string[] dresses)
+		{
+			Task task = Add<Task>(tasker.gameObject, name);
+			task.taskName = name;
+			task.key1 = name + "launched";
+			task.key2 = name + "finished";
+			task.dresses = dresses.Select(d => Dresses[d]).ToList();
+			return task;
+		}
+
+		static DuckAnimState State(GameObject holder, Vector3 position, float scale)
+		{
+			DuckStateParameter p = holder.AddComponent<DuckStateParameter>();
+			p.slot = Slot.Type.duck;
+			p.position = position;
+			p.scale = Vector3.one * scale;
+			return new DuckAnimState { parameters = new[] { p } };
+		}
+
+		static DuckAnimFrame Frame(params DuckSlotState[] slots)
+		{
+			DuckAnimFrame frame = ScriptableObject.CreateInstance<DuckAnimFrame>();
+			frame.parameters = slots.ToList();
+			return frame;
+		}
+
+		static Egg Egg(string name, int balloons, float chance)
+		{
+			Egg egg = Prefab<Egg>(name);
+			egg.gameObject.AddComponent<SpriteRenderer>();
+			egg.baloons = balloons;
+			SpriteButton tap = egg.gameObject.AddComponent<SpriteButton>();
+			tap.shape = SpriteButton.ColliderShape.box;
+			tap.size = Vector2.one;
+			tap.onDown = new UnityEvent();
+			tap.onDown.AddPersistentListener(egg, "Boom", true);
+			Set(egg, "chances", new List<float> { chance });
+			return egg;
+		}
+
+		static FoodFactory Shelf(GameObject parent, Food food, int i)
+		{
+			FoodFactory factory = Add<FoodFactory>(parent, "Shelf " + food.name);
+			factory.foodPrefab = food;
+			factory.transform.position = new Vector3(-2.5f + i, -4, 0);
+			factory.gameObject.AddComponent<BoxCollider2D>();
+			return factory;
+		}
+
+		static SpriteButton Button(GameObject parent, string name)
+		{
+			SpriteButton b = Add<SpriteButton>(parent, name);
+			b.shape = SpriteButton.ColliderShape.box;
+			b.size = Vector2.one;
+			return b;
+		}
+
+		static GameCycle.CycleStep Step(string name, GameObject go, string method, string owner, UnityAction start, UnityAction end)
+		{
+			var step = new GameCycle.CycleStep { name = name, onStepStart = start == null ? new UnityEvent() : Event(start), onStepEnd = end == null ? new UnityEvent() : Event(end) };
+			step.step = new GameCycleStep();
+			Set(step.step, "go", go);
+			Set(step.step, "methodName", method);
+			Set(step.step, "methodOwnerName", owner);
+			return step;
+		}
+	}
+}
