@@ -126,6 +126,8 @@ public static class Fill
 	static GameObject Child(GameObject owner, string name)
 	{
 		var go = new GameObject(name);
+		if (owner.transform is RectTransform)
+			UnityStub.Runtime.ReplaceTransform(go, typeof(RectTransform));
 		go.transform.SetParent(owner.transform, false);
 		return go;
 	}

@@ -29,7 +29,7 @@ public static class Program
 		Runtime.Run(5);
 		Console.WriteLine("== coins " + CMoney.GetMoney());
 		Console.WriteLine("== the duck wears: " + string.Join(", ", Duck.Instance().NowDressed().Select(d => d.name)));
-		Console.WriteLine("== errors: " + Runtime.Errors.Count);
+		Console.WriteLine("== exceptions: " + Runtime.Exceptions.Count);
 		Runtime.Quit();
 	}
 }

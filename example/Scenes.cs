@@ -64,7 +64,10 @@ public static class Scenes
 
 		public static T Add<T>(GameObject parent, string name) where T : Component
 		{
-			return Child(parent, name).AddComponent<T>();
+			GameObject go = Child(parent, name);
+			if (parent.transform is RectTransform)
+				go.AddComponent<RectTransform>();
+			return go.AddComponent<T>();
 		}
 
 		static void Set(object target, string field, object value)
@@ -125,11 +128,14 @@ public static class Scenes
 			Set(mutations, "mutations", MakeMutations(content));
 
 			GameObject hud = Root("HUD");
+			hud.AddComponent<RectTransform>();
 			hud.AddComponent<Canvas>();
 			CurrentCombination current = Add<CurrentCombination>(hud, "CurrentCombination");
 			current.ingredients = new[] { Add<SpriteRenderer>(current.gameObject, "i1"), Add<SpriteRenderer>(current.gameObject, "i2"), Add<SpriteRenderer>(current.gameObject, "i3") };
 			Popup popup = Add<Popup>(hud, "Popup");
 			Pig pig = Add<Pig>(hud, "Pig");
+			pig.cups = Enumerable.Range(0, 3).Select(i => Add<Cup>(pig.gameObject, "Cup" + i)).ToList();
+			pig.locksPositions = Enumerable.Range(0, 3).Select(i => Child(pig.gameObject, "LockPosition" + i).transform).ToList();
 			Journal journal = Add<Journal>(hud, "Journal");
 			journal.food = Foods;
 			journal.pig = pig;
@@ -143,6 +149,22 @@ public static class Scenes
 				Task(tasker, "task2", "hat"),
 			};
 			Discounts discounts = Add<Discounts>(hud, "Discounts");
+			discounts.discounts = new List<Discount>();
+			for (int i = 0; i < 3; i++)
+			{
+				Discount d = Add<Discount>(discounts.gameObject, "Discount" + i);
+				d.discountName = "discount" + i;
+				d.iapId = 5 + i;
+				discounts.discounts.Add(d);
+			}
+			Add<Horse>(hud, "Horse");
+			Add<HorseProphet>(hud, "HorseProphet");
+			Add<TaskHint>(hud, "TaskHint");
+			Add<HelperBG>(hud, "HelperBG");
+			Add<QuestTutorial>(hud, "QuestTutorial");
+			Add<OpenDressForever>(hud, "OpenDressForever");
+			Add<Sharer>(hud, "Sharer");
+			Add<DailyPrize>(hud, "DailyPrize");
 			UI ui = Add<UI>(hud, "UI");
 			ui.foods = Foods.Select((f, i) => Shelf(ui.gameObject, f, i)).ToArray();
 			ui.buttons = new List<UI.Buttons> { new UI.Buttons { url = "https://vk.example/duck" }, new UI.Buttons { url = "https://fb.example/duck" } };
@@ -150,6 +172,8 @@ public static class Scenes
 
 			GameObject game = Root("Game");
 			GameController controller = game.AddComponent<GameController>();
+			for (int i = 0; i < 3; i++)
+				discounts.discounts[i].buy = Event(new UnityAction[] { controller.Plus600Discounted, controller.Plus1500Discounted, controller.Plus3000Discounted }[i]);
 			controller.tapButton = Button(game, "TapButton");
 			controller.newDressButton = Button(game, "NewDressButton");
 			controller.newDressButton.onPress = Event(controller.NewDress);
@@ -178,6 +202,22 @@ public static class Scenes
 				Step("boom", boom.gameObject, "BoomStep", "BoomController", boom.StartBoomStep, boom.EndBoomStep),
 				Step("eggs", eggs.gameObject, "EggsStep", "EggsController", eggs.StartEggStep, eggs.EndEggStep),
 			};
+
+			Giraffe giraffe = Add<Giraffe>(game, "Giraffe");
+			Add<Fish>(game, "Fish").gameObject.AddComponent<SpriteButton>();
+			Add<Bearm>(game, "Bearm");
+			BoostedPump boosted = Add<BoostedPump>(game, "BoostedPump");
+			boosted.normalPump = controller.tapButton;
+			boosted.boostedPump = Button(game, "BoostedTapButton");
+			boosted.boostedPump.onDown = Event(inflate.Press);
+			boosted.bc = boom;
+			boosted.giraffe = giraffe;
+			boosted.eggs = eggs.eggPref.ToList();
+			boosted.progress = Add<BoosterProgress>(hud, "BoosterProgress");
+			Add<Reklama>(game, "Reklama").pump = boosted;
+			Add<Buff>(game, "Buff");
+			Add<Stego>(game, "Stego");
+			Add<TimeScaler>(game, "TimeScaler");
 
 			GameObject secrets = Root("Secrets");
 			SecretContentController secretController = secrets.AddComponent<SecretContentController>();

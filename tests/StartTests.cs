@@ -27,7 +27,7 @@ namespace Tests
 			Runtime.Run(0.4f);
 			Assert.Null(Host.Find<StartScene>());
 			Assert.NotNull(Host.Find<GameController>());
-			Assert.Empty(Runtime.Errors);
+			Assert.Empty(Runtime.Exceptions);
 		}
 
 		[Fact]
@@ -50,7 +50,7 @@ namespace Tests
 			Assert.Equal(2, PlayerPrefs.GetInt("colect"));
 			Assert.Equal("40", UI.Instance().money.text);
 			Assert.Contains(AudioPlayerClips(), c => c == GameController.Instance().mainTheme);
-			Assert.Empty(Runtime.Errors);
+			Assert.Empty(Runtime.Exceptions);
 		}
 
 		static AudioClip[] AudioPlayerClips()

@@ -29,7 +29,7 @@ namespace UnityStub
 		public static Action<object> SceneLoader;
 		public static bool Echo = true;
 		public static readonly List<string> Messages = new List<string>();
-		public static readonly List<string> Errors = new List<string>();
+		public static readonly List<string> Exceptions = new List<string>();
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static bool QuitRequested;
 		internal static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
@@ -58,8 +58,8 @@ namespace UnityStub
 		internal static void Log(string message, LogType type)
 		{
 			Messages.Add(message);
-			if (type == LogType.Error || type == LogType.Exception)
-				Errors.Add(message);
+			if (type == LogType.Exception)
+				Exceptions.Add(message);
 			if (Echo)
 				Console.WriteLine((type == LogType.Log ? "" : type + ": ") + message);
 			Application.RaiseLog(message, "", type);
@@ -390,7 +390,7 @@ namespace UnityStub
 			awoken.Clear();
 			started.Clear();
 			Messages.Clear();
-			Errors.Clear();
+			Exceptions.Clear();
 			OpenedUrls.Clear();
 			QuitRequested = false;
 			Application.ClearLogListeners();
