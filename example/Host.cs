@@ -26,8 +26,9 @@ public static class Host
 		Vector3 p = Screen(target.transform.position);
 		Runtime.Pointer(target, "OnMouseDown", p);
 		Runtime.Step();
-		Runtime.Pointer(target, "OnMouseUp", p);
+		// As the engine's input: released over the pressed object, UpAsButton comes before Up.
 		Runtime.Pointer(target, "OnMouseUpAsButton", p);
+		Runtime.Pointer(target, "OnMouseUp", p);
 		Runtime.Step();
 	}
 

@@ -27,6 +27,18 @@ public static class Program
 		if (egg != null)
 			Host.Tap(egg.gameObject);
 		Runtime.Run(5);
+		// Feeding: three foods dragged from the shelf to the duck's mouth, then the new dress.
+		Vector3 mouth = Duck.Instance().GetDress(Slot.Type.mouth).transform.position;
+		foreach (int food in new[] { 0, 0, 1 })
+		{
+			Host.Drag(UI.Instance().foods[food].gameObject, mouth);
+			Runtime.Run(1.5f);
+		}
+		Host.Tap(GameController.Instance().newDressButton.gameObject);
+		Runtime.Run(2);
+		// A tap on the duck shows what it thinks of.
+		Host.Tap(Host.Find<Exuviation>().gameObject);
+		Runtime.Run(5);
 		Console.WriteLine("== coins " + CMoney.GetMoney());
 		Console.WriteLine("== the duck wears: " + string.Join(", ", Duck.Instance().NowDressed().Select(d => d.name)));
 		Console.WriteLine("== exceptions: " + Runtime.Exceptions.Count);

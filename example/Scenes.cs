@@ -89,6 +89,7 @@ public static class Scenes
 		// combinations, three tasks (the last one the end page), the secrets and the mutations.
 		public static readonly int[] FoodPrices = { 1, 2, 3, 5, 8, 12 };
 		public static Food[] Foods;
+		public static Food Poo, Flask, FireFlask;
 		public static Dictionary<string, Dress> Dresses;
 
 		public static void Build()
@@ -125,7 +126,13 @@ public static class Scenes
 			MutationsController mutations = content.AddComponent<MutationsController>();
 
 			Duck duck = MakeDuck();
-			Set(mutations, "mutations", MakeMutations(content));
+			List<Mutation> mutationList = MakeMutations(content);
+			Set(mutations, "mutations", mutationList);
+			Poo = FoodPrefab("Poo", typeof(Poo), -1, 0);
+			Flask = FoodPrefab("MutationFlask", typeof(MutationFlask), -2, 0);
+			Flask.GetComponent<MutationFlask>().mutations = mutationList.Where(m => m.name == "ChickenFeet" || m.name == "DuckToDog").ToList();
+			FireFlask = FoodPrefab("FireFlask", typeof(FireFlask), -2, 0);
+			FireFlask.GetComponent<FireFlask>().mutationName = "FireEggMutation";
 
 			GameObject hud = Root("HUD");
 			hud.AddComponent<RectTransform>();
@@ -178,17 +185,31 @@ public static class Scenes
 			controller.newDressButton = Button(game, "NewDressButton");
 			controller.newDressButton.onPress = Event(controller.NewDress);
 			InflateController inflate = Add<InflateController>(game, "InflateController");
-			inflate.states = Enumerable.Range(0, 9).Select(i => State(inflate.gameObject, new Vector3(0, -2 + 0.3f * i, 0), 1 + 0.1f * i)).ToList();
+			inflate.states = Enumerable.Range(0, 9).Select(i => State(inflate.gameObject, new Vector3(0, 0.3f * i, 0), 1 + 0.1f * i)).ToList();
 			controller.tapButton.onDown = Event(inflate.Press);
 			BoomController boom = Add<BoomController>(game, "BoomController");
 			boom.boomCost = 1;
-			boom.states = Enumerable.Range(0, 3).Select(i => State(boom.gameObject, new Vector3(0, 1, 0), 1.8f - 0.4f * i)).ToList();
+			boom.states = Enumerable.Range(0, 3).Select(i => State(boom.gameObject, new Vector3(0, 3, 0), 1.8f - 0.4f * i)).ToList();
 			EggsController eggs = Add<EggsController>(game, "EggsController");
-			eggs.eggPref = new[] { Egg("egg", 3, 100f) };
+			Egg fireEgg = Egg("fireEgg", 0, 15f, FireFlask.gameObject), imposibleEgg = Egg("imposibleEgg", 0, 0f);
+			Egg foodEgg = Egg("foodEgg", 0, 30f);
+			FoodEggController foodEggController = foodEgg.gameObject.AddComponent<FoodEggController>();
+			foodEggController.egg = foodEgg;
+			foodEggController.food = Foods.ToList();
+			eggs.eggPref = new[] { fireEgg, Egg("flaskEgg", 0, 25f, Flask.gameObject), foodEgg, Egg("egg", 3, 100f) };
+			DisableFireEggIfNeed fireSwap = eggs.gameObject.AddComponent<DisableFireEggIfNeed>();
+			fireSwap.controller = eggs;
+			fireSwap.fireMutation = mutationList.First(m => m.name == "FireEggMutation");
+			fireSwap.fireEgg = fireEgg;
+			fireSwap.imposibleEgg = imposibleEgg;
+			GameObject pooAnim = Child(inflate.gameObject, "pooAnim", false);
+			pooAnim.AddComponent<PooAnim>().pooPref = Poo.gameObject;
+			pooAnim.AddComponent<Animator>().endEvents.Add("AnimEnd");
+			inflate.pooAnim = pooAnim;
 			ComeInController comeIn = Add<ComeInController>(game, "ComeInController");
 			DuckAnimation walk = Add<DuckAnimation>(comeIn.gameObject, "walk");
 			walk.speed = 0.3f;
-			walk.frames = new[] { -6f, -3f, 0f }.Select(x => Frame(new DuckSlotState { slot = Slot.Type.duck, position = new Vector3(x, -2, 0) })).ToList();
+			walk.frames = new[] { -6f, -3f, 0f }.Select(x => Frame(new DuckSlotState { slot = Slot.Type.duck, position = new Vector3(x, 0, 0) })).ToList();
 			comeIn.animations = new List<DuckAnimation> { walk };
 			NewTutorial tutorial = Add<NewTutorial>(game, "NewTutorial");
 			tutorial.steps = new List<TutorialStep>();
@@ -202,6 +223,16 @@ public static class Scenes
 				Step("boom", boom.gameObject, "BoomStep", "BoomController", boom.StartBoomStep, boom.EndBoomStep),
 				Step("eggs", eggs.gameObject, "EggsStep", "EggsController", eggs.StartEggStep, eggs.EndEggStep),
 			};
+			cycle.steps[4].onStepStart.AddPersistentListener(fireSwap.EggStepStart);
+			FireMutationFart fart = content.GetComponentsInChildren<FireMutationFart>(true)[0];
+			fart.controller = inflate;
+			fart.regularPoo = pooAnim;
+			FireMutationBoom fireBoom = content.GetComponentsInChildren<FireMutationBoom>(true)[0];
+			fireBoom.controller = boom;
+			fireBoom.regular = boom.states;
+			FireMutationSpit spit = content.GetComponentsInChildren<FireMutationSpit>(true)[0];
+			spit.controller = controller;
+			Add<ChangeDress>(game, "ChangeDress").dress = Dresses["hat"];
 
 			Giraffe giraffe = Add<Giraffe>(game, "Giraffe");
 			Add<Fish>(game, "Fish").gameObject.AddComponent<SpriteButton>();
@@ -233,22 +264,30 @@ public static class Scenes
 		static Food[] MakeFoods()
 		{
 			Type[] creatures = { typeof(Worm), typeof(Spider), typeof(Bug), typeof(Fly), typeof(Dragonfly), typeof(Ant) };
-			var foods = new Food[creatures.Length];
-			for (int i = 0; i < foods.Length; i++)
-			{
-				GameObject go = Runtime.Prefab(creatures[i].Name);
-				go.AddComponent<SpriteRenderer>();
-				go.AddComponent<BoxCollider2D>().isTrigger = true;
-				var creature = (MonoBehaviour)go.AddComponent(creatures[i]);
-				FoodOnField onField = go.AddComponent<FoodOnField>();
-				Food food = go.AddComponent<Food>();
-				food.type = i;
-				food.price = FoodPrices[i];
-				food.onBeginDrag = Event((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), creature, "OnBeginDrag"));
-				food.onDrop = Event((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), creature, "OnDrop"), onField.Dropped);
-				foods[i] = food;
-			}
+			Food[] foods = creatures.Select((c, i) => FoodPrefab(c.Name, c, i, FoodPrices[i])).ToArray();
+			foods[3].GetComponent<Fly>().speed = 1;
+			foods[4].GetComponent<Dragonfly>().speed = 1.5f;
 			return foods;
+		}
+
+		// A food lying on the field: its creature (or poo, or flask) is told of each drag and drop.
+		static Food FoodPrefab(string name, Type creature, int type, int price)
+		{
+			GameObject go = Runtime.Prefab(name);
+			go.AddComponent<SpriteRenderer>();
+			go.AddComponent<BoxCollider2D>().isTrigger = true;
+			var part = (MonoBehaviour)go.AddComponent(creature);
+			FoodOnField onField = go.AddComponent<FoodOnField>();
+			Food food = go.AddComponent<Food>();
+			food.type = type;
+			food.price = price;
+			food.icon = Art(name + " icon");
+			food.onBeginDrag = Event((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), part, "OnBeginDrag"));
+			food.onDrop = Event((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), part, "OnDrop"), onField.Dropped);
+			food.onEat = new UnityEvent();
+			if (part is MutationFlask flask)
+				food.onEat.AddPersistentListener(flask.OnEat);
+			return food;
 		}
 
 		static Dictionary<string, Dress> MakeDresses()
@@ -260,6 +299,16 @@ public static class Scenes
 				go.AddComponent<SpriteRenderer>();
 				Dress d = slot == Slot.Type.skin ? go.AddComponent<Skin>() : go.AddComponent<Dress>();
 				d.slotType = slot;
+				d.icon = Art(name + " icon");
+				if (d is Skin skin)
+					skin.skin = Art(name + " skin");
+				else if (!name.EndsWith("Default") && name != "mouth" && !name.StartsWith("foot"))
+				{
+					go.AddComponent<BoxCollider2D>();
+					DragNDrop drag = go.AddComponent<DragNDrop>();
+					drag.onBeginDrag = Event(d.OnBeginDrag);
+					drag.onDrop = Event(d.OnDrop);
+				}
 				list[name] = d;
 			}
 			Add("skinDefault", Slot.Type.skin);
@@ -291,6 +340,7 @@ public static class Scenes
 			Add("foot1", Slot.Type.foot1);
 			Add("foot2", Slot.Type.foot2);
 			list["mouth"].gameObject.AddComponent<Mouth>();
+			list["mouth"].gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 			list["mouth"].gameObject.AddComponent<SpriteAnimator>();
 			return list;
 		}
@@ -301,10 +351,14 @@ public static class Scenes
 			GameObject go = Child(holder, "Duck");
 			Duck duck = go.AddComponent<Duck>();
 			go.AddComponent<DuckAnimator>();
-			Slot.Type[] slots = { Slot.Type.duck, Slot.Type.body, Slot.Type.foot1, Slot.Type.foot2, Slot.Type.eyes, Slot.Type.glasses, Slot.Type.hat, Slot.Type.back, Slot.Type.neck, Slot.Type.tail, Slot.Type.wingItem, Slot.Type.mouth, Slot.Type.wing, Slot.Type.chest, Slot.Type.skin };
-			duck.slots = slots.Select(s => { Slot slot = Add<Slot>(go, "slot " + s); slot.type = s; return slot; }).ToArray();
+			Slot self = go.AddComponent<Slot>();
+			self.type = Slot.Type.duck;
+			Slot.Type[] slots = { Slot.Type.body, Slot.Type.foot1, Slot.Type.foot2, Slot.Type.eyes, Slot.Type.glasses, Slot.Type.hat, Slot.Type.back, Slot.Type.neck, Slot.Type.tail, Slot.Type.wingItem, Slot.Type.mouth, Slot.Type.wing, Slot.Type.chest, Slot.Type.skin };
+			duck.slots = new[] { self }.Concat(slots.Select(s => { Slot slot = Add<Slot>(go, "slot " + s); slot.type = s; return slot; })).ToArray();
+			duck.slots.First(s => s.type == Slot.Type.mouth).transform.localPosition = new Vector3(0.6f, 1.5f, 0);
 			duck.defaultDresses = new List<Dress> { Dresses["skinDefault"], Dresses["eyesDefault"], Dresses["mouth"], Dresses["foot1"], Dresses["foot2"] };
 			Exuviation exuviation = Add<Exuviation>(go, "Exuviation");
+			exuviation.defaultSkin = ((Skin)Dresses["skinDefault"]).skin;
 			exuviation.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
 			return duck;
 		}
@@ -329,8 +383,21 @@ public static class Scenes
 			ChickenFeet feet = Mutation<ChickenFeet>("ChickenFeet", Slot.Type.feet);
 			feet.chickenFoot1 = foot1;
 			feet.chickenFoot2 = foot2;
-			list.Remove(foot1);
-			list.Remove(foot2);
+			Mutation dog = Mutation<Mutation>("DuckToDog", Slot.Type.skin);
+			Set(dog, "originals", new List<Dress> { Dresses["skinDefault"] });
+			Set(dog, "mutations", new List<Dress> { Dresses["skinZebra"] });
+			FireEggMutation fire = Mutation<FireEggMutation>("FireEggMutation", Slot.Type.none);
+			FireMutationBoom boom = Mutation<FireMutationBoom>("FireMutationBoom", Slot.Type.boom);
+			FireMutationFart fart = Mutation<FireMutationFart>("FireMutationFart", Slot.Type.fart);
+			FireMutationSpit spit = Mutation<FireMutationSpit>("FireMutationSpit", Slot.Type.spit);
+			FirePooHat pooHat = Mutation<FirePooHat>("FirePooHat", Slot.Type.poo);
+			pooHat.pooHat = Dresses["pooHat"];
+			pooHat.kingPooHat = Dresses["kingPooHat"];
+			pooHat.firePooHat = Dresses["firePooHat"];
+			pooHat.fireKingPooHat = Dresses["fireKingPooHat"];
+			fire.mutationsList = new Mutation[] { boom, fart, spit, pooHat };
+			foreach (Mutation part in new Mutation[] { foot1, foot2, boom, fart, spit, pooHat })
+				list.Remove(part);
 			return list;
 		}
 
@@ -365,10 +432,11 @@ public static class Scenes
 			return frame;
 		}
 
-		static Egg Egg(string name, int balloons, float chance)
+		static Egg Egg(string name, int balloons, float chance, params GameObject[] prefabs)
 		{
 			Egg egg = Prefab<Egg>(name);
 			egg.gameObject.AddComponent<SpriteRenderer>();
+			egg.prefabs = prefabs.ToList();
 			egg.baloons = balloons;
 			SpriteButton tap = egg.gameObject.AddComponent<SpriteButton>();
 			tap.shape = SpriteButton.ColliderShape.box;
@@ -383,6 +451,7 @@ public static class Scenes
 		{
 			FoodFactory factory = Add<FoodFactory>(parent, "Shelf " + food.name);
 			factory.foodPrefab = food;
+			factory.opened = i < 3;
 			factory.transform.position = new Vector3(-2.5f + i, -4, 0);
 			factory.gameObject.AddComponent<BoxCollider2D>();
 			return factory;

@@ -2,8 +2,9 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Drags its object with the pointer, or a copy of it when createCopy is set. A set
-/// actionDragStart must allow the drag; onBeginDrag and onDrop tell the dragged object's parts.
+/// Drags its object with the pointer, or a copy of it when createCopy is set. actionDragStart
+/// (dragStart unless a subclass sets another) must allow the drag; onBeginDrag and onDrop tell the
+/// dragged object's parts.
 /// </summary>
 public class DragNDrop : MonoBehaviour
 {
@@ -14,7 +15,7 @@ public class DragNDrop : MonoBehaviour
     [HideInInspector]
     public GameObject copy;
 
-    protected GameAction actionDragStart;
+    protected GameAction actionDragStart = new GameAction(GameAction.Type.dragStart);
     protected Vector3 deltaPos;
     protected bool dragging;
 

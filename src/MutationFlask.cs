@@ -74,15 +74,18 @@ public class MutationFlask : MonoBehaviour
             if (oneOfThem)
             {
                 // Starts at a random index and steps forward to the first mutation the duck lacks;
-                // if it already has all of them this loop never ends, and an empty list fails.
+                // if it already has all of them, or the list is empty, none is applied.
                 int i = UnityEngine.Random.Range(0, mutations.Count);
+                int tries = 0;
 
-                while (MonoSingleton<Duck>.Instance().HaveMutation(mutations[i]))
+                while (tries < mutations.Count && MonoSingleton<Duck>.Instance().HaveMutation(mutations[i]))
                 {
                     i = (i + 1) % mutations.Count;
+                    tries++;
                 }
 
-                MonoSingleton<Duck>.Instance().ApplyMutation(mutations[i], false, true);
+                if (tries < mutations.Count)
+                    MonoSingleton<Duck>.Instance().ApplyMutation(mutations[i], false, true);
             } 
             else
             {

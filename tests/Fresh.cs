@@ -28,6 +28,35 @@ namespace Tests
 		public static void Run(Action body)
 		{
 			string data = Path.Combine(Path.GetTempPath(), "duck-test-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				Run(body, data);
+			}
+			finally
+			{
+				if (Directory.Exists(data))
+					Directory.Delete(data, true);
+			}
+		}
+
+		// Two starts of the game on one save: the second sees what the first saved.
+		public static void Twice(Action first, Action second)
+		{
+			string data = Path.Combine(Path.GetTempPath(), "duck-test-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				Run(first, data);
+				Run(second, data);
+			}
+			finally
+			{
+				if (Directory.Exists(data))
+					Directory.Delete(data, true);
+			}
+		}
+
+		static void Run(Action body, string data)
+		{
 			var ctx = new Context(AppContext.BaseDirectory);
 			try
 			{
@@ -46,8 +75,6 @@ namespace Tests
 			finally
 			{
 				ctx.Unload();
-				if (Directory.Exists(data))
-					Directory.Delete(data, true);
 			}
 		}
 	}

@@ -106,6 +106,21 @@ namespace UnityEngine
 		public readonly List<string> history = new List<string>();
 		public string state = "";
 		public float speed = 1;
+		// Animation events: methods sent to the object when the clip, played from activation, ends.
+		public List<string> endEvents = new List<string>();
+		public float length = 1;
+		float playing = -1;
+
+		void OnEnable() { playing = 0; }
+
+		void Update()
+		{
+			if (playing < 0 || (playing += Time.deltaTime) < length)
+				return;
+			playing = -1;
+			foreach (string e in endEvents)
+				gameObject.SendMessage(e);
+		}
 
 		public AnimatorControllerParameter[] parameters { get { return declared.ToArray(); } }
 

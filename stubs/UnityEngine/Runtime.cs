@@ -150,6 +150,7 @@ namespace UnityStub
 				if (awoken.Contains(c) && Live(c) && started.Add(c))
 					Send(c, "Start");
 			Broadcast("FixedUpdate");
+			Triggers();
 			Broadcast("Update");
 			ResumeRoutines(false);
 			foreach (var inv in invokes.Where(i => i.Item3 <= Time.time).ToArray())
@@ -185,6 +186,39 @@ namespace UnityStub
 		static List<Component> Behaviours()
 		{
 			return objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components).Where(c => c is Behaviour).ToList();
+		}
+
+		// The physics' part: two colliders, one of them a trigger, whose bounds meet get
+		// OnTriggerEnter2D; when they part (or one is gone), OnTriggerExit2D.
+		static HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
+
+		static void Triggers()
+		{
+			Collider2D[] all = Behaviours().OfType<Collider2D>().Where(c => c.enabled).ToArray();
+			var now = new HashSet<Tuple<Collider2D, Collider2D>>();
+			for (int i = 0; i < all.Length; i++)
+				for (int j = i + 1; j < all.Length; j++)
+					if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && Overlap(all[i].bounds, all[j].bounds))
+						now.Add(all[i].id < all[j].id ? Tuple.Create(all[i], all[j]) : Tuple.Create(all[j], all[i]));
+			foreach (var pair in now.Where(p => !touching.Contains(p)).ToArray())
+				Touch(pair, "OnTriggerEnter2D");
+			foreach (var pair in touching.Where(p => !now.Contains(p)).ToArray())
+				Touch(pair, "OnTriggerExit2D");
+			touching = now;
+		}
+
+		static bool Overlap(Bounds a, Bounds b)
+		{
+			return Math.Abs(a.center.x - b.center.x) <= a.extents.x + b.extents.x && Math.Abs(a.center.y - b.center.y) <= a.extents.y + b.extents.y;
+		}
+
+		static void Touch(Tuple<Collider2D, Collider2D> pair, string message)
+		{
+			foreach (var side in new[] { Tuple.Create(pair.Item1, pair.Item2), Tuple.Create(pair.Item2, pair.Item1) })
+				if (side.Item1 != null)
+					foreach (Component c in side.Item1.gameObject.components.ToArray())
+						if (c is MonoBehaviour && Live(c))
+							Send(c, message, side.Item2);
 		}
 
 		static void Broadcast(string message)
@@ -387,6 +421,7 @@ namespace UnityStub
 			invokes.Clear();
 			doomed.Clear();
 			loads.Clear();
+			touching.Clear();
 			awoken.Clear();
 			started.Clear();
 			Messages.Clear();
