@@ -8,10 +8,14 @@ using UnityEngine.Events;
 
 // What the scene's inspector would hold where the builder sets nothing: blank placeholder art and
 // sound, empty events, strings and lists, a child object for a missing part, and the scene's own
-// object where a field names a game type that the scene holds.
+// part where a field names a singleton or one of the shared parts.
 public static class Fill
 {
-	public static void Scene(IEnumerable<GameObject> objects)
+	// Parts that the filler made, with their depth: two levels down, fields of game types stay
+	// unset, so it ends.
+	static readonly Dictionary<Component, int> made = new Dictionary<Component, int>();
+
+	public static void Scene()
 	{
 		var done = new HashSet<Component>();
 		for (bool more = true; more;)
@@ -24,7 +28,7 @@ public static class Fill
 						sr.sprite = new Sprite { name = c.name };
 					if (c is UnityEngine.UI.Image img && img.sprite == null)
 						img.sprite = new Sprite { name = c.name };
-					Object(c, c.gameObject);
+					Object(c, c);
 					more = true;
 				}
 		}
@@ -38,19 +42,20 @@ public static class Fill
 					yield return f;
 	}
 
-	static void Object(object target, GameObject owner)
+	static void Object(object target, Component part)
 	{
 		foreach (FieldInfo f in Fields(target.GetType()))
 		{
 			object v = f.GetValue(target);
-			object filled = Value(f.FieldType, v, f.Name, owner);
+			object filled = Value(f.FieldType, v, f.Name, part);
 			if (!ReferenceEquals(filled, v) || f.FieldType.IsValueType)
 				f.SetValue(target, filled);
 		}
 	}
 
-	static object Value(Type type, object v, string name, GameObject owner)
+	static object Value(Type type, object v, string name, Component part)
 	{
+		GameObject owner = part.gameObject;
 		if (type == typeof(string))
 			return v ?? "";
 		if (type.IsArray)
@@ -59,7 +64,7 @@ public static class Fill
 			if (a == null || a.Length == 0)
 				return type.GetElementType() == typeof(Sprite) ? Sprites(name, 4).ToArray() : (a ?? Array.CreateInstance(type.GetElementType(), 0));
 			for (int i = 0; i < a.Length; i++)
-				a.SetValue(Value(type.GetElementType(), a.GetValue(i), name, owner), i);
+				a.SetValue(Value(type.GetElementType(), a.GetValue(i), name, part), i);
 			return a;
 		}
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
@@ -70,7 +75,7 @@ public static class Fill
 				foreach (Sprite s in Sprites(name, 4))
 					list.Add(s);
 			for (int i = 0; i < list.Count; i++)
-				list[i] = Value(e, list[i], name, owner);
+				list[i] = Value(e, list[i], name, part);
 			return list;
 		}
 		if (v is UnityEngine.Object o && o != null)
@@ -91,12 +96,15 @@ public static class Fill
 		{
 			if (type.IsAbstract || type.IsInterface)
 				return v;
-			if (type.Assembly == typeof(Duck).Assembly)
+			if (IsSingleton(type) || Shared.Contains(type))
 			{
 				Component existing = UnityStub.Runtime.Objects.Where(g => !UnityStub.Runtime.IsPrefab(g)).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
 				if (existing != null || IsSingleton(type))
 					return existing;
 			}
+			int depth = made.TryGetValue(part, out int d) ? d + 1 : 1;
+			if (type.Assembly == typeof(Duck).Assembly && (depth > 2 || type.IsAssignableFrom(part.GetType())))
+				return v;
 			GameObject child = Child(owner, name);
 			if (type == typeof(Transform))
 				return child.transform;
@@ -104,16 +112,22 @@ public static class Fill
 				return UnityStub.Runtime.ReplaceTransform(child, typeof(RectTransform));
 			if (type == typeof(ImageAnimator))
 				child.AddComponent<UnityEngine.UI.Image>();
-			return child.GetComponent(type) ?? child.AddComponent(type);
+			Component added = child.GetComponent(type) ?? child.AddComponent(type);
+			if (type.Assembly == typeof(Duck).Assembly)
+				made[added] = depth;
+			return added;
 		}
 		if (type.IsEnum || type.IsPrimitive || type.Assembly == typeof(GameObject).Assembly && type.IsValueType)
 			return v;
 		if (!type.IsDefined(typeof(SerializableAttribute)) && !typeof(UnityEvent).IsAssignableFrom(type))
 			return v;
 		object value = v ?? Activator.CreateInstance(type);
-		Object(value, owner);
+		Object(value, part);
 		return value;
 	}
+
+	// The scene's one part of each of these kinds, which other parts point at.
+	static readonly HashSet<Type> Shared = new HashSet<Type> { typeof(Fish), typeof(DuckAnimator), typeof(Giraffe), typeof(InflateController), typeof(BoomController), typeof(BoostedPump), typeof(TaskHint), typeof(Reklama), typeof(Buff) };
 
 	static bool IsSingleton(Type type)
 	{

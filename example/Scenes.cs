@@ -189,6 +189,7 @@ public static class Scenes
 			controller.tapButton.onDown = Event(inflate.Press);
 			BoomController boom = Add<BoomController>(game, "BoomController");
 			boom.boomCost = 1;
+			boom.numberPrefab = Number("plus1");
 			boom.states = Enumerable.Range(0, 3).Select(i => State(boom.gameObject, new Vector3(0, 3, 0), 1.8f - 0.4f * i)).ToList();
 			EggsController eggs = Add<EggsController>(game, "EggsController");
 			Egg fireEgg = Egg("fireEgg", 0, 15f, FireFlask.gameObject), imposibleEgg = Egg("imposibleEgg", 0, 0f);
@@ -196,7 +197,9 @@ public static class Scenes
 			FoodEggController foodEggController = foodEgg.gameObject.AddComponent<FoodEggController>();
 			foodEggController.egg = foodEgg;
 			foodEggController.food = Foods.ToList();
-			eggs.eggPref = new[] { fireEgg, Egg("flaskEgg", 0, 25f, Flask.gameObject), foodEgg, Egg("egg", 3, 100f) };
+			GameObject plus3 = Number("plus3"), plus6 = Number("plus6");
+			Egg coinEgg = Egg("egg", 3, 100f, plus3);
+			eggs.eggPref = new[] { fireEgg, Egg("flaskEgg", 0, 25f, Flask.gameObject), foodEgg, coinEgg };
 			DisableFireEggIfNeed fireSwap = eggs.gameObject.AddComponent<DisableFireEggIfNeed>();
 			fireSwap.controller = eggs;
 			fireSwap.fireMutation = mutationList.First(m => m.name == "FireEggMutation");
@@ -207,10 +210,7 @@ public static class Scenes
 			pooAnim.AddComponent<Animator>().endEvents.Add("AnimEnd");
 			inflate.pooAnim = pooAnim;
 			ComeInController comeIn = Add<ComeInController>(game, "ComeInController");
-			DuckAnimation walk = Add<DuckAnimation>(comeIn.gameObject, "walk");
-			walk.speed = 0.3f;
-			walk.frames = new[] { -6f, -3f, 0f }.Select(x => Frame(new DuckSlotState { slot = Slot.Type.duck, position = new Vector3(x, 0, 0) })).ToList();
-			comeIn.animations = new List<DuckAnimation> { walk };
+			comeIn.animations = new List<DuckAnimation> { Animation(comeIn.gameObject, "walk", 0.3f, new Vector3(-6, 0, 0), new Vector3(-3, 0, 0), Vector3.zero) };
 			NewTutorial tutorial = Add<NewTutorial>(game, "NewTutorial");
 			tutorial.steps = new List<TutorialStep>();
 			GameCycle cycle = game.AddComponent<GameCycle>();
@@ -235,8 +235,18 @@ public static class Scenes
 			Add<ChangeDress>(game, "ChangeDress").dress = Dresses["hat"];
 
 			Giraffe giraffe = Add<Giraffe>(game, "Giraffe");
-			Add<Fish>(game, "Fish").gameObject.AddComponent<SpriteButton>();
-			Add<Bearm>(game, "Bearm");
+			giraffe.gameObject.AddComponent<SpriteAnimator>();
+			giraffe.prefabs = new[] { plus3 };
+			Button(giraffe.gameObject).onDown = Event(giraffe.Break);
+			Fish fish = Add<Fish>(game, "Fish");
+			fish.fish = Add<Animator>(fish.gameObject, "fish");
+			fish.fish.gameObject.AddComponent<SpriteRenderer>();
+			SpriteButton fishButton = Button(fish.gameObject);
+			fishButton.onDown = Event(fish.Press);
+			fishButton.onUp = Event(fish.Release);
+			Bearm bearm = Add<Bearm>(game, "Bearm");
+			bearm.getBearmAnim = Animation(bearm.gameObject, "getBearm", 0.2f, new Vector3(-0.3f, 0, 0), Vector3.zero);
+			duck.happy = Animation(duck.gameObject, "happy", 0.2f, new Vector3(0, 0.5f, 0), Vector3.zero);
 			BoostedPump boosted = Add<BoostedPump>(game, "BoostedPump");
 			boosted.normalPump = controller.tapButton;
 			boosted.boostedPump = Button(game, "BoostedTapButton");
@@ -245,8 +255,20 @@ public static class Scenes
 			boosted.giraffe = giraffe;
 			boosted.eggs = eggs.eggPref.ToList();
 			boosted.progress = Add<BoosterProgress>(hud, "BoosterProgress");
-			Add<Reklama>(game, "Reklama").pump = boosted;
-			Add<Buff>(game, "Buff");
+			boosted.eggs = new List<Egg> { coinEgg };
+			boosted.normalRevs = new List<int> { 3 };
+			boosted.boostedRevs = new List<int> { 6 };
+			boosted.normalNumbers = new List<GameObject> { plus3 };
+			boosted.boostedNumbers = new List<GameObject> { plus6 };
+			boosted.moneyPrefabNormal = boom.numberPrefab;
+			boosted.plus3 = plus3;
+			boosted.plus6 = plus6;
+			Reklama reklama = Add<Reklama>(game, "Reklama");
+			reklama.pump = boosted;
+			Button(reklama.gameObject).onDown = Event(reklama.ShowAd);
+			Buff buff = Add<Buff>(game, "Buff");
+			buff.pump = boosted;
+			Button(buff.gameObject).onDown = Event(buff.ShowVideo);
 			Add<Stego>(game, "Stego");
 			Add<TimeScaler>(game, "TimeScaler");
 
@@ -256,7 +278,7 @@ public static class Scenes
 			foreach (Type t in new[] { typeof(Fez), typeof(PooHat), typeof(KingPooHat), typeof(Lamar), typeof(Mablehook), typeof(LightSword), typeof(Scorpio), typeof(Oculus), typeof(Outeye), typeof(PewDiePie), typeof(Rainbowtail), typeof(Dipperhat), typeof(Duckhat) })
 				secretController.list.Add((SecretContent)Child(secrets, t.Name).AddComponent(t));
 
-			Fill.Scene(roots);
+			Fill.Scene();
 			foreach (GameObject root in roots.ToArray())
 				root.SetActive(true);
 		}
@@ -455,6 +477,31 @@ public static class Scenes
 			factory.transform.position = new Vector3(-2.5f + i, -4, 0);
 			factory.gameObject.AddComponent<BoxCollider2D>();
 			return factory;
+		}
+
+		static GameObject Number(string name)
+		{
+			GameObject go = Runtime.Prefab(name);
+			go.AddComponent<SpriteRenderer>();
+			go.AddComponent<Number>();
+			return go;
+		}
+
+		static DuckAnimation Animation(GameObject parent, string name, float speed, params Vector3[] positions)
+		{
+			DuckAnimation anim = Add<DuckAnimation>(parent, name);
+			anim.speed = speed;
+			anim.frames = positions.Select(p => Frame(new DuckSlotState { slot = Slot.Type.duck, position = p })).ToList();
+			return anim;
+		}
+
+		// A button on an object of the scene, or on a new child.
+		static SpriteButton Button(GameObject go)
+		{
+			SpriteButton b = go.AddComponent<SpriteButton>();
+			b.shape = SpriteButton.ColliderShape.box;
+			b.size = Vector2.one;
+			return b;
 		}
 
 		static SpriteButton Button(GameObject parent, string name)

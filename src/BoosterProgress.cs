@@ -52,10 +52,10 @@ public class BoosterProgress : MonoBehaviour
 	public void Show()
 	{
 		Debug.Log("Show");
-		// The string overload stops only coroutines started by name, and these are started from
-		// the enumerator, so show and hide may both run.
+		// Started by name, so that the other's stop by name reaches it and show and hide never
+		// both run.
 		StopCoroutine("HideCoroutine");
-		StartCoroutine(ShowCoroutine());
+		StartCoroutine("ShowCoroutine");
 	}
 
 	IEnumerator ShowCoroutine()
@@ -82,7 +82,7 @@ public class BoosterProgress : MonoBehaviour
 	{
 		Debug.Log("Hide");
 		StopCoroutine("ShowCoroutine");
-		StartCoroutine(HideCoroutine());
+		StartCoroutine("HideCoroutine");
 	}
 
 	IEnumerator HideCoroutine()

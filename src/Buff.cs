@@ -6,6 +6,7 @@ public class Buff : MonoBehaviour
 {
 	public Animator animator;
 	public Transform buffPos;
+	public BoostedPump pump;
 
 	// Use this for initialization
 	void Start()
@@ -53,8 +54,13 @@ public class Buff : MonoBehaviour
 		AdsController.Instance().ShowAd(AdsProvider.AdType.unskipablevideo, BuffOn);
 	}
 
+	/// <summary>
+	/// A watched video turns the buff on: the boosted pump, as Reklama's reward does.
+	/// </summary>
 	void BuffOn(bool b)
 	{
-
+		if (!b)
+			return;
+		pump.Activate();
 	}
 }

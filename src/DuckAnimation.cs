@@ -94,8 +94,8 @@ public class DuckAnimation : MonoBehaviour
         s.r1 = Quaternion.Euler(oldState.rotation);
         s.s1 = oldState.scale;
         s.p2 = newState.position;
-        s.r2 = Quaternion.Euler(oldState.rotation);
-        s.s2 = oldState.scale;
+        s.r2 = Quaternion.Euler(newState.rotation);
+        s.s2 = newState.scale;
         // Duration spans the frames between keys, e.g. keys at frames 2 and 5 with speed 0.2 and
         // mult 1 give 0.6 s.
         s.time = speed * (nextFrame - prevFrame) / mult;

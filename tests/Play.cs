@@ -28,6 +28,23 @@ namespace Tests
 			Runtime.Run(0.5f);
 		}
 
+		// Taps the pump until the duck floats.
+		public static void Pump()
+		{
+			int inflated = Count(Game.GameAction.Type.duckInflated);
+			for (int i = 0; i < 30 && Count(Game.GameAction.Type.duckInflated) == inflated; i++)
+			{
+				Host.Tap(GameController.Instance().tapButton.gameObject);
+				Runtime.Run(0.55f);
+			}
+		}
+
+		public static void Boom()
+		{
+			Host.Tap(Duck.Instance().gameObject);
+			Runtime.Run(0.5f);
+		}
+
 		public static int Count(Game.GameAction.Type type)
 		{
 			return Actions.Count(a => a == type);

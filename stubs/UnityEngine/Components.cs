@@ -157,13 +157,19 @@ namespace UnityEngine
 		public bool loop, mute;
 		public float pitch = 1;
 
-		public bool isPlaying { get; private set; }
+		bool playing;
+		float started;
 
-		public void Play() { isPlaying = true; }
+		// A clip that does not loop plays for its length.
+		public bool isPlaying { get { return playing && (loop || clip == null || Time.time - started < clip.length); } }
 
-		public void PlayOneShot(AudioClip c) { }
+		public void Play()
+		{
+			playing = true;
+			started = Time.time;
+		}
 
-		public void Stop() { isPlaying = false; }
+		public void Stop() { playing = false; }
 	}
 
 	public class Collider2D : Behaviour
