@@ -47,5 +47,14 @@ public static class Host
 		Runtime.Step();
 	}
 
+	// A UI button's click: the handler that the scene wires to it.
+	public static void Click(string name)
+	{
+		UnityEngine.UI.Button b = Object.FindObjectsOfType<UnityEngine.UI.Button>().First(x => x.name == name);
+		if (b.interactable)
+			b.onClick.Invoke();
+		Runtime.Step();
+	}
+
 	public static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 }

@@ -136,6 +136,7 @@ public static class Scenes
 
 			GameObject hud = Root("HUD");
 			hud.AddComponent<RectTransform>();
+			hud.transform.localScale = Vector3.one * 0.01f;
 			hud.AddComponent<Canvas>();
 			CurrentCombination current = Add<CurrentCombination>(hud, "CurrentCombination");
 			current.ingredients = new[] { Add<SpriteRenderer>(current.gameObject, "i1"), Add<SpriteRenderer>(current.gameObject, "i2"), Add<SpriteRenderer>(current.gameObject, "i3") };
@@ -170,17 +171,42 @@ public static class Scenes
 			Add<HelperBG>(hud, "HelperBG");
 			Add<QuestTutorial>(hud, "QuestTutorial");
 			Add<OpenDressForever>(hud, "OpenDressForever");
-			Add<Sharer>(hud, "Sharer");
-			Add<DailyPrize>(hud, "DailyPrize");
+			Click(hud, "btnSelfie", Add<Sharer>(hud, "Sharer").Share);
+			DailyPrize prize = Add<DailyPrize>(hud, "DailyPrize");
+			Click(hud, "btnDailyPrize", prize.Show);
+			prize.egg = Add<SpriteAnimator>(prize.gameObject, "egg");
+			SpriteButton eggButton = Button(prize.egg.gameObject);
+			eggButton.onDown = Event(prize.Tap);
+			eggButton.onUp = Event(prize.Up);
 			UI ui = Add<UI>(hud, "UI");
 			ui.foods = Foods.Select((f, i) => Shelf(ui.gameObject, f, i)).ToArray();
 			ui.buttons = new List<UI.Buttons> { new UI.Buttons { url = "https://vk.example/duck" }, new UI.Buttons { url = "https://fb.example/duck" } };
 			ui.dialogs = Enumerable.Range(0, 5).Select(i => new UI.Sprites { name = "dialog" + i }).ToList();
+			GameObject menu = ui.gameObject;
+			Click(menu, "btnMenu", ui.ShowMenu);
+			ui.btnCloseMenu = Click(menu, "btnCloseMenu", ui, "HideMenu", true).gameObject;
+			Click(menu, "btnFood", ui.SwitchToFood);
+			Click(menu, "btnIAP", ui.SwitchToIAP);
+			Click(menu, "btnOptions", ui.SwitchToOptions);
+			ui.bRight = (RectTransform)Click(menu, "btnRight", ui.Right).transform;
+			ui.bLeft = (RectTransform)Click(menu, "btnLeft", ui.Left).transform;
+			ui.btnSound = Click(menu, "btnSound", ui.SwitchSound).image;
+			Click(menu, "btnReset", ui, "ShowDialog", 2);
+			ui.btnSocials = new List<Button> { Click(menu, "btnSocial", ui, "GoToSocial", 0) };
+			ui.imgBonus = new List<Image> { Add<Image>(menu, "imgBonus") };
+			ui.prices = Enumerable.Range(0, 5).Select(i => Add<Text>(menu, "price" + i)).ToList();
+			Click(menu, "btnJournal", journal.Show);
+			Click(menu, "btnUnlock", Add<OpenNextFood>(menu, "OpenNextFood").Open);
+			popup.btnYes = Click(popup.gameObject, "btnYes", popup.Yes).gameObject;
+			popup.btnYesCenter = Click(popup.gameObject, "btnYesCenter", popup.Yes).gameObject;
+			popup.btnNo = Click(popup.gameObject, "btnNo", popup.No).gameObject;
 
 			GameObject game = Root("Game");
 			GameController controller = game.AddComponent<GameController>();
 			for (int i = 0; i < 3; i++)
 				discounts.discounts[i].buy = Event(new UnityAction[] { controller.Plus600Discounted, controller.Plus1500Discounted, controller.Plus3000Discounted }[i]);
+			foreach (UnityAction buy in new UnityAction[] { controller.Plus100, controller.Plus600, controller.Plus1500, controller.Plus3000, controller.Plus5000 })
+				Click(ui.gameObject, "btn" + buy.Method.Name, buy);
 			controller.tapButton = Button(game, "TapButton");
 			controller.newDressButton = Button(game, "NewDressButton");
 			controller.newDressButton.onPress = Event(controller.NewDress);
@@ -477,6 +503,21 @@ public static class Scenes
 			factory.transform.position = new Vector3(-2.5f + i, -4, 0);
 			factory.gameObject.AddComponent<BoxCollider2D>();
 			return factory;
+		}
+
+		// A UI button whose click the scene wires to a handler, with or without an argument.
+		static Button Click(GameObject parent, string name, UnityAction call)
+		{
+			Button b = Add<Image>(parent, name).gameObject.AddComponent<Button>();
+			b.onClick.AddPersistentListener(call);
+			return b;
+		}
+
+		static Button Click(GameObject parent, string name, UnityEngine.Object target, string method, object argument)
+		{
+			Button b = Add<Image>(parent, name).gameObject.AddComponent<Button>();
+			b.onClick.AddPersistentListener(target, method, argument);
+			return b;
 		}
 
 		static GameObject Number(string name)

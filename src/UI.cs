@@ -381,36 +381,36 @@ public class UI : MonoSingleton<UI>
     {
         if (currSection == SelectedSection.food)
         {
-            StartCoroutine(HideBtnLeft());
-            StartCoroutine(HideBtnRight());
+            StartCoroutine("HideBtnLeft", false);
+            StartCoroutine("HideBtnRight", false);
         }
         else
         if (currSection == SelectedSection.iap)
         {
-            StartCoroutine(HideBtnLeft());
-            StartCoroutine(HideBtnRight());
+            StartCoroutine("HideBtnLeft", false);
+            StartCoroutine("HideBtnRight", false);
         }
         else
         if (currSection == SelectedSection.options)
         {
             if (optionsPage == 0)
             {
-                StartCoroutine(HideBtnLeft());
-                StartCoroutine(ShowBtnRight());
+                StartCoroutine("HideBtnLeft", false);
+                StartCoroutine("ShowBtnRight", false);
             }
             else
             if (optionsPage == 1)
             {
-                StartCoroutine(ShowBtnLeft());
-                StartCoroutine(HideBtnRight());
+                StartCoroutine("ShowBtnLeft", false);
+                StartCoroutine("HideBtnRight", false);
             }
         }
     }
 
     IEnumerator HideBtnLeft(bool init = false)
     {
-        // Stops the opposite slide by name. Coroutines started with an IEnumerator, as here, are
-        // not stopped by name, so both may run on the same frame.
+        // Stops the opposite slide by name; the slides are started by name, so only one of a pair
+        // runs.
         StopCoroutine("ShowBtnLeft");
         Vector2 pos = bLeft.anchoredPosition;
         float targetPos = -62f;
