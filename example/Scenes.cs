@@ -87,7 +87,7 @@ public static class Scenes
 
 		// The content: six foods (the last three locked at first), dresses in several slots, three
 		// combinations, three tasks (the last one the end page), the secrets and the mutations.
-		public static readonly int[] FoodPrices = { 1, 2, 3, 5, 8, 12 };
+		public static readonly int[] FoodPrices = { 1, 2, 3, 5, 8, 20 };
 		public static Food[] Foods;
 		public static Food Poo, Flask, FireFlask;
 		public static Dictionary<string, Dress> Dresses;
@@ -142,13 +142,18 @@ public static class Scenes
 			current.ingredients = new[] { Add<SpriteRenderer>(current.gameObject, "i1"), Add<SpriteRenderer>(current.gameObject, "i2"), Add<SpriteRenderer>(current.gameObject, "i3") };
 			Popup popup = Add<Popup>(hud, "Popup");
 			Pig pig = Add<Pig>(hud, "Pig");
-			pig.cups = Enumerable.Range(0, 3).Select(i => Add<Cup>(pig.gameObject, "Cup" + i)).ToList();
-			pig.locksPositions = Enumerable.Range(0, 3).Select(i => Child(pig.gameObject, "LockPosition" + i).transform).ToList();
+			pig.cups = Enumerable.Range(0, 3).Select(i => Cup(pig, i)).ToList();
+			pig.locksPositions = Enumerable.Range(0, 5).Select(i => Child(pig.gameObject, "LockPosition" + i).transform).ToList();
+			pig.sb = Button(pig.gameObject, "pigButton");
+			pig.sb.onPress = Event(pig.Wakeup);
+			pig.btnWearOn = Click(pig.gameObject, "btnWearOn", pig.WearOn).gameObject;
+			Click(pig.gameObject, "btnClosePig", pig.Close);
 			Journal journal = Add<Journal>(hud, "Journal");
 			journal.food = Foods;
 			journal.pig = pig;
-			journal.combinationType1 = Prefab<JournalCombination>("JournalCombination1");
-			journal.combinationType2 = Prefab<JournalCombination>("JournalCombination2");
+			journal.combinationType1 = Row("JournalCombination1");
+			journal.combinationType2 = Row("JournalCombination2");
+			Click(journal.gameObject, "btnCloseJournal", journal.Hide);
 			Tasker tasker = Add<Tasker>(hud, "Tasker");
 			tasker.tasks = new List<Task>
 			{
@@ -165,12 +170,29 @@ public static class Scenes
 				d.iapId = 5 + i;
 				discounts.discounts.Add(d);
 			}
-			Add<Horse>(hud, "Horse");
+			Horse horse = Add<Horse>(hud, "Horse");
+			horse.col = horse.gameObject.AddComponent<BoxCollider2D>();
+			horse.col.isTrigger = true;
+			horse.col.size = new Vector2(100, 100);
+			horse.ticket1 = Add<Ticket>(horse.gameObject, "ticket");
+			horse.ticket1.col = horse.ticket1.gameObject.AddComponent<BoxCollider2D>();
+			horse.ticket1.sr = horse.ticket1.gameObject.AddComponent<SpriteRenderer>();
+			horse.ticket1.transform.localPosition = new Vector3(300, 0, 0);
+			DragNDrop ticketDrag = horse.ticket1.gameObject.AddComponent<DragNDrop>();
+			ticketDrag.onBeginDrag = new UnityEvent();
+			ticketDrag.onDrop = Event(horse.OnTicketDrop);
+			horse.btnHorse = Click(hud, "btnHorse", horse.Show).image;
 			Add<HorseProphet>(hud, "HorseProphet");
-			Add<TaskHint>(hud, "TaskHint");
-			Add<HelperBG>(hud, "HelperBG");
-			Add<QuestTutorial>(hud, "QuestTutorial");
-			Add<OpenDressForever>(hud, "OpenDressForever");
+			Click(hud, "btnBunnyHint", Add<TaskHint>(hud, "TaskHint").Show);
+			HelperBG helper = Add<HelperBG>(hud, "HelperBG");
+			helper.data = Enumerable.Range(3, 3).Select(i => new HelperBG.HelperBGData { name = "food" + i, foodNumber = i, backsToOpen = i - 1 }).ToList();
+			Click(hud, "btnFoodHelper", helper, "Show", 0);
+			QuestTutorial quest = Add<QuestTutorial>(hud, "QuestTutorial");
+			quest.task = tasker.tasks[1];
+			quest.dresses = quest.task.dresses;
+			OpenDressForever thimbles = Add<OpenDressForever>(hud, "OpenDressForever");
+			Click(thimbles.gameObject, "btnTry", thimbles.ShowAd);
+			thimbles.thimbles = Enumerable.Range(0, 3).Select(i => Click(thimbles.gameObject, "thimble" + i, thimbles, "TryThimble", i).gameObject).ToList();
 			Click(hud, "btnSelfie", Add<Sharer>(hud, "Sharer").Share);
 			DailyPrize prize = Add<DailyPrize>(hud, "DailyPrize");
 			Click(hud, "btnDailyPrize", prize.Show);
@@ -447,6 +469,31 @@ public static class Scenes
 			foreach (Mutation part in new Mutation[] { foot1, foot2, boom, fart, spit, pooHat })
 				list.Remove(part);
 			return list;
+		}
+
+		// A journal row: pressed, it opens the cupboard.
+		static JournalCombination Row(string name)
+		{
+			JournalCombination row = Prefab<JournalCombination>(name);
+			row.ingredients = Enumerable.Range(0, 3).Select(i => Add<SpriteRenderer>(row.gameObject, "ingredient" + i)).ToArray();
+			Button(row.gameObject).onPress = Event(row.Pressed);
+			return row;
+		}
+
+		// A cup of the cupboard game: a tap selects it; its opening clip ends in CupOpened.
+		static Cup Cup(Pig pig, int i)
+		{
+			Cup cup = Add<Cup>(pig.gameObject, "Cup" + i);
+			cup.transform.localPosition = new Vector3(-100 + 100 * i, 0, 0);
+			SpriteButton tap = Button(cup.gameObject);
+			tap.onPress = new UnityEvent();
+			tap.onPress.AddPersistentListener(pig, "SelectCup", cup);
+			cup.cup = Add<Animator>(cup.gameObject, "cupAnimator");
+			cup.cup.eventTrigger = "Open";
+			cup.cup.length = 0.5f;
+			cup.cup.endEvents.Add("AnimEnd");
+			cup.cup.gameObject.AddComponent<OnAnimEnd>().onAnimEnd = Event(pig.CupOpened);
+			return cup;
 		}
 
 		static T Prefab<T>(string name) where T : Component

@@ -179,12 +179,6 @@ public class Journal : MonoSingleton<Journal>
                         PlayerPrefs.SetInt(key, 0);
                         PlayerPrefs.SetInt(key + "DIOpened", 0);
                     }
-                    // Open comes before SetDress, so the key it saves uses comb's value from
-                    // before SetDress assigns it.
-                    if (PlayerPrefs.GetInt(key + "Forever", 0) == 1)
-                    {
-                        combination.Open();
-                    }
                     Dress d = FoodCombinations.Instance().GetDress(trip);
                     if (d != null)
                     {
@@ -192,6 +186,11 @@ public class Journal : MonoSingleton<Journal>
                         combination.SetDress(trip);
                     }
                     else Debug.LogWarning("WTF?");
+                    // Open comes after SetDress, so the key it saves is this row's.
+                    if (PlayerPrefs.GetInt(key + "Forever", 0) == 1)
+                    {
+                        combination.Open();
+                    }
                     // Unlock checks the task flag with the key SetDress set just above, so
                     // SetDress has to run first.
                     if (PlayerPrefs.GetInt(key, 0) != 1)
@@ -316,13 +315,14 @@ public class Journal : MonoSingleton<Journal>
     {
         // Row-major index matching the build order: (i1*n + i2)*n + i3.
         int index = (t.i1 * avaliableFoods + t.i2) * avaliableFoods + t.i3;
+        string key = t.i1 + "." + t.i2 + "." + t.i3;
         if (index >= 0 && index < combinations.Count)
         {
             combinations[index].Unlock(true);
-            // Counted on every call, even when the key was already saved as unlocked.
-            openedCombinations++;
+            // Counted only when the row was not saved as unlocked yet.
+            if (PlayerPrefs.GetInt(key, 0) == 0)
+                openedCombinations++;
         }
-        string key = t.i1 + "." + t.i2 + "." + t.i3;
         if (PlayerPrefs.GetInt(key, 0) == 0)
         {
             // Fired only the first time this key is saved as unlocked.

@@ -212,7 +212,7 @@ public class Tasker : MonoSingleton<Tasker> {
 
 	public void Dressed(Dress dress) {
 		StopCoroutine("DressedCoroutine");
-		StartCoroutine(DressedCoroutine(dress));
+		StartCoroutine("DressedCoroutine", dress);
 	}
 
 	public IEnumerator DressedCoroutine(Dress dress) {
@@ -380,7 +380,7 @@ public class Tasker : MonoSingleton<Tasker> {
 
 	public void Undressed(Dress dress) {
 		StopCoroutine("UndressedCoroutine");
-		StartCoroutine(UndressedCoroutine(dress));
+		StartCoroutine("UndressedCoroutine", dress);
 	}
 
 	public IEnumerator UndressedCoroutine(Dress dress) {
@@ -536,15 +536,15 @@ public class Tasker : MonoSingleton<Tasker> {
 		// that is page index 4, labelled 5/5. When init is true, the buttons snap into place with
 		// no animation.
 		if (currPage - 1 < 0) {
-			StartCoroutine(HideBtnLeft(init));
+			StartCoroutine("HideBtnLeft", init);
 		} else {
-			StartCoroutine(ShowBtnLeft(init));
+			StartCoroutine("ShowBtnLeft", init);
 		}
 
 		if (currPage + 2 >= tasks.Count) {
-			StartCoroutine(HideBtnRight(init));
+			StartCoroutine("HideBtnRight", init);
 		} else {
-			StartCoroutine(ShowBtnRight(init));
+			StartCoroutine("ShowBtnRight", init);
 		}
 	}
 

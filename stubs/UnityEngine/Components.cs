@@ -106,12 +106,18 @@ namespace UnityEngine
 		public readonly List<string> history = new List<string>();
 		public string state = "";
 		public float speed = 1;
-		// Animation events: methods sent to the object when the clip, played from activation, ends.
+		// Animation events: methods sent to the object when the clip ends; the clip plays from the
+		// object's activation, or from eventTrigger when one is named.
 		public List<string> endEvents = new List<string>();
 		public float length = 1;
+		public string eventTrigger;
 		float playing = -1;
 
-		void OnEnable() { playing = 0; }
+		void OnEnable()
+		{
+			if (string.IsNullOrEmpty(eventTrigger))
+				playing = 0;
+		}
 
 		void Update()
 		{
@@ -126,7 +132,13 @@ namespace UnityEngine
 
 		public int parameterCount { get { return declared.Count; } }
 
-		public void SetTrigger(string n) { triggers.Add(n); history.Add(n); }
+		public void SetTrigger(string n)
+		{
+			triggers.Add(n);
+			history.Add(n);
+			if (n == eventTrigger)
+				playing = 0;
+		}
 
 		public void ResetTrigger(string n) { triggers.Remove(n); }
 

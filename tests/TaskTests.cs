@@ -1,0 +1,169 @@
+using System.Linq;
+using UnityEngine;
+using UnityStub;
+using Xunit;
+using Type = Game.GameAction.Type;
+
+namespace Tests
+{
+	public class TaskTests
+	{
+		static void Wear(string dress)
+		{
+			Duck.Instance().DressUp(Scenes.Game.Dresses[dress], true);
+			Runtime.Run(10);
+		}
+
+		[Fact]
+		public void WearingTheTaskDressesUnblursItsPictureAndPaysOnce() { Fresh.Twice(Tasks, TaskRestored); }
+
+		static void Tasks()
+		{
+			Play.Start(10);
+			Play.Record();
+			Tasker tasker = Tasker.Instance();
+			Assert.Equal(1, tasker.GetCurrentTaskNum());
+			Wear("glasses");
+			Assert.Equal(1, Play.Count(Type.taskLaunched));
+			Assert.Equal(26, tasker.GetCurrentTask().pixelization);
+			Assert.Equal(26, PlayerPrefs.GetInt("pixel"));
+			Assert.Equal(1, PlayerPrefs.GetInt("task1launched"));
+			Wear("scarf");
+			Assert.True(Popup.Instance().IsShowing());
+			Host.Click("btnYesCenter");
+			Runtime.Run(2);
+			Assert.Equal(110, CMoney.GetMoney());
+			Assert.Equal(1, Play.Count(Type.taskFinished));
+			Assert.Equal(2, tasker.GetCurrentTaskNum());
+			Assert.Equal(1, PlayerPrefs.GetInt("numTask"));
+			// Worn again, a finished task pays nothing more.
+			Duck.Instance().Undress(Duck.Instance().GetDress(Slot.Type.glasses));
+			Wear("glasses");
+			Assert.Equal(110, CMoney.GetMoney());
+			// The last task ends them all.
+			Wear("hat");
+			Host.Click("btnYesCenter");
+			Runtime.Run(2);
+			Assert.Equal(1, Play.Count(Type.allTasksFinished));
+			Runtime.Quit();
+			Play.NoExceptions();
+		}
+
+		static void TaskRestored()
+		{
+			Play.Start();
+			Assert.Equal(2, Tasker.Instance().GetCurrentTaskNum());
+			Assert.True(Tasker.Instance().tasks[1].opened);
+			Play.NoExceptions();
+		}
+
+		[Fact]
+		public void ThePagesLeafForwardAndBackAndTheShownPageIsSaved() { Fresh.Twice(Pages, PageRestored); }
+
+		static void Pages()
+		{
+			Play.Start();
+			Play.Record();
+			Tasker tasker = Tasker.Instance();
+			tasker.Backward();
+			Runtime.Run(1);
+			Assert.Equal(0, PlayerPrefs.GetInt("page"));
+			Assert.Equal("1/2", tasker.lblBackNum.text);
+			Assert.Equal(-40, tasker.btnLeft.anchoredPosition.x, 1);
+			tasker.Forward();
+			Runtime.Run(1);
+			Assert.Equal("2/2", tasker.lblBackNum.text);
+			Assert.Equal(38, tasker.btnLeft.anchoredPosition.x, 1);
+			tasker.OpenP(0);
+			Runtime.Run(1);
+			Assert.Equal(0, PlayerPrefs.GetInt("page"));
+			Runtime.Quit();
+			Play.NoExceptions();
+		}
+
+		static void PageRestored()
+		{
+			Play.Start();
+			Assert.Equal("1/2", Tasker.Instance().lblBackNum.text);
+			Play.NoExceptions();
+		}
+
+		[Fact]
+		public void TheHorsePrintsAPredictedDressForATicketItsCoinsPay() { Fresh.Run(Prophecy); }
+
+		static void Prophecy()
+		{
+			Play.Start(15);
+			Play.Record();
+			Horse horse = Horse.Instance();
+			Host.Click("btnHorse");
+			Assert.Equal("0", horse.price.text);
+			Host.Drag(horse.ticket1.gameObject, horse.transform.position);
+			Runtime.Run(4);
+			Assert.Equal(1, PlayerPrefs.GetInt("HorseNumUses"));
+			Assert.Equal(1, PlayerPrefs.GetInt("PredictedDresses"));
+			Dress predicted = FoodCombinations.Instance().GetDress(new Triplet(PlayerPrefs.GetString("PredictedDress0")));
+			Assert.Contains(predicted, Tasker.Instance().GetCurrentTask().dresses);
+			// The second ticket costs 10.
+			Host.Click("btnHorse");
+			Assert.Equal("10", horse.price.text);
+			Host.Drag(horse.ticket1.gameObject, horse.transform.position);
+			Runtime.Run(4);
+			Assert.Equal(5, CMoney.GetMoney());
+			Assert.Equal(2, PlayerPrefs.GetInt("PredictedDresses"));
+			// A finished task clears the hints.
+			Game.GameAction.TriggerAction(Type.taskFinished, "task1");
+			Assert.Equal(0, PlayerPrefs.GetInt("PredictedDresses"));
+			Play.NoExceptions();
+		}
+
+		[Fact]
+		public void ATicketIsRefusedWithoutTheCoins() { Fresh.Run(NoCoins); }
+
+		static void NoCoins()
+		{
+			PlayerPrefs.SetInt("HorseNumUses", 1);
+			Play.Start(5);
+			Horse horse = Horse.Instance();
+			Host.Click("btnHorse");
+			Host.Drag(horse.ticket1.gameObject, horse.transform.position);
+			Runtime.Run(4);
+			Assert.Equal(1, PlayerPrefs.GetInt("HorseNumUses"));
+			Assert.Equal(5, CMoney.GetMoney());
+			Assert.Equal(0, PlayerPrefs.GetInt("PredictedDresses"));
+			Play.NoExceptions();
+		}
+
+		[Fact]
+		public void TheHintsShowTheTaskOutfitTheFoodHelperAndTheFishIntro() { Fresh.Run(Hints); }
+
+		static void Hints()
+		{
+			Play.Start();
+			Play.Record();
+			// The fish introduces the launched task, until the duck is touched.
+			Duck.Instance().DressUp(Scenes.Game.Dresses["glasses"], true);
+			Runtime.Run(6);
+			Fish fish = Host.Find<Fish>();
+			Assert.True(fish.IsShowing());
+			Assert.True(Host.Find<QuestTutorial>().hand.activeSelf);
+			Host.Tap(Host.Find<Exuviation>().gameObject);
+			Runtime.Run(4);
+			Assert.False(fish.IsShowing());
+			// The bunny hint: the task's dresses over the duck for a while.
+			Host.Click("btnBunnyHint");
+			Runtime.Run(1);
+			Assert.Contains(Object.FindObjectsOfType<Dress>(), d => d.name.EndsWith("ToShow"));
+			Runtime.Run(5);
+			Assert.DoesNotContain(Object.FindObjectsOfType<Dress>(), d => d.name.EndsWith("ToShow"));
+			// The food helper popup.
+			Host.Click("btnFoodHelper");
+			Assert.True(Popup.Instance().IsShowing());
+			Assert.Equal("x2", Host.Find<HelperBG>().lblBacksToOpen.text);
+			Host.Click("btnYesCenter");
+			Runtime.Run(1);
+			Assert.False(Popup.Instance().IsShowing());
+			Play.NoExceptions();
+		}
+	}
+}
