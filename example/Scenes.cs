@@ -101,11 +101,15 @@ public static class Scenes
 			GameObject system = Root("System");
 			system.AddComponent<Camera>().tag = "MainCamera";
 			system.transform.position = new Vector3(0, 0, -10);
-			foreach (Type t in new[] { typeof(Sounds), typeof(AudioPlayer), typeof(DefferedExecution), typeof(Corouter), typeof(SpriteAnimationSynchronizer), typeof(GooglePlay), typeof(IOSGameCenter), typeof(IAPController), typeof(Achievements), typeof(Notify), typeof(UnityAdsExample), typeof(QualityManager) })
+			foreach (Type t in new[] { typeof(Sounds), typeof(AudioPlayer), typeof(DefferedExecution), typeof(Corouter), typeof(SpriteAnimationSynchronizer), typeof(GooglePlay), typeof(IOSGameCenter), typeof(IAPController), typeof(Achievements), typeof(Notify), typeof(UnityAdsExample), typeof(QualityManager), typeof(IPhoneX) })
 				Child(system, t.Name).AddComponent(t);
+			Achievements achievements = system.GetComponentsInChildren<Achievements>(true)[0];
+			achievements.wormsAchievements = new List<Achievements.WormsAchievements> { new Achievements.WormsAchievements { worms = 1, achId = "ach_worm1" }, new Achievements.WormsAchievements { worms = 3, achId = "ach_worm3" } };
+			achievements.ducksAchievements = new List<Achievements.DucksAchievements> { new Achievements.DucksAchievements { ducks = 1, achId = "ach_duck1" }, new Achievements.DucksAchievements { ducks = 5, achId = "ach_duck5" } };
 
 			Foods = MakeFoods();
 			Dresses = MakeDresses();
+			achievements.dressAchievements = new List<Achievements.DressAchievements> { new Achievements.DressAchievements { dress = Dresses["fez"], achId = "ach_fez" } };
 			GameObject content = Root("Content");
 			content.AddComponent<AllFoods>().foods = Foods.ToList();
 			AllDresses all = content.AddComponent<AllDresses>();
@@ -218,6 +222,9 @@ public static class Scenes
 			ui.imgBonus = new List<Image> { Add<Image>(menu, "imgBonus") };
 			ui.prices = Enumerable.Range(0, 5).Select(i => Add<Text>(menu, "price" + i)).ToList();
 			Click(menu, "btnJournal", journal.Show);
+			GooglePlay play = system.GetComponentsInChildren<GooglePlay>(true)[0];
+			Click(menu, "btnAchievements", play.ShowAchivements);
+			Click(menu, "btnLeaderboard", play.ShowLeaderboard);
 			Click(menu, "btnUnlock", Add<OpenNextFood>(menu, "OpenNextFood").Open);
 			popup.btnYes = Click(popup.gameObject, "btnYes", popup.Yes).gameObject;
 			popup.btnYesCenter = Click(popup.gameObject, "btnYesCenter", popup.Yes).gameObject;
@@ -317,14 +324,24 @@ public static class Scenes
 			Buff buff = Add<Buff>(game, "Buff");
 			buff.pump = boosted;
 			Button(buff.gameObject).onDown = Event(buff.ShowVideo);
-			Add<Stego>(game, "Stego");
-			Add<TimeScaler>(game, "TimeScaler");
+			Click(hud, "btnStego", Add<Stego>(game, "Stego").Bang);
+			Click(hud, "btnTimeScale", Add<TimeScaler>(game, "TimeScaler").Switch);
 
 			GameObject secrets = Root("Secrets");
 			SecretContentController secretController = secrets.AddComponent<SecretContentController>();
 			secretController.list = new List<SecretContent>();
 			foreach (Type t in new[] { typeof(Fez), typeof(PooHat), typeof(KingPooHat), typeof(Lamar), typeof(Mablehook), typeof(LightSword), typeof(Scorpio), typeof(Oculus), typeof(Outeye), typeof(PewDiePie), typeof(Rainbowtail), typeof(Dipperhat), typeof(Duckhat) })
-				secretController.list.Add((SecretContent)Child(secrets, t.Name).AddComponent(t));
+			{
+				var secret = (SecretContent)Child(secrets, t.Name).AddComponent(t);
+				// Each secret's dresses, by the names of its fields.
+				foreach (FieldInfo f in t.GetFields().Where(f => f.FieldType == typeof(Dress) && Dresses.ContainsKey(f.Name)))
+					f.SetValue(secret, Dresses[f.Name]);
+				secretController.list.Add(secret);
+			}
+			PewDiePie pewDiePie = secrets.GetComponentsInChildren<PewDiePie>(true)[0];
+			pewDiePie.requiredDresses = new List<Dress> { Dresses["glasses"], Dresses["scarf"] };
+			pewDiePie.oneOfThem = new List<Dress> { Dresses["hat"], Dresses["fez"] };
+			content.GetComponentsInChildren<FirePooHat>(true)[0].hat = secrets.GetComponentsInChildren<PooHat>(true)[0];
 
 			Fill.Scene();
 			foreach (GameObject root in roots.ToArray())
@@ -403,7 +420,7 @@ public static class Scenes
 			Add("lightsword", Slot.Type.wingItem);
 			Add("scorpio", Slot.Type.tail);
 			Add("lamar", Slot.Type.chest);
-			Add("pewdiepie", Slot.Type.chest);
+			Add("pewDiePie", Slot.Type.chest);
 			Add("forest", Slot.Type.back);
 			Add("chickenFoot1", Slot.Type.foot1);
 			Add("chickenFoot2", Slot.Type.foot2);

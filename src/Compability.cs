@@ -64,7 +64,7 @@ public class Compability : MonoSingleton<Compability>
 
 		if (PlayerPrefs.GetInt("BuildNumber", -1) <= 41)
 		{
-			if (currTask > 10)
+			if (1 + PlayerPrefs.GetInt("numTask", 0) > 10)
 			{
 				GooglePlay.Instance().OpenAchivement("ACHIEVEMENT_ID_PLACEHOLDER", null);
 			}

@@ -32,6 +32,9 @@ public class CrashReporter : MonoBehaviour
 			                         PlayerPrefs.GetString("CrashReporterAction1"),
 			                         PlayerPrefs.GetString("CrashReporterAction2"));
 		}
+
+		// Started after the check, so it reads the previous session's flag.
+		StartCoroutine(Track());
 	}
 
 	void OnActionHappens(GameAction.Type type, List<object> prms)

@@ -42,12 +42,13 @@ public class PewDiePie : SecretContent
 		{
 			points++;
 			nowDressed.Add(item);
-		}
 
-		// Target is one more than the required list, e.g. 3 required means any 4 tracked dresses
-		// from either list worn at once.
-		if (points == requiredDresses.Count + 1)
-			Duck.Instance().DressUp(pewDiePie, true);
+			// Target is one more than the required list, e.g. 3 required means any 4 tracked
+			// dresses from either list worn at once. Checked only when a tracked dress is counted,
+			// so the award's own itemDressed does not award it again.
+			if (points == requiredDresses.Count + 1)
+				Duck.Instance().DressUp(pewDiePie, true);
+		}
 	}
 
 	private void OnItemUndressed(List<object> parameters)

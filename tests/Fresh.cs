@@ -39,6 +39,21 @@ namespace Tests
 			}
 		}
 
+		// body: a static method of this assembly that takes one argument.
+		public static void Run(Action<string> body, string argument)
+		{
+			string data = Path.Combine(Path.GetTempPath(), "duck-test-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				Run(body.Method, data, argument);
+			}
+			finally
+			{
+				if (Directory.Exists(data))
+					Directory.Delete(data, true);
+			}
+		}
+
 		// Two starts of the game on one save: the second sees what the first saved.
 		public static void Twice(Action first, Action second)
 		{
@@ -57,6 +72,11 @@ namespace Tests
 
 		static void Run(Action body, string data)
 		{
+			Run(body.Method, data);
+		}
+
+		static void Run(MethodInfo body, string data, params object[] arguments)
+		{
 			var ctx = new Context(AppContext.BaseDirectory);
 			try
 			{
@@ -65,8 +85,8 @@ namespace Tests
 				Type runtime = stubs.GetType("UnityStub.Runtime");
 				runtime.GetField("DataPath").SetValue(null, data);
 				runtime.GetField("Echo").SetValue(null, false);
-				MethodBase m = tests.ManifestModule.ResolveMethod(body.Method.MetadataToken);
-				m.Invoke(null, null);
+				MethodBase m = tests.ManifestModule.ResolveMethod(body.MetadataToken);
+				m.Invoke(null, arguments);
 			}
 			catch (TargetInvocationException e)
 			{
