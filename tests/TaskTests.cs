@@ -40,7 +40,9 @@ namespace Tests
 			Duck.Instance().Undress(Duck.Instance().GetDress(Slot.Type.glasses));
 			Wear("glasses");
 			Assert.Equal(110, CMoney.GetMoney());
-			// The last task ends them all.
+			// The last task ends them all (worn alone: with glasses and scarf on, a hat is a secret's).
+			Duck.Instance().Undress(Duck.Instance().GetDress(Slot.Type.glasses));
+			Duck.Instance().Undress(Duck.Instance().GetDress(Slot.Type.neck));
 			Wear("hat");
 			Host.Click("btnYesCenter");
 			Runtime.Run(2);
