@@ -253,8 +253,9 @@ public static class Scenes
 			foodEggController.egg = foodEgg;
 			foodEggController.food = Foods.ToList();
 			GameObject plus3 = Number("plus3"), plus6 = Number("plus6");
-			Egg coinEgg = Egg("egg", 3, 100f, plus3);
-			eggs.eggPref = new[] { fireEgg, Egg("flaskEgg", 0, 25f, Flask.gameObject), foodEgg, coinEgg };
+			Egg coinEgg = Egg("egg", 3, 40f, plus3);
+			Set(foodEgg, "chances", new List<float> { 100f });
+			eggs.eggPref = new[] { coinEgg, fireEgg, Egg("flaskEgg", 0, 25f, Flask.gameObject), foodEgg };
 			DisableFireEggIfNeed fireSwap = eggs.gameObject.AddComponent<DisableFireEggIfNeed>();
 			fireSwap.controller = eggs;
 			fireSwap.fireMutation = mutationList.First(m => m.name == "FireEggMutation");
@@ -267,7 +268,6 @@ public static class Scenes
 			ComeInController comeIn = Add<ComeInController>(game, "ComeInController");
 			comeIn.animations = new List<DuckAnimation> { Animation(comeIn.gameObject, "walk", 0.3f, new Vector3(-6, 0, 0), new Vector3(-3, 0, 0), Vector3.zero) };
 			NewTutorial tutorial = Add<NewTutorial>(game, "NewTutorial");
-			tutorial.steps = new List<TutorialStep>();
 			GameCycle cycle = game.AddComponent<GameCycle>();
 			tutorial.gameCycle = cycle;
 			cycle.steps = new List<GameCycle.CycleStep>
@@ -343,9 +343,74 @@ public static class Scenes
 			pewDiePie.oneOfThem = new List<Dress> { Dresses["hat"], Dresses["fez"] };
 			content.GetComponentsInChildren<FirePooHat>(true)[0].hat = secrets.GetComponentsInChildren<PooHat>(true)[0];
 
+			MakeTutorial(tutorial, duck, comeIn, inflate, boom, eggs, reklama);
 			Fill.Scene();
 			foreach (GameObject root in roots.ToArray())
 				root.SetActive(true);
+		}
+
+		static GameObject Named(string name)
+		{
+			return Runtime.Objects.First(g => g.name == name && !Runtime.IsPrefab(g));
+		}
+
+		// The new tutorial's fifteen steps, each waiting for the player's action or an animation's end.
+		static void MakeTutorial(NewTutorial tutorial, Duck duck, ComeInController comeIn, InflateController inflate, BoomController boom, EggsController eggs, Reklama reklama)
+		{
+			GameObject t = tutorial.gameObject;
+			tutorial.horsebutton = Named("btnHorse");
+			tutorial.ads = reklama.gameObject;
+			var s1 = Add<TutorialStep1>(t, "Step1");
+			Button(s1.duckPeepOut = Child(s1.gameObject, "duckPeepOut")).onPress = Event(s1.Stop);
+			var s2 = Add<TutorialStep2>(t, "Step2");
+			s2.duck = duck.transform;
+			s2.controller = comeIn;
+			var s3 = Add<TutorialStep3>(t, "Step3");
+			s3.btnContinue = Click(s3.gameObject, "btnContinue", s3.Continue).gameObject;
+			var s4 = Add<TutorialStep4>(t, "Step4");
+			s4.gameObject.AddComponent<Animator>().endEvents.Add("AnimEnd");
+			var s5 = Add<TutorialStep5>(t, "Step5");
+			s5.moneyGUIAnim = AnimationEnd(s5.gameObject, "moneyGUIAnim", s5.AnimEnd);
+			var s6 = Add<TutorialStep6>(t, "Step6");
+			s6.controller = inflate;
+			s6.allowedActions = new List<global::Game.GameAction.Type> { global::Game.GameAction.Type.pump, global::Game.GameAction.Type.fishSlap };
+			var s7 = Add<TutorialStep7>(t, "Step7");
+			s7.controller = boom;
+			s7.allowedActions = new List<global::Game.GameAction.Type> { global::Game.GameAction.Type.boom, global::Game.GameAction.Type.fishSlap };
+			var s8 = Add<TutorialStep8>(t, "Step8");
+			s8.duck = duck.transform.parent.gameObject;
+			s8.duckPos = new Vector3(0, -2.0625f, 0);
+			s8.ducksTween = AnimationEnd(s8.gameObject, "ducksTween", s8.AnimEnd);
+			var s9 = Add<TutorialStep9>(t, "Step9");
+			s9.inflate = inflate;
+			s9.boom = boom;
+			s9.eggs = eggs;
+			s9.controller = comeIn;
+			var s10 = Add<TutorialStep10>(t, "Step10");
+			s10.combinationBoxTween = AnimationEnd(s10.gameObject, "combinationBoxTween", s10.Stop);
+			s10.btnShop = Named("btnMenu");
+			s10.inflater = inflate;
+			var s11 = Add<TutorialStep11>(t, "Step11");
+			s11.happy = duck.happy;
+			var s12 = Add<TutorialStep12>(t, "Step12");
+			s12.inflater = inflate;
+			s12.btnJournal = Named("btnJournal");
+			var s13 = Add<TutorialStep13>(t, "Step13");
+			var s14 = Add<TutorialStep14>(t, "Step14");
+			s14.close = Click(s14.gameObject, "btnTutorialClose", s14.Finsh).gameObject;
+			s14.btnShare = Named("btnSelfie");
+			var s15 = Add<TutorialStep15>(t, "Step15");
+			s15.showInTheEnd = new List<GameObject> { Named("btnLeaderboard"), Named("btnAchievements") };
+			tutorial.steps = new List<TutorialStep> { s1, s2, s3, s4, s5, s6, s7, s8, s9, s10, s11, s12, s13, s14, s15 };
+		}
+
+		// An object whose clip, played when it is shown, ends in a call.
+		static GameObject AnimationEnd(GameObject parent, string name, UnityAction end)
+		{
+			GameObject go = Child(parent, name);
+			go.AddComponent<Animator>().endEvents.Add("AnimEnd");
+			go.AddComponent<OnAnimEnd>().onAnimEnd = Event(end);
+			return go;
 		}
 
 		static Food[] MakeFoods()

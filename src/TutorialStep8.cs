@@ -6,8 +6,7 @@ public class TutorialStep8 : TutorialStep {
     public Vector3 duckPos;
     public GameObject ducksTween;
     /// <summary>
-    /// Starts false, so _Step returns as soon as the tween is turned on unless something sets
-    /// waiting.
+    /// Set by _Step, so the step lasts until the tween's AnimEnd.
     /// </summary>
     bool waiting;
 
@@ -26,6 +25,8 @@ public class TutorialStep8 : TutorialStep {
     }
     protected override IEnumerator _Step()
     {
+        // Waits for the tween's AnimEnd, which shows the duck again.
+        waiting = true;
         ducksTween.SetActive(true);
         while (waiting)
         {

@@ -15,7 +15,7 @@ namespace Tests
 		{
 			Play.Start();
 			Play.Record();
-			EggsController.Instance().createNow = 3;
+			EggsController.Instance().createNow = 0;
 			Play.Pump();
 			Play.Boom();
 			Runtime.Run(1);
@@ -36,7 +36,7 @@ namespace Tests
 		{
 			Play.Start();
 			Play.Record();
-			EggsController.Instance().createNow = 3;
+			EggsController.Instance().createNow = 0;
 			Play.Pump();
 			Play.Boom();
 			Assert.Equal(-6, Duck.Instance().transform.position.x, 3);
@@ -91,7 +91,7 @@ namespace Tests
 			}
 			Assert.True(inflate.pressure <= 1.35f);
 			Assert.True(inflate.pressure > 1.2f);
-			EggsController.Instance().createNow = 3;
+			EggsController.Instance().createNow = 0;
 			Play.Boom();
 			Runtime.Run(1);
 			Host.Tap(Host.Find<Egg>().gameObject);
@@ -134,7 +134,7 @@ namespace Tests
 		{
 			Play.Start(10);
 			Play.Record();
-			EggsController.Instance().createNow = 3;
+			EggsController.Instance().createNow = 0;
 			Play.Pump();
 			Play.Boom();
 			Runtime.Run(0.5f);
@@ -145,7 +145,7 @@ namespace Tests
 			Assert.Equal(1, Play.Count(Type.eggCollected));
 			Runtime.Run(3);
 			// The next egg is left to fall.
-			EggsController.Instance().createNow = 3;
+			EggsController.Instance().createNow = 0;
 			Play.Pump();
 			Play.Boom();
 			Runtime.Run(5);

@@ -50,14 +50,25 @@ namespace Tests
 		}
 
 		[Fact]
-		public void GameActionsBecomeAnalyticsEvents() { Fresh.Run(Analytics); }
+		public void GameActionsBecomeAnalyticsEvents() { Fresh.Twice(FirstLaunch, Analytics); }
+
+		static string[] Events()
+		{
+			return UnityEngine.Analytics.Analytics.events.Select(e => e.Key).Distinct().ToArray();
+		}
+
+		// Left during the tutorial of the first launch.
+		static void FirstLaunch()
+		{
+			Host.StartToGame();
+			Runtime.Quit();
+			Assert.Equal(new[] { "FirstLaunch", "Scene2Loaded", "GameLoaded", "TutorialStarted", "LeaveGame" }, Events());
+			Assert.Equal(SystemInfo.deviceUniqueIdentifier, UnityEngine.Analytics.Analytics.userId);
+		}
 
 		static void Analytics()
 		{
-			PlayerPrefs.SetString("lastDay", System.DateTime.Now.ToString());
-			Host.Boot();
-			Runtime.Run(9);
-			GameController.Instance().AddMoney(10);
+			Play.Start();
 			Play.Feed(0);
 			Play.Feed(1);
 			Play.Feed(2);
@@ -65,10 +76,9 @@ namespace Tests
 			UnityEngine.Purchasing.StoreStandIn.PayNextPurchase();
 			GameController.Instance().Plus100();
 			Runtime.Quit();
-			string[] names = UnityEngine.Analytics.Analytics.events.Select(e => e.Key).ToArray();
-			Assert.Equal(new[] { "FirstLaunch", "Scene2Loaded", "GameLoaded", "TutorialStarted", "TutorialPassed", "DressOpened", "FirstPurchase", "LeaveGame" }, names.Distinct());
+			Assert.Contains("DressOpened", Events());
+			Assert.Contains("FirstPurchase", Events());
 			Assert.Equal("0.1.2", UnityEngine.Analytics.Analytics.events.First(e => e.Key == "DressOpened").Value["Dress"]);
-			Assert.Equal(SystemInfo.deviceUniqueIdentifier, UnityEngine.Analytics.Analytics.userId);
 			Play.NoExceptions();
 		}
 

@@ -162,11 +162,6 @@ namespace UnityStub
 			Broadcast("LateUpdate");
 			ResumeRoutines(true);
 			KeysDown.Clear();
-			foreach (var d in doomed.Where(d => d.Item2 <= Time.time).ToArray())
-			{
-				doomed.Remove(d);
-				DestroyNow(d.Item1);
-			}
 			foreach (AsyncOperation op in loads.Where(l => l.allowSceneActivation).ToArray())
 			{
 				loads.Remove(op);
@@ -174,6 +169,12 @@ namespace UnityStub
 					DestroyNow(go);
 				SceneLoader?.Invoke(op.scene);
 				op.isDone = true;
+			}
+			// At the end of the frame, after a scene's Awake too, as the engine does.
+			foreach (var d in doomed.Where(d => d.Item2 <= Time.time).ToArray())
+			{
+				doomed.Remove(d);
+				DestroyNow(d.Item1);
 			}
 		}
 
