@@ -186,7 +186,17 @@ public static class Scenes
 			ticketDrag.onBeginDrag = new UnityEvent();
 			ticketDrag.onDrop = Event(horse.OnTicketDrop);
 			horse.btnHorse = Click(hud, "btnHorse", horse.Show).image;
-			Add<HorseProphet>(hud, "HorseProphet");
+			HorseProphet prophet = Add<HorseProphet>(hud, "HorseProphet");
+			prophet.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100, 100);
+			prophet.GetComponent<BoxCollider2D>().isTrigger = true;
+			prophet.anim = prophet.gameObject.AddComponent<Animator>();
+			prophet.anim.eventTrigger = "Print";
+			prophet.anim.endEvents.AddRange(new[] { "Colorize", "Stop" });
+			prophet.ticket1 = ProphetTicket(prophet, "prophetTicket1");
+			prophet.ticket2 = ProphetTicket(prophet, "prophetTicket2");
+			Click(hud, "btnProphet", prophet.Show);
+			Click(prophet.gameObject, "btnProphetVideo", prophet.ShowAd);
+			Add<Animator>(hud, "ProphetArm").gameObject.AddComponent<HorseProphetArm>();
 			Click(hud, "btnBunnyHint", Add<TaskHint>(hud, "TaskHint").Show);
 			HelperBG helper = Add<HelperBG>(hud, "HelperBG");
 			helper.data = Enumerable.Range(3, 3).Select(i => new HelperBG.HelperBGData { name = "food" + i, foodNumber = i, backsToOpen = i - 1 }).ToList();
@@ -551,6 +561,20 @@ public static class Scenes
 			foreach (Mutation part in new Mutation[] { foot1, foot2, boom, fart, spit, pooHat })
 				list.Remove(part);
 			return list;
+		}
+
+		// A ticket that, dropped on the prophet, is put in.
+		static GameObject ProphetTicket(HorseProphet prophet, string name)
+		{
+			Ticket ticket = Add<Ticket>(prophet.gameObject, name);
+			ticket.transform.localPosition = new Vector3(300, 0, 0);
+			ticket.col = ticket.gameObject.AddComponent<BoxCollider2D>();
+			ticket.sr = ticket.gameObject.AddComponent<SpriteRenderer>();
+			DragNDrop drag = ticket.gameObject.AddComponent<DragNDrop>();
+			drag.onBeginDrag = new UnityEvent();
+			drag.onDrop = new UnityEvent();
+			drag.onDrop.AddPersistentListener(prophet, "TicketPutIn", ticket.gameObject);
+			return ticket.gameObject;
 		}
 
 		// A journal row: pressed, it opens the cupboard.

@@ -120,6 +120,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheProphetPrintsATaskDressBehindAVideo() { Fresh.Run(Prophet); }
+
+		static void Prophet()
+		{
+			Play.Start();
+			HorseProphet prophet = Host.Find<HorseProphet>();
+			Host.Click("btnProphet");
+			Assert.Contains(Tasker.Instance().GetCurrentTask().dresses, d => d.GetComponent<SpriteRenderer>().sprite == prophet.dressImage.sprite);
+			Assert.Same(prophet.colorlessMaterial, prophet.dressImage.material);
+			Host.Drag(prophet.ticket1, prophet.transform.position);
+			Assert.False(prophet.ticket1.activeSelf);
+			Assert.True(prophet.lamp1.activeSelf);
+			Host.Click("btnProphetVideo");
+			Runtime.Run(1.5f);
+			Assert.Same(prophet.coloredMaterial, prophet.dressImage.material);
+			Play.NoExceptions();
+		}
+
+		[Fact]
 		public void ATicketIsRefusedWithoutTheCoins() { Fresh.Run(NoCoins); }
 
 		static void NoCoins()

@@ -91,9 +91,6 @@ namespace UnityEngine
 		public static void ShowAchievementsUI() { achievementsShown++; }
 
 		public static void ShowLeaderboardUI() { leaderboardsShown++; }
-
-		// A new start: signed out; what the service holds stays.
-		public static void SignOut() { user.authenticated = false; }
 	}
 }
 

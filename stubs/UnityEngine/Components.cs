@@ -46,8 +46,6 @@ namespace UnityEngine
 		public void SetFloat(string n, float value) { properties[n] = value; }
 
 		public void SetInt(string n, int value) { properties[n] = value; }
-
-		public object GetProperty(string n) { return properties.TryGetValue(n, out object v) ? v : null; }
 	}
 
 	public class Renderer : Component
@@ -142,12 +140,6 @@ namespace UnityEngine
 
 		public void ResetTrigger(string n) { triggers.Remove(n); }
 
-		public void SetBool(string n, bool v) { values[n] = v; }
-
-		public bool GetBool(string n) { return values.TryGetValue(n, out object v) && (bool)v; }
-
-		public void SetInteger(string n, int v) { values[n] = v; }
-
 		public void SetFloat(string n, float v) { values[n] = v; }
 
 		public void Play(string stateName) { state = stateName; history.Add(stateName); }
@@ -190,8 +182,6 @@ namespace UnityEngine
 		public Vector2 offset;
 
 		public virtual Bounds bounds { get { return new Bounds(transform.position + (Vector3)offset, Vector3.zero); } }
-
-		public bool OverlapPoint(Vector2 p) { return bounds.Contains(p); }
 	}
 
 	public class BoxCollider2D : Collider2D

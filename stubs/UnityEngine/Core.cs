@@ -51,9 +51,6 @@ namespace UnityEngine
 			return d;
 		}
 
-		// Forgets what is in memory, so the next read loads the file again (a new start).
-		internal static void Reload() { values = null; }
-
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -112,8 +109,6 @@ namespace UnityEngine
 		{
 			logMessageReceived?.Invoke(condition, stackTrace, type);
 		}
-
-		internal static void ClearLogListeners() { logMessageReceived = null; }
 
 		public static AsyncOperation LoadLevelAsync(string name) { return Runtime.LoadAsync(name); }
 

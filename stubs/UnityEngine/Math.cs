@@ -76,13 +76,6 @@ namespace UnityEngine
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
-		}
-
 		// Critically damped spring, as Unity's SmoothDamp (Game Programming Gems 4, 1.10).
 		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
 		{
@@ -269,17 +262,12 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 	}
 
 	public static class Random
 	{
 		// Seeded, so a run of the host repeats itself; a test may set a seed of its own.
 		static System.Random rng = new System.Random(1);
-
-		public static void InitState(int seed) { rng = new System.Random(seed); }
 
 		public static float value { get { return (float)rng.NextDouble(); } }
 

@@ -22,8 +22,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID() { return id; }
-
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
@@ -47,8 +45,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
 		public static void Destroy(Object obj, float t) { Runtime.Destroy(obj, t); }
-
-		public static void DestroyImmediate(Object obj) { Runtime.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -233,10 +229,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { Runtime.StopCoroutines(this, c => c.methodName == methodName); }
 
 		public void StopCoroutine(Coroutine routine) { Runtime.StopCoroutines(this, c => routine != null && c == routine.state); }
-
-		public void StopCoroutine(IEnumerator routine) { Runtime.StopCoroutines(this, c => c.Holds(routine)); }
-
-		public void StopAllCoroutines() { Runtime.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Runtime.Invoke(this, methodName, time); }
 

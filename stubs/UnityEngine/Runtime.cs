@@ -17,8 +17,6 @@ namespace UnityStub
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal Func<bool> ready;
 		internal bool endOfFrame, done;
-
-		internal bool Holds(IEnumerator e) { return stack.Contains(e); }
 	}
 
 	public static class Runtime
@@ -248,12 +246,6 @@ namespace UnityStub
 			PlayerPrefs.Save();
 		}
 
-		public static void Pause(bool paused)
-		{
-			foreach (Component c in Behaviours())
-				Send(c, "OnApplicationPause", paused);
-		}
-
 		// Coroutines and invokes
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
@@ -410,29 +402,6 @@ namespace UnityStub
 			var op = new AsyncOperation { scene = scene };
 			loads.Add(op);
 			return op;
-		}
-
-		// Forgets every object, routine and saved value held in memory: a new start of the process.
-		public static void Reset()
-		{
-			foreach (GameObject go in objects.ToArray())
-				go.destroyed = true;
-			objects.Clear();
-			routines.Clear();
-			invokes.Clear();
-			doomed.Clear();
-			loads.Clear();
-			touching.Clear();
-			awoken.Clear();
-			started.Clear();
-			Messages.Clear();
-			Exceptions.Clear();
-			OpenedUrls.Clear();
-			QuitRequested = false;
-			Application.ClearLogListeners();
-			PlayerPrefs.Reload();
-			Time.time = Time.realtimeSinceStartup = 0;
-			Time.timeScale = 1;
 		}
 
 		// Instantiate: a clone of the object's tree; serialized fields are copied and references

@@ -26,8 +26,6 @@ namespace UnityEngine.Events
 
 		public void RemoveListener(UnityAction call) { runtime.Remove(call); }
 
-		public void RemoveAllListeners() { runtime.Clear(); }
-
 		// What the scene's inspector would hold: a method of a scene object, with or without one
 		// argument.
 		public void AddPersistentListener(UnityAction call) { AddPersistentListener((Object)call.Target, call.Method.Name, null); }
@@ -40,8 +38,6 @@ namespace UnityEngine.Events
 		}
 
 		public string GetPersistentMethodName(int index) { return index < names.Count ? names[index] : ""; }
-
-		public int GetPersistentEventCount() { return targets.Count; }
 
 		public void Invoke()
 		{
