@@ -298,6 +298,9 @@ public static class Scenes
 			FireMutationSpit spit = content.GetComponentsInChildren<FireMutationSpit>(true)[0];
 			spit.controller = controller;
 			Add<ChangeDress>(game, "ChangeDress").dress = Dresses["hat"];
+			Add<ReplaceWhileDragging>(game, "ReplaceWhileDragging").dress = Dresses["cape"];
+			CopySkin copySkin = Add<CopySkin>(hud, "CopySkin");
+			copySkin.ms = copySkin.gameObject.AddComponent<MaskedSprite>();
 
 			Giraffe giraffe = Add<Giraffe>(game, "Giraffe");
 			giraffe.gameObject.AddComponent<SpriteAnimator>();

@@ -65,6 +65,15 @@ namespace Tests
 			Skin zebra = (Skin)Scenes.Game.Dresses["skinZebra"];
 			Duck.Instance().DressUp(zebra, true);
 			Assert.Same(zebra.skin, Duck.Instance().skin);
+			// The skin's copy (hidden after its start) follows.
+			Assert.Same(zebra.skin, Runtime.Objects.First(o => o.name == "CopySkin").GetComponent<MaskedSprite>().skin);
+			// While a dress is dragged, a copy of it stands on the duck.
+			ReplaceWhileDragging replace = Host.Find<ReplaceWhileDragging>();
+			replace.OnBeginDrag();
+			Assert.Contains(Object.FindObjectsOfType<Dress>(), d => d.prefab == Scenes.Game.Dresses["cape"]);
+			replace.OnDrop();
+			Runtime.Step();
+			Assert.DoesNotContain(Object.FindObjectsOfType<Dress>(), d => d.prefab == Scenes.Game.Dresses["cape"]);
 			Host.Drag(Host.Find<Exuviation>().gameObject, new Vector3(3, -1, 0));
 			Assert.Same(((Skin)Scenes.Game.Dresses["skinDefault"]).skin, Duck.Instance().skin);
 			Assert.Equal(-1, PlayerPrefs.GetInt("mask"));

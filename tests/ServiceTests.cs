@@ -237,7 +237,9 @@ namespace Tests
 
 		static void Tools()
 		{
+			SystemInfo.deviceModel = "iPhone10,3";
 			Play.Start();
+			Assert.Equal(-0.5f, Host.Find<IPhoneX>().anchor.position.y, 3);
 			Host.Click("btnStego");
 			Assert.Contains("Bang", Host.Find<Stego>().anim.history);
 			Assert.True(Host.Find<Stego>().sound.isPlaying);
