@@ -123,7 +123,11 @@ namespace UnityStub
 		{
 			foreach (Transform t in go.transform.SelfAndDescendants())
 			{
-				if (!t.gameObject.activeSelf)
+				// Only what was (or now is) active under go changes.
+				bool chain = true;
+				for (Transform x = t; x != go.transform; x = x.parent)
+					chain &= x.gameObject.activeSelf;
+				if (!chain)
 					continue;
 				foreach (Component c in t.gameObject.components.ToArray())
 				{
