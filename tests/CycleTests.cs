@@ -53,6 +53,27 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnAnimationSmoothsTheDuckTowardTheNextKeysScaleAndRotation() { Fresh.Run(Smooth); }
+
+		static void Smooth()
+		{
+			Play.Start();
+			DuckAnimation anim = new GameObject("grow").AddComponent<DuckAnimation>();
+			anim.speed = 1;
+			anim.frames = new[] { 1f, 2f }.Select(s =>
+			{
+				DuckAnimFrame frame = ScriptableObject.CreateInstance<DuckAnimFrame>();
+				frame.parameters = new System.Collections.Generic.List<DuckSlotState> { new DuckSlotState { slot = Slot.Type.duck, scale = Vector3.one * s, rotation = new Vector3(0, 0, 90 * (s - 1)) } };
+				return frame;
+			}).ToList();
+			Duck.Instance().GetComponent<DuckAnimator>().Play(anim, 1);
+			Runtime.Run(0.5f);
+			Assert.Equal(1.5f, Duck.Instance().transform.localScale.x, 1);
+			Assert.Equal(45, Duck.Instance().transform.localEulerAngles.z, 0);
+			Play.NoExceptions();
+		}
+
+		[Fact]
 		public void ThePumpRaisesThePressureThroughTheStates() { Fresh.Run(Pump); }
 
 		static void Pump()
