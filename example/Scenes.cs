@@ -125,8 +125,11 @@ public static class Scenes
 			// Every other triplet of the six foods gives one of a few more dresses.
 			string[] more = { "hat", "cape", "lamar", "outeye", "skinZebra" };
 			for (int i = 0; i < 216; i++)
-				if (!combinations.combinations.Any(c => c.combination.CompareTo(new Triplet(i / 36, i / 6 % 6, i % 6)) == 0))
-					combinations.combinations.Add(new FoodCombination { name = "c" + i, combination = new Triplet(i / 36, i / 6 % 6, i % 6), dress = Dresses[more[i % more.Length]] });
+			{
+				var triplet = new Triplet(i / 36, i / 6 % 6, i % 6);
+				if (!combinations.combinations.Any(c => c.combination.CompareTo(triplet) == 0))
+					combinations.combinations.Add(new FoodCombination { name = "c" + i, combination = triplet, dress = Dresses[more[i % more.Length]] });
+			}
 			MutationsController mutations = content.AddComponent<MutationsController>();
 
 			Duck duck = MakeDuck();
@@ -178,13 +181,7 @@ public static class Scenes
 			horse.col = horse.gameObject.AddComponent<BoxCollider2D>();
 			horse.col.isTrigger = true;
 			horse.col.size = new Vector2(100, 100);
-			horse.ticket1 = Add<Ticket>(horse.gameObject, "ticket");
-			horse.ticket1.col = horse.ticket1.gameObject.AddComponent<BoxCollider2D>();
-			horse.ticket1.sr = horse.ticket1.gameObject.AddComponent<SpriteRenderer>();
-			horse.ticket1.transform.localPosition = new Vector3(300, 0, 0);
-			DragNDrop ticketDrag = horse.ticket1.gameObject.AddComponent<DragNDrop>();
-			ticketDrag.onBeginDrag = new UnityEvent();
-			ticketDrag.onDrop = Event(horse.OnTicketDrop);
+			horse.ticket1 = Ticket(horse.gameObject, "ticket", Event(horse.OnTicketDrop));
 			horse.btnHorse = Click(hud, "btnHorse", horse.Show).image;
 			HorseProphet prophet = Add<HorseProphet>(hud, "HorseProphet");
 			prophet.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100, 100);
@@ -192,8 +189,15 @@ public static class Scenes
 			prophet.anim = prophet.gameObject.AddComponent<Animator>();
 			prophet.anim.eventTrigger = "Print";
 			prophet.anim.endEvents.AddRange(new[] { "Colorize", "Stop" });
-			prophet.ticket1 = ProphetTicket(prophet, "prophetTicket1");
-			prophet.ticket2 = ProphetTicket(prophet, "prophetTicket2");
+			GameObject PutIn(string name)
+			{
+				var putIn = new UnityEvent();
+				GameObject ticket = Ticket(prophet.gameObject, name, putIn).gameObject;
+				putIn.AddPersistentListener(prophet, "TicketPutIn", ticket);
+				return ticket;
+			}
+			prophet.ticket1 = PutIn("prophetTicket1");
+			prophet.ticket2 = PutIn("prophetTicket2");
 			Click(hud, "btnProphet", prophet.Show);
 			Click(prophet.gameObject, "btnProphetVideo", prophet.ShowAd);
 			Add<Animator>(hud, "ProphetArm").gameObject.AddComponent<HorseProphetArm>();
@@ -566,18 +570,17 @@ public static class Scenes
 			return list;
 		}
 
-		// A ticket that, dropped on the prophet, is put in.
-		static GameObject ProphetTicket(HorseProphet prophet, string name)
+		// A ticket beside its machine, dragged into it and dropped.
+		static Ticket Ticket(GameObject machine, string name, UnityEvent onDrop)
 		{
-			Ticket ticket = Add<Ticket>(prophet.gameObject, name);
+			Ticket ticket = Add<Ticket>(machine, name);
 			ticket.transform.localPosition = new Vector3(300, 0, 0);
 			ticket.col = ticket.gameObject.AddComponent<BoxCollider2D>();
 			ticket.sr = ticket.gameObject.AddComponent<SpriteRenderer>();
 			DragNDrop drag = ticket.gameObject.AddComponent<DragNDrop>();
 			drag.onBeginDrag = new UnityEvent();
-			drag.onDrop = new UnityEvent();
-			drag.onDrop.AddPersistentListener(prophet, "TicketPutIn", ticket.gameObject);
-			return ticket.gameObject;
+			drag.onDrop = onDrop;
+			return ticket;
 		}
 
 		// A journal row: pressed, it opens the cupboard.
