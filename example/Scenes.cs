@@ -28,6 +28,8 @@ public static class Scenes
 		Make<Start0Scene>("Start0Scene");
 		Make<Analytics>("Analytics");
 		Make<CrashReporter>("CrashReporter");
+		Make<GooglePlay>("GooglePlay");
+		Make<IOSGameCenter>("IOSGameCenter");
 	}
 
 	static void Spinner()
@@ -101,7 +103,7 @@ public static class Scenes
 			GameObject system = Root("System");
 			system.AddComponent<Camera>().tag = "MainCamera";
 			system.transform.position = new Vector3(0, 0, -10);
-			foreach (Type t in new[] { typeof(Sounds), typeof(AudioPlayer), typeof(DefferedExecution), typeof(Corouter), typeof(SpriteAnimationSynchronizer), typeof(GooglePlay), typeof(IOSGameCenter), typeof(IAPController), typeof(Achievements), typeof(Notify), typeof(UnityAdsExample), typeof(QualityManager), typeof(IPhoneX) })
+			foreach (Type t in new[] { typeof(Sounds), typeof(AudioPlayer), typeof(DefferedExecution), typeof(Corouter), typeof(SpriteAnimationSynchronizer), typeof(IAPController), typeof(Achievements), typeof(Notify), typeof(UnityAdsExample), typeof(QualityManager), typeof(IPhoneX) })
 				Child(system, t.Name).AddComponent(t);
 			Achievements achievements = system.GetComponentsInChildren<Achievements>(true)[0];
 			achievements.wormsAchievements = new List<Achievements.WormsAchievements> { new Achievements.WormsAchievements { worms = 1, achId = "ach_worm1" }, new Achievements.WormsAchievements { worms = 3, achId = "ach_worm3" } };
@@ -236,7 +238,7 @@ public static class Scenes
 			ui.imgBonus = new List<Image> { Add<Image>(menu, "imgBonus") };
 			ui.prices = Enumerable.Range(0, 5).Select(i => Add<Text>(menu, "price" + i)).ToList();
 			Click(menu, "btnJournal", journal.Show);
-			GooglePlay play = system.GetComponentsInChildren<GooglePlay>(true)[0];
+			GooglePlay play = GooglePlay.Instance();
 			Click(menu, "btnAchievements", play.ShowAchivements);
 			Click(menu, "btnLeaderboard", play.ShowLeaderboard);
 			Click(menu, "btnUnlock", Add<OpenNextFood>(menu, "OpenNextFood").Open);
