@@ -361,10 +361,6 @@ namespace UnityStub
 				return;
 			if (obj is Component c)
 			{
-				if (awoken.Contains(c) && Live(c))
-					Send(c, "OnDisable");
-				if (awoken.Contains(c))
-					Send(c, "OnDestroy");
 				c.gameObject.components.Remove(c);
 				Forget(c);
 				return;
@@ -373,13 +369,7 @@ namespace UnityStub
 			foreach (Transform t in go.transform.SelfAndDescendants().Reverse())
 			{
 				foreach (Component k in t.gameObject.components.ToArray())
-				{
-					if (awoken.Contains(k) && Live(k))
-						Send(k, "OnDisable");
-					if (awoken.Contains(k))
-						Send(k, "OnDestroy");
 					Forget(k);
-				}
 				t.gameObject.destroyed = true;
 				objects.Remove(t.gameObject);
 			}
@@ -387,8 +377,13 @@ namespace UnityStub
 				go.transform.parent.children.Remove(go.transform);
 		}
 
+		// A destroyed component: OnDisable if it was live, OnDestroy if it woke, then nothing more.
 		static void Forget(Component c)
 		{
+			if (awoken.Contains(c) && Live(c))
+				Send(c, "OnDisable");
+			if (awoken.Contains(c))
+				Send(c, "OnDestroy");
 			c.destroyed = true;
 			awoken.Remove(c);
 			started.Remove(c);
