@@ -47,11 +47,12 @@ public static class Host
 		Runtime.Step();
 	}
 
-	// A UI button's click: the handler that the scene wires to it.
+	// A UI button's click: the handler that the scene wires to it, when the pointer's ray reaches
+	// its image.
 	public static void Click(string name)
 	{
 		UnityEngine.UI.Button b = Object.FindObjectsOfType<UnityEngine.UI.Button>().First(x => x.name == name);
-		if (b.interactable)
+		if (b.interactable && (b.image == null || b.image.raycastTarget))
 			b.onClick.Invoke();
 		Runtime.Step();
 	}

@@ -87,8 +87,8 @@ public static class Scenes
 
 		static Sprite Art(string name) { return new Sprite { name = name }; }
 
-		// The content: six foods (the last three locked at first), dresses in several slots, three
-		// combinations, three tasks (the last one the end page), the secrets and the mutations.
+		// The content: six foods (the last three locked at first), dresses in several slots, the food
+		// combinations, four tasks, the secrets and the mutations.
 		public static readonly int[] FoodPrices = { 1, 2, 3, 5, 8, 20 };
 		public static Food[] Foods;
 		public static Food Poo, Flask, FireFlask;
@@ -123,6 +123,8 @@ public static class Scenes
 				new FoodCombination { name = "fez", combination = new Triplet(0, 1, 2), dress = Dresses["fez"] },
 				new FoodCombination { name = "glasses", combination = new Triplet(1, 1, 1), dress = Dresses["glasses"] },
 				new FoodCombination { name = "scarf", combination = new Triplet(2, 0, 1), dress = Dresses["scarf"] },
+				new FoodCombination { name = "forest", combination = new Triplet(2, 2, 2), dress = Dresses["forest"] },
+				new FoodCombination { name = "mysteryHat", combination = new Triplet(1, 0, 0), dress = Dresses["mysteryHat"] },
 			};
 			// Every other triplet of the six foods gives one of a few more dresses.
 			string[] more = { "hat", "cape", "lamar", "outeye", "skinZebra" };
@@ -168,8 +170,11 @@ public static class Scenes
 			{
 				Task(tasker, "task0", "fez"),
 				Task(tasker, "task1", "glasses", "scarf"),
-				Task(tasker, "task2", "hat"),
+				Task(tasker, "task2", "hat", "cape"),
+				Task(tasker, "task3", "lamar"),
 			};
+			tasker.btnLeft = (RectTransform)Click(tasker.gameObject, "btnTaskLeft", tasker.Backward).transform;
+			tasker.btnRight = (RectTransform)Click(tasker.gameObject, "btnTaskRight", tasker.Forward).transform;
 			Discounts discounts = Add<Discounts>(hud, "Discounts");
 			discounts.discounts = new List<Discount>();
 			for (int i = 0; i < 3; i++)
@@ -189,7 +194,7 @@ public static class Scenes
 			prophet.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100, 100);
 			prophet.GetComponent<BoxCollider2D>().isTrigger = true;
 			prophet.anim = prophet.gameObject.AddComponent<Animator>();
-			prophet.anim.eventTrigger = "Print";
+			prophet.anim.eventTriggers.AddRange(new[] { "Print", "Reprint" });
 			prophet.anim.endEvents.AddRange(new[] { "Colorize", "Stop" });
 			GameObject PutIn(string name)
 			{
@@ -205,13 +210,21 @@ public static class Scenes
 			Add<Animator>(hud, "ProphetArm").gameObject.AddComponent<HorseProphetArm>();
 			Click(hud, "btnBunnyHint", Add<TaskHint>(hud, "TaskHint").Show);
 			HelperBG helper = Add<HelperBG>(hud, "HelperBG");
-			helper.data = Enumerable.Range(3, 3).Select(i => new HelperBG.HelperBGData { name = "food" + i, foodNumber = i, backsToOpen = i - 1 }).ToList();
+			helper.data = Enumerable.Range(3, 3).Select(i => new HelperBG.HelperBGData { name = "food" + i, foodNumber = i, backsToOpen = i - 2 }).ToList();
 			Click(hud, "btnFoodHelper", helper, "Show", 0);
+			// A food opens when the task that the helper's data names is complete.
+			OpenNextFood opener = Add<OpenNextFood>(tasker.gameObject, "OpenNextFood");
+			foreach (HelperBG.HelperBGData food in helper.data)
+				tasker.tasks[food.backsToOpen].onTaskComplete = Event(opener.Open);
 			QuestTutorial quest = Add<QuestTutorial>(hud, "QuestTutorial");
 			quest.task = tasker.tasks[1];
 			quest.dresses = quest.task.dresses;
+			quest.btnHorse = horse.btnHorse;
+			Click(quest.gameObject, "btnQuestPreview", quest.Show);
 			OpenDressForever thimbles = Add<OpenDressForever>(hud, "OpenDressForever");
-			Click(thimbles.gameObject, "btnTry", thimbles.ShowAd);
+			thimbles.gameObject.SetActive(false);
+			thimbles.btnTry = Click(thimbles.gameObject, "btnTry", thimbles.ShowAd).gameObject;
+			Click(thimbles.gameObject, "btnCloseThimbles", thimbles.Close);
 			thimbles.thimbles = Enumerable.Range(0, 3).Select(i => Click(thimbles.gameObject, "thimble" + i, thimbles, "TryThimble", i).gameObject).ToList();
 			Click(hud, "btnSelfie", Add<Sharer>(hud, "Sharer").Share);
 			DailyPrize prize = Add<DailyPrize>(hud, "DailyPrize");
@@ -237,17 +250,22 @@ public static class Scenes
 			ui.btnSocials = new List<Button> { Click(menu, "btnSocial", ui, "GoToSocial", 0) };
 			ui.imgBonus = new List<Image> { Add<Image>(menu, "imgBonus") };
 			ui.prices = Enumerable.Range(0, 5).Select(i => Add<Text>(menu, "price" + i)).ToList();
+			ui.money = Add<Text>(menu, "money");
+			IPhoneX iPhoneX = system.GetComponentsInChildren<IPhoneX>(true)[0];
+			iPhoneX.combination = current.transform;
+			iPhoneX.anchor = ui.money.transform;
 			Click(menu, "btnJournal", journal.Show);
 			GooglePlay play = GooglePlay.Instance();
 			Click(menu, "btnAchievements", play.ShowAchivements);
 			Click(menu, "btnLeaderboard", play.ShowLeaderboard);
-			Click(menu, "btnUnlock", Add<OpenNextFood>(menu, "OpenNextFood").Open);
 			popup.btnYes = Click(popup.gameObject, "btnYes", popup.Yes).gameObject;
 			popup.btnYesCenter = Click(popup.gameObject, "btnYesCenter", popup.Yes).gameObject;
 			popup.btnNo = Click(popup.gameObject, "btnNo", popup.No).gameObject;
 
 			GameObject game = Root("Game");
 			GameController controller = game.AddComponent<GameController>();
+			controller.heartAnim = Hidden(game, "heartAnim");
+			controller.spitAnim = Hidden(game, "spitAnim");
 			for (int i = 0; i < 3; i++)
 				discounts.discounts[i].buy = Event(new UnityAction[] { controller.Plus600Discounted, controller.Plus1500Discounted, controller.Plus3000Discounted }[i]);
 			foreach (UnityAction buy in new UnityAction[] { controller.Plus100, controller.Plus600, controller.Plus1500, controller.Plus3000, controller.Plus5000 })
@@ -281,6 +299,7 @@ public static class Scenes
 			pooAnim.AddComponent<PooAnim>().pooPref = Poo.gameObject;
 			pooAnim.AddComponent<Animator>().endEvents.Add("AnimEnd");
 			inflate.pooAnim = pooAnim;
+			inflate.farter = Child(inflate.gameObject, "farter", false);
 			ComeInController comeIn = Add<ComeInController>(game, "ComeInController");
 			comeIn.animations = new List<DuckAnimation> { Animation(comeIn.gameObject, "walk", 0.3f, new Vector3(-6, 0, 0), new Vector3(-3, 0, 0), Vector3.zero) };
 			NewTutorial tutorial = Add<NewTutorial>(game, "NewTutorial");
@@ -298,13 +317,19 @@ public static class Scenes
 			FireMutationFart fart = content.GetComponentsInChildren<FireMutationFart>(true)[0];
 			fart.controller = inflate;
 			fart.regularPoo = pooAnim;
+			fart.regularFart = inflate.farter;
 			FireMutationBoom fireBoom = content.GetComponentsInChildren<FireMutationBoom>(true)[0];
 			fireBoom.controller = boom;
-			fireBoom.regular = boom.states;
+			fireBoom.regular = boom.states.ToList();
+			fireBoom.mutated = Enumerable.Range(0, 4).Select(i => State(boom.gameObject, new Vector3(0, 3, 0), 2.2f - 0.4f * i)).ToList();
 			FireMutationSpit spit = content.GetComponentsInChildren<FireMutationSpit>(true)[0];
 			spit.controller = controller;
-			Add<ChangeDress>(game, "ChangeDress").dress = Dresses["hat"];
-			Add<ReplaceWhileDragging>(game, "ReplaceWhileDragging").dress = Dresses["cape"];
+			spit.regularSpit = controller.spitAnim;
+			spit.mutatedSpit = Hidden(game, "mutatedSpit");
+			Shadow shadow = Add<Shadow>(game, "shadow");
+			shadow.gameObject.AddComponent<SpriteRenderer>();
+			shadow.transform.position = new Vector3(0, Ground.level, 0);
+			boom.shadow = shadow.transform;
 			CopySkin copySkin = Add<CopySkin>(hud, "CopySkin");
 			copySkin.ms = copySkin.gameObject.AddComponent<MaskedSprite>();
 
@@ -324,10 +349,11 @@ public static class Scenes
 			BoostedPump boosted = Add<BoostedPump>(game, "BoostedPump");
 			boosted.normalPump = controller.tapButton;
 			boosted.boostedPump = Button(game, "BoostedTapButton");
+			boosted.boostedPump.gameObject.SetActive(false);
+			boosted.moneyPrefabBoosted = Number("plus2");
 			boosted.boostedPump.onDown = Event(inflate.Press);
 			boosted.bc = boom;
 			boosted.giraffe = giraffe;
-			boosted.eggs = eggs.eggPref.ToList();
 			boosted.progress = Add<BoosterProgress>(hud, "BoosterProgress");
 			boosted.eggs = new List<Egg> { coinEgg };
 			boosted.normalRevs = new List<int> { 3 };
@@ -423,6 +449,17 @@ public static class Scenes
 			tutorial.steps = new List<TutorialStep> { s1, s2, s3, s4, s5, s6, s7, s8, s9, s10, s11, s12, s13, s14, s15 };
 		}
 
+		// An object that the game shows, hidden again at its clip's end.
+		static GameObject Hidden(GameObject parent, string name)
+		{
+			GameObject go = Child(parent, name, false);
+			go.AddComponent<Animator>().endEvents.Add("AnimEnd");
+			var hide = new UnityEvent();
+			hide.AddPersistentListener(go, "SetActive", false);
+			go.AddComponent<OnAnimEnd>().onAnimEnd = hide;
+			return go;
+		}
+
 		// An object whose clip, played when it is shown, ends in a call.
 		static GameObject AnimationEnd(GameObject parent, string name, UnityAction end)
 		{
@@ -506,10 +543,21 @@ public static class Scenes
 			Add("lamar", Slot.Type.chest);
 			Add("pewDiePie", Slot.Type.chest);
 			Add("forest", Slot.Type.back);
+			Add("mysteryHat", Slot.Type.hat);
 			Add("chickenFoot1", Slot.Type.foot1);
 			Add("chickenFoot2", Slot.Type.foot2);
 			Add("foot1", Slot.Type.foot1);
 			Add("foot2", Slot.Type.foot2);
+			// The mystery hat turns into the hat when it is put on; while the odd eye is dragged,
+			// the default eye stands in its place, and stays when the odd eye is pulled off.
+			ChangeDress change = list["mysteryHat"].gameObject.AddComponent<ChangeDress>();
+			change.dress = list["hat"];
+			list["mysteryHat"].onApply = Event(change.Change);
+			ReplaceWhileDragging replace = list["outeye"].gameObject.AddComponent<ReplaceWhileDragging>();
+			replace.dress = list["eyesDefault"];
+			list["outeye"].GetComponent<DragNDrop>().onBeginDrag.AddPersistentListener(replace.OnBeginDrag);
+			list["outeye"].GetComponent<DragNDrop>().onDrop.AddPersistentListener(replace.OnDrop);
+			list["outeye"].onPullOff = Event(replace.DressUp);
 			list["mouth"].gameObject.AddComponent<Mouth>();
 			list["mouth"].gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 			list["mouth"].gameObject.AddComponent<SpriteAnimator>();
@@ -603,7 +651,7 @@ public static class Scenes
 			tap.onPress = new UnityEvent();
 			tap.onPress.AddPersistentListener(pig, "SelectCup", cup);
 			cup.cup = Add<Animator>(cup.gameObject, "cupAnimator");
-			cup.cup.eventTrigger = "Open";
+			cup.cup.eventTriggers.Add("Open");
 			cup.cup.length = 0.5f;
 			cup.cup.endEvents.Add("AnimEnd");
 			cup.cup.gameObject.AddComponent<OnAnimEnd>().onAnimEnd = Event(pig.CupOpened);
@@ -685,7 +733,7 @@ public static class Scenes
 		{
 			GameObject go = Runtime.Prefab(name);
 			go.AddComponent<SpriteRenderer>();
-			go.AddComponent<Number>();
+			Set(go.AddComponent<Number>(), "animLength", 1f);
 			return go;
 		}
 

@@ -145,6 +145,13 @@ namespace Tests
 			Assert.Equal(11, CMoney.GetMoney());
 			Assert.Equal(1, Play.Count(Type.duckBoomed));
 			Assert.Null(Duck.Instance().GetDress(Slot.Type.hat));
+			// The "+1" rises for its animation's length, then goes.
+			Assert.Equal("plus1(Clone)", Host.Find<Number>().name);
+			Runtime.Run(0.6f);
+			Assert.Null(Host.Find<Number>());
+			// The shadow follows the floating duck.
+			Play.Pump();
+			Assert.InRange(Host.Find<Shadow>().transform.position.x, Duck.Instance().transform.position.x - 0.25f, Duck.Instance().transform.position.x);
 			Play.NoExceptions();
 		}
 

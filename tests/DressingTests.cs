@@ -47,9 +47,14 @@ namespace Tests
 		{
 			Play.Start();
 			Play.Record();
-			Host.Find<ChangeDress>().Change();
+			// The combination's mystery hat turns into the hat as it is put on.
+			Play.Feed(1);
+			Play.Feed(0);
+			Play.Feed(0);
+			Host.Tap(GameController.Instance().newDressButton.gameObject);
 			Dress hat = Scenes.Game.Dresses["hat"];
 			Assert.True(Duck.Instance().IsDressed(hat));
+			Assert.Same(hat, Duck.Instance().GetDress(Slot.Type.hat).prefab);
 			Assert.Equal(1, PlayerPrefs.GetInt("hat"));
 			// Pulled off: dragged well away from its place on the duck.
 			Host.Drag(Duck.Instance().GetDress(Slot.Type.hat).gameObject, new Vector3(3, 3, 0));
@@ -67,13 +72,22 @@ namespace Tests
 			Assert.Same(zebra.skin, Duck.Instance().skin);
 			// The skin's copy (hidden after its start) follows.
 			Assert.Same(zebra.skin, Runtime.Objects.First(o => o.name == "CopySkin").GetComponent<MaskedSprite>().skin);
-			// While a dress is dragged, a copy of it stands on the duck.
-			ReplaceWhileDragging replace = Host.Find<ReplaceWhileDragging>();
-			replace.OnBeginDrag();
-			Assert.Contains(Object.FindObjectsOfType<Dress>(), d => d.prefab == Scenes.Game.Dresses["cape"]);
-			replace.OnDrop();
+			// While the odd eye is dragged, the default eye stands in its place, and stays once the
+			// odd eye is pulled off.
+			Dress eye = Scenes.Game.Dresses["eyesDefault"];
+			Duck.Instance().DressUp(Scenes.Game.Dresses["outeye"], true);
 			Runtime.Step();
-			Assert.DoesNotContain(Object.FindObjectsOfType<Dress>(), d => d.prefab == Scenes.Game.Dresses["cape"]);
+			GameObject outeye = Duck.Instance().GetDress(Slot.Type.eyes).gameObject;
+			Runtime.Pointer(outeye, "OnMouseDown", Camera.main.WorldToScreenPoint(outeye.transform.position));
+			Runtime.Step();
+			Assert.Single(Object.FindObjectsOfType<Dress>(), d => d.prefab == eye);
+			Vector3 away = Camera.main.WorldToScreenPoint(new Vector3(3, 3, 0));
+			Runtime.Pointer(outeye, "OnMouseDrag", away);
+			Runtime.Step();
+			Runtime.Pointer(outeye, "OnMouseUp", away);
+			Runtime.Step();
+			Assert.Same(eye, Duck.Instance().GetDress(Slot.Type.eyes).prefab);
+			Assert.Single(Object.FindObjectsOfType<Dress>(), d => d.prefab == eye);
 			Host.Drag(Host.Find<Exuviation>().gameObject, new Vector3(3, -1, 0));
 			Assert.Same(((Skin)Scenes.Game.Dresses["skinDefault"]).skin, Duck.Instance().skin);
 			Assert.Equal(-1, PlayerPrefs.GetInt("mask"));
@@ -123,16 +137,24 @@ namespace Tests
 			Play.Record();
 			Assert.Same(Scenes.Game.Dresses["chickenFoot1"], Duck.Instance().GetDress(Slot.Type.foot1).prefab);
 			Assert.Same(((Skin)Scenes.Game.Dresses["skinZebra"]).skin, Duck.Instance().skin);
-			Duck.Instance().Reset();
-			Assert.Equal(1, Play.Count(Type.fullReset));
-			Assert.Equal(0, PlayerPrefs.GetInt("ChickenFeet"));
-			Assert.Equal(0, PlayerPrefs.GetInt("DuckToDog"));
-			Assert.Same(Scenes.Game.Dresses["foot1"], Duck.Instance().GetDress(Slot.Type.foot1).prefab);
 			// The fire flask: the fire egg mutation with its parts.
+			GameObject spit = GameController.Instance().spitAnim;
+			BoomController boom = Host.Find<BoomController>();
+			System.Collections.Generic.List<DuckAnimState> burst = boom.states.ToList();
 			Object.Instantiate(Scenes.Game.FireFlask, Play.Mouth, Quaternion.identity).canEat = true;
 			Runtime.Run(1.5f);
 			Assert.Equal(1, PlayerPrefs.GetInt("FireEggMutation"));
 			Assert.Equal("mutatedSpit", GameController.Instance().spitAnim.name);
+			Assert.Equal(4, boom.states.Count);
+			// The reset dialog takes every mutation off, back to the scene's own parts.
+			Host.Click("btnReset");
+			Host.Click("btnYes");
+			Assert.Equal(1, Play.Count(Type.fullReset));
+			Assert.Equal(0, PlayerPrefs.GetInt("ChickenFeet"));
+			Assert.Equal(0, PlayerPrefs.GetInt("DuckToDog"));
+			Assert.Same(Scenes.Game.Dresses["foot1"], Duck.Instance().GetDress(Slot.Type.foot1).prefab);
+			Assert.Equal(burst, boom.states);
+			Assert.Same(spit, GameController.Instance().spitAnim);
 			Play.NoExceptions();
 		}
 

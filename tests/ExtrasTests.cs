@@ -88,6 +88,7 @@ namespace Tests
 			BoostedPump boost = Host.Find<BoostedPump>();
 			BoomController boom = Host.Find<BoomController>();
 			Giraffe giraffe = Host.Find<Giraffe>();
+			Assert.False(boost.boostedPump.gameObject.activeSelf);
 			boost.Activate();
 			Assert.Equal(2, boom.boomCost);
 			Assert.Equal(6, giraffe.addMoney);
@@ -98,6 +99,7 @@ namespace Tests
 			Play.Pump();
 			Play.Boom();
 			Assert.Equal(12, CMoney.GetMoney());
+			Assert.Equal("plus2(Clone)", Host.Find<Number>().name);
 			Runtime.Run(3);
 			Assert.Equal(0, ((RectTransform)boost.progress.transform).anchoredPosition.y, 2);
 			Runtime.Run(60);

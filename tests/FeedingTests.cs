@@ -17,6 +17,11 @@ namespace Tests
 			Play.Start(20);
 			Play.Record();
 			Play.Feed(0);
+			// A heart shows for the eaten food and goes at its clip's end.
+			Runtime.Run(0.1f);
+			Assert.True(GameController.Instance().heartAnim.activeSelf);
+			Runtime.Run(1);
+			Assert.False(GameController.Instance().heartAnim.activeSelf);
 			Assert.Equal(19, CMoney.GetMoney());
 			Assert.Equal(1, PlayerPrefs.GetInt("colect"));
 			Assert.Same(Scenes.Game.Foods[0].icon, CurrentCombination.Instance().ingredients[0].sprite);
@@ -76,7 +81,8 @@ namespace Tests
 			Assert.Equal(1, Play.Count(Type.pooEaten));
 			Assert.Equal(0, PlayerPrefs.GetInt("colect"));
 			Assert.True(GameController.Instance().spitAnim.activeSelf);
-			GameController.Instance().spitAnim.SetActive(false);
+			Runtime.Run(1);
+			Assert.False(GameController.Instance().spitAnim.activeSelf);
 			// A fourth food is spat out and leaves the combination as it was.
 			Play.Feed(0);
 			Play.Feed(1);

@@ -149,15 +149,20 @@ namespace Tests
 			Collect(0, 1, 2);
 			Host.Click("btnJournal");
 			Runtime.Run(2);
-			OpenDressForever window = Host.Find<OpenDressForever>();
+			// Built hidden, as its Close leaves it; its caller shows it with a row.
+			OpenDressForever window = Runtime.Objects.First(o => o.name == "OpenDressForever").GetComponent<OpenDressForever>();
+			Assert.False(window.gameObject.activeSelf);
 			window.tableOne = new System.Collections.Generic.List<float> { 100 };
 			window.Show(Row(0, 1, 2));
+			Runtime.Run(1);
 			Host.Click("btnTry");
 			Assert.True(window.thimbles[0].activeSelf);
 			Host.Click("thimble2");
 			Runtime.Run(8);
 			Assert.Equal(1, PlayerPrefs.GetInt("0.1.2Forever"));
 			Assert.Equal(1, PlayerPrefs.GetInt("thimbleTryNum"));
+			Host.Click("btnCloseThimbles");
+			Assert.False(window.gameObject.activeSelf);
 			Play.NoExceptions();
 		}
 	}

@@ -39,6 +39,27 @@ namespace Tests
 			}
 		}
 
+		// Puts a dress on the duck and waits out the task's count of it.
+		public static void Wear(string dress)
+		{
+			Duck.Instance().DressUp(Scenes.Game.Dresses[dress], true);
+			Runtime.Run(10);
+		}
+
+		// Takes the finished task's reward; a food that it opens is acknowledged and the discount
+		// offered after it declined.
+		public static void TakeReward(bool foodOpens)
+		{
+			Host.Click("btnYesCenter");
+			Runtime.Run(2);
+			if (!foodOpens)
+				return;
+			Host.Click("btnYesCenter");
+			Runtime.Run(1.5f);
+			Host.Click("btnNo");
+			Runtime.Run(1);
+		}
+
 		public static void Boom()
 		{
 			Host.Tap(Duck.Instance().gameObject);

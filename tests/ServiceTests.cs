@@ -239,7 +239,8 @@ namespace Tests
 		{
 			SystemInfo.deviceModel = "iPhone10,3";
 			Play.Start();
-			Assert.Equal(-0.5f, Host.Find<IPhoneX>().anchor.position.y, 3);
+			Assert.Equal(-0.5f, UI.Instance().money.transform.position.y, 3);
+			Assert.Equal(-0.5f, CurrentCombination.Instance().transform.position.y, 3);
 			Host.Click("btnStego");
 			Assert.Contains("Bang", Host.Find<Stego>().anim.history);
 			Assert.True(Host.Find<Stego>().sound.isPlaying);

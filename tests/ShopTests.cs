@@ -107,11 +107,14 @@ namespace Tests
 		[Fact]
 		public void OpeningTheNextFoodUnlocksItAndThenOffersADiscount() { Fresh.Run(Unlock); }
 
+		// The first task's end opens the fourth food.
 		static void Unlock()
 		{
 			Play.Start(50);
 			Play.Record();
-			Host.Click("btnUnlock");
+			Play.Wear("glasses");
+			Play.Wear("scarf");
+			Play.TakeReward(false);
 			Assert.Equal(1, PlayerPrefs.GetInt("flyLock"));
 			Assert.Equal(4, GameController.Instance().avaliableFoods);
 			Assert.False(UI.Instance().lock1.gameObject.activeSelf);
@@ -122,10 +125,6 @@ namespace Tests
 			Runtime.Run(1.5f);
 			Assert.True(Popup.Instance().IsShowing());
 			Assert.Equal(1, PlayerPrefs.GetInt("Discountdiscount0Active"));
-			Host.Click("btnUnlock");
-			Host.Click("btnYesCenter");
-			Assert.Equal(1, PlayerPrefs.GetInt("dragon"));
-			Assert.Equal(5, GameController.Instance().avaliableFoods);
 			Play.NoExceptions();
 		}
 

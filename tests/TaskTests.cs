@@ -8,12 +8,6 @@ namespace Tests
 {
 	public class TaskTests
 	{
-		static void Wear(string dress)
-		{
-			Duck.Instance().DressUp(Scenes.Game.Dresses[dress], true);
-			Runtime.Run(10);
-		}
-
 		[Fact]
 		public void WearingTheTaskDressesUnblursItsPictureAndPaysOnce() { Fresh.Twice(Tasks, TaskRestored); }
 
@@ -23,30 +17,33 @@ namespace Tests
 			Play.Record();
 			Tasker tasker = Tasker.Instance();
 			Assert.Equal(1, tasker.GetCurrentTaskNum());
-			Wear("glasses");
+			Play.Wear("glasses");
 			Assert.Equal(1, Play.Count(Type.taskLaunched));
 			Assert.Equal(26, tasker.GetCurrentTask().pixelization);
 			Assert.Equal(26, PlayerPrefs.GetInt("pixel"));
 			Assert.Equal(1, PlayerPrefs.GetInt("task1launched"));
-			Wear("scarf");
+			Play.Wear("scarf");
 			Assert.True(Popup.Instance().IsShowing());
-			Host.Click("btnYesCenter");
-			Runtime.Run(2);
+			Play.TakeReward(true);
 			Assert.Equal(110, CMoney.GetMoney());
 			Assert.Equal(1, Play.Count(Type.taskFinished));
 			Assert.Equal(2, tasker.GetCurrentTaskNum());
 			Assert.Equal(1, PlayerPrefs.GetInt("numTask"));
 			// Worn again, a finished task pays nothing more.
 			Duck.Instance().Undress(Duck.Instance().GetDress(Slot.Type.glasses));
-			Wear("glasses");
+			Play.Wear("glasses");
 			Assert.Equal(110, CMoney.GetMoney());
-			// The last task ends them all (worn alone: with glasses and scarf on, a hat is a secret's).
+			// Each task that the food helper names opens the next food; the last task ends them
+			// all (the hat worn alone: with glasses and scarf on, a hat is a secret's).
 			Duck.Instance().Undress(Duck.Instance().GetDress(Slot.Type.glasses));
 			Duck.Instance().Undress(Duck.Instance().GetDress(Slot.Type.neck));
-			Wear("hat");
-			Host.Click("btnYesCenter");
-			Runtime.Run(2);
+			Play.Wear("hat");
+			Play.Wear("cape");
+			Play.TakeReward(true);
+			Play.Wear("lamar");
+			Play.TakeReward(true);
 			Assert.Equal(1, Play.Count(Type.allTasksFinished));
+			Assert.Equal(6, GameController.Instance().avaliableFoods);
 			Runtime.Quit();
 			Play.NoExceptions();
 		}
@@ -54,8 +51,8 @@ namespace Tests
 		static void TaskRestored()
 		{
 			Play.Start();
-			Assert.Equal(2, Tasker.Instance().GetCurrentTaskNum());
-			Assert.True(Tasker.Instance().tasks[1].opened);
+			Assert.Equal(3, Tasker.Instance().GetCurrentTaskNum());
+			Assert.True(Tasker.Instance().tasks[2].opened);
 			Play.NoExceptions();
 		}
 
@@ -67,14 +64,14 @@ namespace Tests
 			Play.Start();
 			Play.Record();
 			Tasker tasker = Tasker.Instance();
-			tasker.Backward();
+			Host.Click("btnTaskLeft");
 			Runtime.Run(1);
 			Assert.Equal(0, PlayerPrefs.GetInt("page"));
-			Assert.Equal("1/2", tasker.lblBackNum.text);
+			Assert.Equal("1/3", tasker.lblBackNum.text);
 			Assert.Equal(-40, tasker.btnLeft.anchoredPosition.x, 1);
-			tasker.Forward();
+			Host.Click("btnTaskRight");
 			Runtime.Run(1);
-			Assert.Equal("2/2", tasker.lblBackNum.text);
+			Assert.Equal("2/3", tasker.lblBackNum.text);
 			Assert.Equal(38, tasker.btnLeft.anchoredPosition.x, 1);
 			tasker.OpenP(0);
 			Runtime.Run(1);
@@ -86,15 +83,17 @@ namespace Tests
 		static void PageRestored()
 		{
 			Play.Start();
-			Assert.Equal("1/2", Tasker.Instance().lblBackNum.text);
+			Assert.Equal("1/3", Tasker.Instance().lblBackNum.text);
 			Play.NoExceptions();
 		}
 
 		[Fact]
 		public void TheHorsePrintsAPredictedDressForATicketItsCoinsPay() { Fresh.Run(Prophecy); }
 
+		// Past the first task, whose fish intro greys the horse.
 		static void Prophecy()
 		{
+			PlayerPrefs.SetInt("numTask", 1);
 			Play.Start(15);
 			Play.Record();
 			Horse horse = Horse.Instance();
@@ -135,6 +134,14 @@ namespace Tests
 			Host.Click("btnProphetVideo");
 			Runtime.Run(1.5f);
 			Assert.Same(prophet.coloredMaterial, prophet.dressImage.material);
+			// The second ticket reprints; once that ends, the machine takes tickets again.
+			Host.Drag(prophet.ticket2, prophet.transform.position);
+			Assert.True(prophet.lamp2.activeSelf);
+			Host.Click("btnProphetVideo");
+			Runtime.Run(1.5f);
+			Host.Click("btnProphet");
+			Host.Drag(prophet.ticket1, prophet.transform.position);
+			Assert.True(prophet.lamp1.activeSelf);
 			Play.NoExceptions();
 		}
 
@@ -143,6 +150,7 @@ namespace Tests
 
 		static void NoCoins()
 		{
+			PlayerPrefs.SetInt("numTask", 1);
 			PlayerPrefs.SetInt("HorseNumUses", 1);
 			Play.Start(5);
 			Horse horse = Horse.Instance();
@@ -162,6 +170,9 @@ namespace Tests
 		{
 			Play.Start();
 			Play.Record();
+			// While the first task is the fish's, its horse is greyed: a press does not reach it.
+			Host.Click("btnHorse");
+			Assert.Equal("", Horse.Instance().price.text);
 			// The fish introduces the launched task, until the duck is touched.
 			Duck.Instance().DressUp(Scenes.Game.Dresses["glasses"], true);
 			Runtime.Run(6);
@@ -171,6 +182,11 @@ namespace Tests
 			Host.Tap(Host.Find<Exuviation>().gameObject);
 			Runtime.Run(4);
 			Assert.False(fish.IsShowing());
+			// The fish's preview: the task's outfit over the duck, then gone.
+			Host.Click("btnQuestPreview");
+			Assert.Contains(Object.FindObjectsOfType<Dress>(), d => d.prefab == Scenes.Game.Dresses["scarf"]);
+			Runtime.Run(6);
+			Assert.DoesNotContain(Object.FindObjectsOfType<Dress>(), d => d.prefab == Scenes.Game.Dresses["scarf"]);
 			// The bunny hint: the task's dresses over the duck for a while.
 			Host.Click("btnBunnyHint");
 			Runtime.Run(1);
@@ -180,7 +196,7 @@ namespace Tests
 			// The food helper popup.
 			Host.Click("btnFoodHelper");
 			Assert.True(Popup.Instance().IsShowing());
-			Assert.Equal("x2", Host.Find<HelperBG>().lblBacksToOpen.text);
+			Assert.Equal("x1", Host.Find<HelperBG>().lblBacksToOpen.text);
 			Host.Click("btnYesCenter");
 			Runtime.Run(1);
 			Assert.False(Popup.Instance().IsShowing());

@@ -35,7 +35,11 @@ namespace UnityEngine
 
 		public Material() { }
 
-		public Material(Material source) { properties = new Dictionary<string, object>(source.properties); }
+		public Material(Material source)
+		{
+			properties = new Dictionary<string, object>(source.properties);
+			mainTexture = source.mainTexture;
+		}
 
 		public Texture2D mainTexture;
 
@@ -105,15 +109,15 @@ namespace UnityEngine
 		public string state = "";
 		public float speed = 1;
 		// Animation events: methods sent to the object when the clip ends; the clip plays from the
-		// object's activation, or from eventTrigger when one is named.
+		// object's activation, or from one of eventTriggers when they are named.
 		public List<string> endEvents = new List<string>();
 		public float length = 1;
-		public string eventTrigger;
+		public List<string> eventTriggers = new List<string>();
 		float playing = -1;
 
 		void OnEnable()
 		{
-			if (string.IsNullOrEmpty(eventTrigger))
+			if (eventTriggers.Count == 0)
 				playing = 0;
 		}
 
@@ -134,7 +138,7 @@ namespace UnityEngine
 		{
 			triggers.Add(n);
 			history.Add(n);
-			if (n == eventTrigger)
+			if (eventTriggers.Contains(n))
 				playing = 0;
 		}
 
