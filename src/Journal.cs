@@ -95,8 +95,13 @@ public class Journal : MonoSingleton<Journal>
         int numVariants = avaliableFoods * avaliableFoods * avaliableFoods;
         totalCombinations = numVariants;
         openedCombinations = 0;
-        // Only adds rows; existing ones are reused and relabelled. When af shrinks, the extra rows
-        // stay in place and still count in the content height.
+        // The rows are built anew, as Create builds them, so that none keeps the opened state of
+        // the triplet that had its index before.
+        for (int i = 0; i < combinations.Count; i++)
+        {
+            Destroy(combinations[i].gameObject);
+        }
+        combinations.Clear();
         for (int i = combinations.Count; i < numVariants; i++)
         {
             // Row prefabs alternate by index, giving a striped list.
@@ -127,6 +132,10 @@ public class Journal : MonoSingleton<Journal>
                     if (d != null) combination.SetIcon(d.icon);
                     else Debug.LogWarning("WTF?");
                     string key = i + "." + j + "." + z;
+                    if (PlayerPrefs.GetInt(key + "Forever", 0) == 1)
+                    {
+                        combination.Open();
+                    }
                     if (PlayerPrefs.GetInt(key, 0) != 1)
                     {
                         combination.Lock();

@@ -117,6 +117,7 @@ public class Sharer : MonoBehaviour
 		}
 
 		yield return DelayedShare(screenShotPath, string.Empty);
+		isProcessing = false;
 
 		// Reward is granted once the share sheet has been opened, whether or not the user actually
 		// posted.
@@ -185,7 +186,7 @@ public class Sharer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// isProcessing is set but never reset on this path, so after the first capture further calls
+	/// isProcessing is set until the capture is handed to the share sheet, so calls in the meantime
 	/// return early.
 	/// </summary>
 	void CreateScreenShot()

@@ -121,12 +121,12 @@ public class TaskHint: MonoBehaviour
 
 		// The comparison is against prefab because defaultDresses holds prefabs, while
 		// currentDresses holds placed instances. Each non-default item fades out. If the hint
-		// shows nothing in that slot, the slot's default dress is shown instead so the slot is not
-		// left empty.
+		// shows nothing in that slot, the slot's default dress, where it has one, is shown instead
+		// so the slot is not left empty.
 		for (int i = 0; i < currentDresses.Count; i ++) {
 			if (!defaultDresses.Contains (currentDresses [i].prefab)) {
 				toHideDresses.Add (currentDresses [i]);
-				if (!toShowDressesSlots.Contains (currentDresses [i].slotType)) {
+				if (!toShowDressesSlots.Contains (currentDresses [i].slotType) && Duck.Instance ().GetDefaultDress (currentDresses [i].slotType) != null) {
 					toShowDresses.Add (Duck.Instance ().GetDefaultDress (currentDresses [i].slotType));
 					toShowDressesSlots.Add (currentDresses [i].slotType);
 				}

@@ -212,7 +212,7 @@ public class Tasker : MonoSingleton<Tasker> {
 
 	public void Dressed(Dress dress) {
 		StopCoroutine("DressedCoroutine");
-		StartCoroutine("DressedCoroutine", dress);
+		StartCoroutine(DressedCoroutine(dress));
 	}
 
 	public IEnumerator DressedCoroutine(Dress dress) {
@@ -380,7 +380,7 @@ public class Tasker : MonoSingleton<Tasker> {
 
 	public void Undressed(Dress dress) {
 		StopCoroutine("UndressedCoroutine");
-		StartCoroutine("UndressedCoroutine", dress);
+		StartCoroutine(UndressedCoroutine(dress));
 	}
 
 	public IEnumerator UndressedCoroutine(Dress dress) {

@@ -77,6 +77,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ANewFoodRebuildsTheRowsWithTheirOwnOpenedState() { Fresh.Run(NewFood); }
+
+		// 1.2.0 is opened for good; the next food moves it from index 15, where 0.3.3 comes.
+		static void NewFood()
+		{
+			PlayerPrefs.SetInt("1.2.0", 1);
+			PlayerPrefs.SetInt("1.2.0Forever", 1);
+			Play.Start();
+			Play.Wear("glasses");
+			Play.Wear("scarf");
+			Play.TakeReward(true);
+			Host.Click("btnJournal");
+			Runtime.Run(2);
+			Assert.Equal(64, Object.FindObjectsOfType<JournalCombination>().Length);
+			Row(0, 3, 3).Pressed();
+			Assert.False(Pig.Instance().IsShowing());
+			Row(1, 2, 0).Pressed();
+			Runtime.Run(1);
+			Assert.True(Pig.Instance().btnWearOn.activeSelf);
+			Play.NoExceptions();
+		}
+
+		[Fact]
 		public void TheCupGameOpensTheLocksAndThenTheDressForGood() { Fresh.Run(Cups); }
 
 		static void Cups()

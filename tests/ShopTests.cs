@@ -257,6 +257,11 @@ namespace Tests
 			Assert.EndsWith("screenshot.png", NativeShare.shared[0]);
 			Assert.Equal(30, CMoney.GetMoney());
 			Assert.Equal(0, PlayerPrefs.GetInt("FirstShare"));
+			// The next selfie is shared too, unpaid.
+			Host.Click("btnSelfie");
+			Runtime.Run(2);
+			Assert.Equal(2, NativeShare.shared.Count);
+			Assert.Equal(30, CMoney.GetMoney());
 			Play.NoExceptions();
 		}
 	}

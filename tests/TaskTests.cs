@@ -48,6 +48,19 @@ namespace Tests
 			Play.NoExceptions();
 		}
 
+		[Fact]
+		public void ATaskDressWornWhileTheLastIsStillCountedCountsToo() { Fresh.Run(QuickDresses); }
+
+		static void QuickDresses()
+		{
+			Play.Start();
+			Duck.Instance().DressUp(Scenes.Game.Dresses["glasses"], true);
+			Runtime.Run(0.3f);
+			Play.Wear("scarf");
+			Assert.True(Popup.Instance().IsShowing());
+			Play.NoExceptions();
+		}
+
 		static void TaskRestored()
 		{
 			Play.Start();
@@ -187,12 +200,15 @@ namespace Tests
 			Assert.Contains(Object.FindObjectsOfType<Dress>(), d => d.prefab == Scenes.Game.Dresses["scarf"]);
 			Runtime.Run(6);
 			Assert.DoesNotContain(Object.FindObjectsOfType<Dress>(), d => d.prefab == Scenes.Game.Dresses["scarf"]);
-			// The bunny hint: the task's dresses over the duck for a while.
+			// The bunny hint: the task's dresses over the duck for a while (a worn hat, whose slot
+			// has no default, just fades).
+			Duck.Instance().DressUp(Scenes.Game.Dresses["hat"], true);
 			Host.Click("btnBunnyHint");
 			Runtime.Run(1);
 			Assert.Contains(Object.FindObjectsOfType<Dress>(), d => d.name.EndsWith("ToShow"));
 			Runtime.Run(5);
 			Assert.DoesNotContain(Object.FindObjectsOfType<Dress>(), d => d.name.EndsWith("ToShow"));
+			Assert.True(Game.GameAction.Allowed(Type.showMenu));
 			// The food helper popup.
 			Host.Click("btnFoodHelper");
 			Assert.True(Popup.Instance().IsShowing());
