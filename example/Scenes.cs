@@ -295,9 +295,14 @@ public static class Scenes
 			fireSwap.fireMutation = mutationList.First(m => m.name == "FireEggMutation");
 			fireSwap.fireEgg = fireEgg;
 			fireSwap.imposibleEgg = imposibleEgg;
-			GameObject pooAnim = Child(inflate.gameObject, "pooAnim", false);
-			pooAnim.AddComponent<PooAnim>().pooPref = Poo.gameObject;
-			pooAnim.AddComponent<Animator>().endEvents.Add("AnimEnd");
+			GameObject PooAnimation(string name)
+			{
+				GameObject go = Child(inflate.gameObject, name, false);
+				go.AddComponent<PooAnim>().pooPref = Poo.gameObject;
+				go.AddComponent<Animator>().endEvents.Add("AnimEnd");
+				return go;
+			}
+			GameObject pooAnim = PooAnimation("pooAnim");
 			inflate.pooAnim = pooAnim;
 			inflate.farter = Child(inflate.gameObject, "farter", false);
 			ComeInController comeIn = Add<ComeInController>(game, "ComeInController");
@@ -318,6 +323,8 @@ public static class Scenes
 			fart.controller = inflate;
 			fart.regularPoo = pooAnim;
 			fart.regularFart = inflate.farter;
+			fart.mutatedPoo = PooAnimation("mutatedPoo");
+			fart.mutatedFart = Child(inflate.gameObject, "mutatedFart", false);
 			FireMutationBoom fireBoom = content.GetComponentsInChildren<FireMutationBoom>(true)[0];
 			fireBoom.controller = boom;
 			fireBoom.regular = boom.states.ToList();
