@@ -459,16 +459,14 @@ public static class Scenes
 		// An object that the game shows, hidden again at its clip's end.
 		static GameObject Hidden(GameObject parent, string name)
 		{
-			GameObject go = Child(parent, name, false);
-			go.AddComponent<Animator>().endEvents.Add("AnimEnd");
-			var hide = new UnityEvent();
-			hide.AddPersistentListener(go, "SetActive", false);
-			go.AddComponent<OnAnimEnd>().onAnimEnd = hide;
+			GameObject go = AnimationEnd(parent, name);
+			go.SetActive(false);
+			go.GetComponent<OnAnimEnd>().onAnimEnd.AddPersistentListener(go, "SetActive", false);
 			return go;
 		}
 
-		// An object whose clip, played when it is shown, ends in a call.
-		static GameObject AnimationEnd(GameObject parent, string name, UnityAction end)
+		// An object whose clip, played when it is shown, ends in calls.
+		static GameObject AnimationEnd(GameObject parent, string name, params UnityAction[] end)
 		{
 			GameObject go = Child(parent, name);
 			go.AddComponent<Animator>().endEvents.Add("AnimEnd");
@@ -562,8 +560,9 @@ public static class Scenes
 			list["mysteryHat"].onApply = Event(change.Change);
 			ReplaceWhileDragging replace = list["outeye"].gameObject.AddComponent<ReplaceWhileDragging>();
 			replace.dress = list["eyesDefault"];
-			list["outeye"].GetComponent<DragNDrop>().onBeginDrag.AddPersistentListener(replace.OnBeginDrag);
-			list["outeye"].GetComponent<DragNDrop>().onDrop.AddPersistentListener(replace.OnDrop);
+			DragNDrop drag = list["outeye"].GetComponent<DragNDrop>();
+			drag.onBeginDrag.AddPersistentListener(replace.OnBeginDrag);
+			drag.onDrop.AddPersistentListener(replace.OnDrop);
 			list["outeye"].onPullOff = Event(replace.DressUp);
 			list["mouth"].gameObject.AddComponent<Mouth>();
 			list["mouth"].gameObject.AddComponent<BoxCollider2D>().isTrigger = true;

@@ -126,8 +126,9 @@ public class TaskHint: MonoBehaviour
 		for (int i = 0; i < currentDresses.Count; i ++) {
 			if (!defaultDresses.Contains (currentDresses [i].prefab)) {
 				toHideDresses.Add (currentDresses [i]);
-				if (!toShowDressesSlots.Contains (currentDresses [i].slotType) && Duck.Instance ().GetDefaultDress (currentDresses [i].slotType) != null) {
-					toShowDresses.Add (Duck.Instance ().GetDefaultDress (currentDresses [i].slotType));
+				Dress defaultDress = Duck.Instance ().GetDefaultDress (currentDresses [i].slotType);
+				if (!toShowDressesSlots.Contains (currentDresses [i].slotType) && defaultDress != null) {
+					toShowDresses.Add (defaultDress);
 					toShowDressesSlots.Add (currentDresses [i].slotType);
 				}
 			} 
