@@ -188,7 +188,10 @@ public static class Scenes
 			horse.col = horse.gameObject.AddComponent<BoxCollider2D>();
 			horse.col.isTrigger = true;
 			horse.col.size = new Vector2(100, 100);
-			horse.ticket1 = Ticket(horse.gameObject, "ticket", Event(horse.OnTicketDrop));
+			// The machine's panel holds its ticket and closer; it opens at Show.
+			horse.panel = Child(horse.gameObject, "panel", false);
+			horse.ticket1 = Ticket(horse.panel, "ticket", Event(horse.OnTicketDrop));
+			Click(horse.panel, "btnCloseHorse", horse.Close);
 			horse.btnHorse = Click(hud, "btnHorse", horse.Show).image;
 			HorseProphet prophet = Add<HorseProphet>(hud, "HorseProphet");
 			prophet.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100, 100);
@@ -207,11 +210,12 @@ public static class Scenes
 			prophet.ticket2 = PutIn("prophetTicket2");
 			Click(hud, "btnProphet", prophet.Show);
 			Click(prophet.gameObject, "btnProphetVideo", prophet.ShowAd);
+			Click(prophet.gameObject, "btnCloseProphet", prophet.Close);
+			prophet.gameObject.SetActive(false);
 			Add<Animator>(hud, "ProphetArm").gameObject.AddComponent<HorseProphetArm>();
 			Click(hud, "btnBunnyHint", Add<TaskHint>(hud, "TaskHint").Show);
 			HelperBG helper = Add<HelperBG>(hud, "HelperBG");
 			helper.data = Enumerable.Range(3, 3).Select(i => new HelperBG.HelperBGData { name = "food" + i, foodNumber = i, backsToOpen = i - 2 }).ToList();
-			Click(hud, "btnFoodHelper", helper, "Show", 0);
 			// A food opens when the task that the helper's data names is complete.
 			OpenNextFood opener = Add<OpenNextFood>(tasker.gameObject, "OpenNextFood");
 			foreach (HelperBG.HelperBGData food in helper.data)
@@ -233,8 +237,21 @@ public static class Scenes
 			SpriteButton eggButton = Button(prize.egg.gameObject);
 			eggButton.onDown = Event(prize.Tap);
 			eggButton.onUp = Event(prize.Up);
+			Click(prize.egg.gameObject, "btnClosePrize", prize.Hide);
 			UI ui = Add<UI>(hud, "UI");
 			ui.foods = Foods.Select((f, i) => Shelf(ui.gameObject, f, i)).ToArray();
+			// Each locked food's lock, on its shelf, shows that food's helper.
+			SpriteRenderer Lock(int i)
+			{
+				SpriteRenderer foodLock = Add<SpriteRenderer>(ui.foods[3 + i].gameObject, "lock" + (i + 1));
+				SpriteButton press = Button(foodLock.gameObject);
+				press.onPress = new UnityEvent();
+				press.onPress.AddPersistentListener(helper, "Show", i);
+				return foodLock;
+			}
+			ui.lock1 = Lock(0);
+			ui.lock2 = Lock(1);
+			ui.lock3 = Lock(2);
 			ui.buttons = new List<UI.Buttons> { new UI.Buttons { url = "https://vk.example/duck" }, new UI.Buttons { url = "https://fb.example/duck" } };
 			ui.dialogs = Enumerable.Range(0, 5).Select(i => new UI.Sprites { name = "dialog" + i }).ToList();
 			GameObject menu = ui.gameObject;

@@ -193,6 +193,14 @@ namespace Tests
 			Assert.Contains("Show", prize.offerHand.history);
 			Host.Click("btnDailyPrize");
 			Assert.True(prize.egg.gameObject.activeSelf);
+			// Closed unbroken, the egg is offered again.
+			Host.Tap(prize.egg.gameObject);
+			Host.Click("btnClosePrize");
+			Runtime.Run(1);
+			Assert.False(prize.egg.gameObject.activeSelf);
+			Assert.Equal("Show", prize.offerHand.history.Last());
+			Assert.Equal(1, PlayerPrefs.GetInt("DailyPrizeActive"));
+			Host.Click("btnDailyPrize");
 			for (int i = 0; i < 11; i++)
 			{
 				Host.Tap(prize.egg.gameObject);

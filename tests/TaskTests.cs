@@ -29,6 +29,13 @@ namespace Tests
 			Assert.Equal(1, Play.Count(Type.taskFinished));
 			Assert.Equal(2, tasker.GetCurrentTaskNum());
 			Assert.Equal(1, PlayerPrefs.GetInt("numTask"));
+			// The lock of the next food shows how many tasks open it.
+			Assert.False(UI.Instance().lock1.gameObject.activeSelf);
+			Host.Tap(UI.Instance().lock2.gameObject);
+			Assert.Equal("x1", Host.Find<HelperBG>().lblBacksToOpen.text);
+			Host.Click("btnYesCenter");
+			Runtime.Run(1);
+			Assert.False(Popup.Instance().IsShowing());
 			// Worn again, a finished task pays nothing more.
 			Duck.Instance().Undress(Duck.Instance().GetDress(Slot.Type.glasses));
 			Play.Wear("glasses");
@@ -113,7 +120,11 @@ namespace Tests
 			Host.Click("btnHorse");
 			Assert.Equal("0", horse.price.text);
 			Host.Drag(horse.ticket1.gameObject, horse.transform.position);
+			// It can't be closed while it prints, and closes itself when done.
+			Host.Click("btnCloseHorse");
+			Assert.True(horse.panel.activeSelf);
 			Runtime.Run(4);
+			Assert.False(horse.panel.activeSelf);
 			Assert.Equal(1, PlayerPrefs.GetInt("HorseNumUses"));
 			Assert.Equal(1, PlayerPrefs.GetInt("PredictedDresses"));
 			Dress predicted = FoodCombinations.Instance().GetDress(new Triplet(PlayerPrefs.GetString("PredictedDress0")));
@@ -121,6 +132,9 @@ namespace Tests
 			// The second ticket costs 10.
 			Host.Click("btnHorse");
 			Assert.Equal("10", horse.price.text);
+			Host.Click("btnCloseHorse");
+			Assert.False(horse.panel.activeSelf);
+			Host.Click("btnHorse");
 			Host.Drag(horse.ticket1.gameObject, horse.transform.position);
 			Runtime.Run(4);
 			Assert.Equal(5, CMoney.GetMoney());
@@ -137,8 +151,8 @@ namespace Tests
 		static void Prophet()
 		{
 			Play.Start();
-			HorseProphet prophet = Host.Find<HorseProphet>();
 			Host.Click("btnProphet");
+			HorseProphet prophet = Host.Find<HorseProphet>();
 			Assert.Contains(Tasker.Instance().GetCurrentTask().dresses, d => d.GetComponent<SpriteRenderer>().sprite == prophet.dressImage.sprite);
 			Assert.Same(prophet.colorlessMaterial, prophet.dressImage.material);
 			Host.Drag(prophet.ticket1, prophet.transform.position);
@@ -152,6 +166,8 @@ namespace Tests
 			Assert.True(prophet.lamp2.activeSelf);
 			Host.Click("btnProphetVideo");
 			Runtime.Run(1.5f);
+			Host.Click("btnCloseProphet");
+			Assert.False(prophet.gameObject.activeSelf);
 			Host.Click("btnProphet");
 			Host.Drag(prophet.ticket1, prophet.transform.position);
 			Assert.True(prophet.lamp1.activeSelf);
@@ -177,7 +193,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheHintsShowTheTaskOutfitTheFoodHelperAndTheFishIntro() { Fresh.Run(Hints); }
+		public void TheHintsShowTheTaskOutfitAndTheFishIntro() { Fresh.Run(Hints); }
 
 		static void Hints()
 		{
@@ -209,13 +225,6 @@ namespace Tests
 			Runtime.Run(5);
 			Assert.DoesNotContain(Object.FindObjectsOfType<Dress>(), d => d.name.EndsWith("ToShow"));
 			Assert.True(Game.GameAction.Allowed(Type.showMenu));
-			// The food helper popup.
-			Host.Click("btnFoodHelper");
-			Assert.True(Popup.Instance().IsShowing());
-			Assert.Equal("x1", Host.Find<HelperBG>().lblBacksToOpen.text);
-			Host.Click("btnYesCenter");
-			Runtime.Run(1);
-			Assert.False(Popup.Instance().IsShowing());
 			Play.NoExceptions();
 		}
 	}
