@@ -586,8 +586,8 @@ public class Duck : MonoSingleton<Duck>
     }
 
     /// <summary>
-    /// Removes the skin from the record but leaves its object to DressUp, whose default skin then
-    /// replaces and destroys it.
+    /// Removes the skin from the record and destroys its object; DressUp then puts the default skin
+    /// on.
     /// </summary>
     public void Exuviate()
     {
@@ -599,6 +599,7 @@ public class Duck : MonoSingleton<Duck>
 
             GameAction.TriggerAction(GameAction.Type.itemUndressed, dresses[Slot.Type.skin].prefab);
             Tasker.Instance().Undressed(dresses[Slot.Type.skin].prefab);
+            Destroy(dresses[Slot.Type.skin].gameObject);
             dresses.Remove(Slot.Type.skin);
         }
 

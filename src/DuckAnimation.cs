@@ -69,7 +69,7 @@ public class DuckAnimation : MonoBehaviour
         int nextFrame = FindNextFrame(Slot.Type.duck, frameInd);
         int prevFrame = FindPrevFrame(Slot.Type.duck, frameInd);
 
-        if (nextFrame < frameInd || prevFrame != frameInd)
+        if (nextFrame <= frameInd || prevFrame != frameInd)
             return;
 
         DuckAnimFrame oldFrame = frames[prevFrame];

@@ -49,7 +49,7 @@ public static class Extensions
         MonoBehaviour[] mbs = go.GetComponents<MonoBehaviour>();
         foreach (MonoBehaviour mb in mbs)
         {
-            MethodInfo m = mb.GetType().GetMethod(mi.Name, mi.GetGenericArguments());
+            MethodInfo m = mb.GetType().GetMethod(mi.Name, (from p in mi.GetParameters() select p.ParameterType).ToArray());
             if (mi.Equals(m))
             {
                 return mb;

@@ -50,14 +50,14 @@ public class MaskedSprite2 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The blend argument reaches the material only once initialised; before that, Init uses the
-	/// stored blend field.
+	/// The blend argument is stored, so Init applies it when the component is not initialised yet.
 	/// </summary>
 	public void SetSkin(Sprite skin1, Sprite skin2, float blend, Sprite mask = null) {
 		if (sr == null) sr = GetComponent<SpriteRenderer>();
 		if (mask != null) sr.sprite = mask;
 		this.skin1 = skin1;
 		this.skin2 = skin2;
+		this.blend = blend;
 		if (!inited) {
 			Init();
 		} else {
@@ -79,6 +79,7 @@ public class MaskedSprite2 : MonoBehaviour {
 	}
 
 	public void SetBlend(float blend) {
+		this.blend = blend;
 		if (!inited) {
 			Init();
 		} else {

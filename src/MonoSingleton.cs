@@ -45,9 +45,10 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
                 Init();
             }
         }
-        else
+        else if (instance != this)
         {
-            // Destroys only this component, not its GameObject.
+            // Destroys only this component, not its GameObject. Instance() may already have found
+            // this one before its Awake; it stays.
             Destroy(this);
         }
     }

@@ -22,6 +22,7 @@ public class Pixelizer : MonoBehaviour {
 	int height;
 
 	Renderer rend;
+	Material copy;
 	
 	void Start() {
 
@@ -29,7 +30,7 @@ public class Pixelizer : MonoBehaviour {
 
 	/// <summary>
 	/// Clones the material per renderer and leaves width and height at zero until a main texture
-	/// exists, so Update keeps retrying.
+	/// exists, so Update keeps retrying; each retry releases the previous copy.
 	/// </summary>
 	void Init() {
 		if (material == null) return;
@@ -37,8 +38,9 @@ public class Pixelizer : MonoBehaviour {
 		rend = GetComponent<Renderer>();
 		if (rend == null) return;
 		
-		Material m = new Material(material);
-		rend.sharedMaterial = m;
+		if (copy != null) DestroyImmediate(copy);
+		copy = new Material(material);
+		rend.sharedMaterial = copy;
 		if (rend.sharedMaterial.mainTexture == null) return;
 		width = rend.sharedMaterial.mainTexture.width;
 		height = rend.sharedMaterial.mainTexture.height;
@@ -48,8 +50,8 @@ public class Pixelizer : MonoBehaviour {
 	}
 
 	void Update() {
-		// While the size is unknown, Init runs every frame and makes a fresh material copy each
-		// time.
+		// While the size is unknown, Init runs every frame and makes a fresh material copy in
+		// place of the last.
 		if (rend == null || width == 0 || height == 0) Init();
 		if (rend == null) return;
 

@@ -77,11 +77,10 @@ public class Sharer : MonoBehaviour
 
 	IEnumerator CreateScreenShotCoroutine()
 	{
-		// The flash runs before isProcessing is set, so a second Share call during the flash is
-		// not blocked and would capture again.
-		yield return Flash();
-
+		// Set before the flash, so a second Share call during the flash is blocked.
 		isProcessing = true;
+
+		yield return Flash();
 
 		// Capturing at end of frame makes sure the hidden and shown objects have been rendered in
 		// their new state.

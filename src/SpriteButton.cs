@@ -153,6 +153,9 @@ public class SpriteButton : MonoBehaviour
 		if (onUp != null)
 			onUp.Invoke();
 
+		if(animate)
+			transform.localScale = 1.0f*Vector3.one;
+
 		pressed = false;
 	}
 
@@ -177,11 +180,12 @@ public class SpriteButton : MonoBehaviour
 
 	void OnEnable()
 	{
-		// Forces pressed so OnMouseUp resets the scale, clearing a press left over from before the
-		// button was disabled.
-		pressed = true;
+		// Clears a press left over from before the button was disabled and resets the scale,
+		// without sending onUp.
+		pressed = false;
 
-		OnMouseUp();
+		if(animate)
+			transform.localScale = 1.0f*Vector3.one;
 
 		if(col != null)
 			col.enabled = true;

@@ -239,6 +239,9 @@ public class Tasker : MonoSingleton<Tasker> {
 			}
 			currentTask.pixelization = startPixelize;
 
+			// Counted before the waits below, so a Dressed or Undressed in the meantime sees it.
+			nowDressed.Add(dress);
+
 			yield return new WaitForSeconds(0.5f);
 			MonoSingleton<Duck>.Instance().ShowThink(false);
 			MonoSingleton<Duck>.Instance().HappyJump();
@@ -253,10 +256,6 @@ public class Tasker : MonoSingleton<Tasker> {
 				yield return UnlockBackCoroutine();
 			}
 
-			// The dress is added only after the waits above. Until then a repeated Dressed for it
-			// passes the check at line 191.
-			nowDressed.Add(dress);
-
 			if (currentTask.dresses.Count > 0) {
 				currentTask.pixelization = (int)(50 * (1 - (float)nowDressed.Count / currentTask.dresses.Count)) + 1;
 			} else {
@@ -268,19 +267,21 @@ public class Tasker : MonoSingleton<Tasker> {
 			yield return new WaitForSeconds(0.5f);
 			yield return PixelizeCoroutine(startPixelize, currentTask.pixelization);
 
-			if (nowDressed.Count == 1) {
+			if (justLaunched) {
 				GameAction.TriggerAction(GameAction.Type.taskLaunched, new System.Object[] { currentTask });
 			}
 			if (nowDressed.Count == currentTask.dresses.Count) {
 				// Forbid answers false to every check while registered. It is removed only after
 				// the popup closes and onTaskComplete runs.
 				GameAction.AddChecker(Forbid);
+				// Opened before the waits, so another dress's count still waiting ends the task
+				// no second time.
+				currentTask.opened = true;
+				nowDressed.Clear();
+
 				yield return new WaitForSeconds(0.5f);
 				yield return Shine();
 				yield return new WaitForSeconds(0.5f);
-
-				currentTask.opened = true;
-				nowDressed.Clear();
 
 				bool waiting = true; //ждать нажатия окошка
 

@@ -186,6 +186,7 @@ public class TutorController : MonoBehaviour {
     public void FinishTutor()
     {
         stepsTutor = 5;
+        PlayerPrefs.SetInt("stepsTutor", stepsTutor);
         Hand[1].SetActive(false);
         Hand[0].SetActive(false);
     }

@@ -63,14 +63,10 @@ public class Tutorial : MonoBehaviour
 
     void Awake()
     {
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.Save();
-
         Debug.LogError("Tutor Awake");
 
-        // Because the counter is forced to 0 here, the check below always passes and the else
-        // branch never runs.
-        stepsTutor = 0;
+        // The saved progress: a finished tutorial (above 4) removes itself and keeps the prefs.
+        stepsTutor = PlayerPrefs.GetInt("stepsTutor", 0);
 
         if (stepsTutor <= 4)
         {

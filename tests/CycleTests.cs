@@ -70,6 +70,11 @@ namespace Tests
 			Runtime.Run(0.5f);
 			Assert.Equal(1.5f, Duck.Instance().transform.localScale.x, 1);
 			Assert.Equal(45, Duck.Instance().transform.localEulerAngles.z, 0);
+			// A single key has none after it to smooth toward.
+			anim.frames.RemoveAt(0);
+			Runtime.Run(1);
+			Duck.Instance().GetComponent<DuckAnimator>().Play(anim, 1);
+			Assert.Equal(2, Duck.Instance().transform.localScale.x, 1);
 			Play.NoExceptions();
 		}
 

@@ -91,6 +91,8 @@ namespace Tests
 			Host.Drag(Host.Find<Exuviation>().gameObject, new Vector3(3, -1, 0));
 			Assert.Same(((Skin)Scenes.Game.Dresses["skinDefault"]).skin, Duck.Instance().skin);
 			Assert.Equal(-1, PlayerPrefs.GetInt("mask"));
+			Runtime.Step();
+			Assert.DoesNotContain(Object.FindObjectsOfType<Dress>(), d => d.prefab == zebra);
 			Duck.Instance().DressUp(Scenes.Game.Dresses["glasses"], true);
 			Runtime.Quit();
 			Play.NoExceptions();

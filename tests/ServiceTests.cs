@@ -235,10 +235,27 @@ namespace Tests
 		[Fact]
 		public void TheSmallToolsDoTheirOneThing() { Fresh.Run(Tools); }
 
+		// A scene part whose Awake asks for a singleton that wakes after it.
+		class AsksFirst : MonoBehaviour { void Awake() { Corouter.Instance(); } }
+
 		static void Tools()
 		{
+			GameObject early = new GameObject("early");
+			early.SetActive(false);
+			early.AddComponent<AsksFirst>();
+			Corouter corouter = early.AddComponent<Corouter>();
+			early.SetActive(true);
+			Runtime.Step();
+			Assert.True(corouter != null);
 			SystemInfo.deviceModel = "iPhone10,3";
 			Play.Start();
+			// A method's owner is found by its parameters too.
+			Assert.Same(Duck.Instance(), Duck.Instance().gameObject.GetMethodOwner(typeof(Duck).GetMethod("DressUp", new[] { typeof(Dress), typeof(bool) })));
+			// A pressed button grows, and shrinks back once released.
+			SpriteButton button = new GameObject("animated").AddComponent<SpriteButton>();
+			button.animate = true;
+			Host.Tap(button.gameObject);
+			Assert.Equal(1, button.transform.localScale.x);
 			Assert.Equal(-0.5f, UI.Instance().money.transform.position.y, 3);
 			Assert.Equal(-0.5f, CurrentCombination.Instance().transform.position.y, 3);
 			Host.Click("btnStego");

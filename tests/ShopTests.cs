@@ -260,6 +260,8 @@ namespace Tests
 		{
 			Play.Start(10);
 			Host.Click("btnSelfie");
+			// A second press during the flash takes no second selfie.
+			Host.Click("btnSelfie");
 			Runtime.Run(2);
 			Assert.Single(NativeShare.shared);
 			Assert.EndsWith("screenshot.png", NativeShare.shared[0]);

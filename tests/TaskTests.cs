@@ -56,15 +56,26 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ATaskDressWornWhileTheLastIsStillCountedCountsToo() { Fresh.Run(QuickDresses); }
+		public void ATaskDressWornOrTakenOffWhileTheLastIsStillCountedIsCountedOnce() { Fresh.Run(QuickDresses); }
 
 		static void QuickDresses()
 		{
-			Play.Start();
+			Play.Start(10);
+			// Taken off while its count still waits, the scarf no longer counts.
+			Duck.Instance().DressUp(Scenes.Game.Dresses["scarf"], true);
+			Runtime.Run(0.3f);
+			Duck.Instance().Undress(Duck.Instance().GetDress(Slot.Type.neck));
+			Runtime.Run(10);
+			Assert.Equal(51, Tasker.Instance().GetCurrentTask().pixelization);
+			Play.Record();
 			Duck.Instance().DressUp(Scenes.Game.Dresses["glasses"], true);
 			Runtime.Run(0.3f);
 			Play.Wear("scarf");
 			Assert.True(Popup.Instance().IsShowing());
+			Assert.Equal(1, Play.Count(Type.taskLaunched));
+			Play.TakeReward(true);
+			Assert.Equal(1, Play.Count(Type.taskFinished));
+			Assert.Equal(110, CMoney.GetMoney());
 			Play.NoExceptions();
 		}
 

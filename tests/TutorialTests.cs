@@ -78,13 +78,14 @@ namespace Tests
 		{
 			Play.Start();
 			Play.Record();
+			PlayerPrefs.SetInt("stepsTutor", 0);
 			GameObject go = new GameObject("Tutorial");
 			go.SetActive(false);
 			Tutorial tutorial = go.AddComponent<Tutorial>();
 			tutorial.steps = new List<Tutorial.TutorialStep>
 			{
 				new Tutorial.TutorialStep { allowedActions = new List<Type> { Type.pump }, finisAction = Type.duckInflated, stepsTutor = 1 },
-				new Tutorial.TutorialStep { allowedActions = new List<Type> { Type.boom, Type.spendMoney }, finisAction = Type.duckBoomed, stepsTutor = 2 },
+				new Tutorial.TutorialStep { allowedActions = new List<Type> { Type.boom, Type.spendMoney }, finisAction = Type.duckBoomed, stepsTutor = 5 },
 			};
 			go.SetActive(true);
 			Assert.Equal(7, CMoney.GetMoney());
@@ -93,9 +94,16 @@ namespace Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("stepsTutor"));
 			Play.Boom();
 			Assert.Equal(1, Play.Count(Type.tutorialPassed));
-			Assert.Equal(2, PlayerPrefs.GetInt("stepsTutor"));
+			Assert.Equal(5, PlayerPrefs.GetInt("stepsTutor"));
 			Runtime.Step();
 			Assert.True(tutorial == null);
+			Assert.True(Game.GameAction.Allowed(Type.giraffe));
+			// At the next start, the finished tutorial removes itself and keeps the saved game.
+			int coins = CMoney.GetMoney();
+			tutorial = new GameObject("Tutorial").AddComponent<Tutorial>();
+			Runtime.Step();
+			Assert.True(tutorial == null);
+			Assert.Equal(coins, CMoney.GetMoney());
 			Assert.True(Game.GameAction.Allowed(Type.giraffe));
 			Play.NoExceptions();
 		}
@@ -130,6 +138,7 @@ namespace Tests
 			Assert.False(hand.Hand[1].activeSelf);
 			hand.FinishTutor();
 			Assert.False(hand.Hand[0].activeSelf);
+			Assert.Equal(5, PlayerPrefs.GetInt("stepsTutor"));
 			Play.NoExceptions();
 		}
 	}

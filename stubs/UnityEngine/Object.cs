@@ -46,6 +46,8 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t) { Runtime.Destroy(obj, t); }
 
+		public static void DestroyImmediate(Object obj) { Runtime.DestroyNow(obj); }
+
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;

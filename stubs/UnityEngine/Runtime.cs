@@ -365,7 +365,12 @@ namespace UnityStub
 				Forget(c);
 				return;
 			}
-			var go = (GameObject)obj;
+			// An asset, such as a material copy, is only marked.
+			if (!(obj is GameObject go))
+			{
+				obj.destroyed = true;
+				return;
+			}
 			foreach (Transform t in go.transform.SelfAndDescendants().Reverse())
 			{
 				foreach (Component k in t.gameObject.components.ToArray())
