@@ -85,8 +85,8 @@ public class Fish : MonoBehaviour {
 
     public void Hide( bool dontShowAgain = false )
     {
-        // Stored even when not showing, so it still blocks later Show calls.
-        this.dontShowAgain = dontShowAgain;
+        // Stored even when not showing, so it still blocks later Show calls; once set, it stays.
+        this.dontShowAgain = this.dontShowAgain || dontShowAgain;
 
         if ( !showing )
         {

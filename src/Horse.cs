@@ -238,8 +238,9 @@ public class Horse : MonoSingleton<Horse> {
     void OnTriggerEnter2D(Collider2D other)
     {
 		Debug.Log ("Trigger enter");
-        // Remembers the last ticket that entered; a non-ticket collider sets this to null.
-        currTicket = other.GetComponent<Ticket>();
+        // Remembers the last ticket that entered; a non-ticket collider leaves it as it is.
+        if (other.GetComponent<Ticket>() != null)
+            currTicket = other.GetComponent<Ticket>();
     }
 
     void OnTriggerExit2D(Collider2D other)

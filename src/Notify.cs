@@ -3,7 +3,7 @@ using UnityEngine;
 public class Notify : MonoBehaviour
 {
 	public Texture2D LargeIcon;
-	public const int NotificationID = 1;
+	public const int NotificationID = 2;
 	private string _contentTitle;
 	private string _contentText;
 	private int _number = 1;
@@ -32,7 +32,7 @@ public class Notify : MonoBehaviour
 		Notification notification = PrepareNotification();
 		
 		// 1000 × 60 × 60 × 24 = 86,400,000 ms, so the reminder fires 24 hours after this start.
-		NotificationManager.ShowNotification(2, notification, 1000L * 60 * 60 * 24, 80000000L);
+		NotificationManager.ShowNotification(NotificationID, notification, 1000L * 60 * 60 * 24, 80000000L);
 	}
 	
 	private Notification PrepareNotification()

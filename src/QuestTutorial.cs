@@ -147,11 +147,12 @@ public class QuestTutorial : MonoBehaviour
 	{
 		anim.SetTrigger("move2");
 
-		// Cleanup waits 1 s so the move2 animation can play. The think listeners are not removed
-		// here.
+		// Cleanup waits 1 s so the move2 animation can play.
 		MonoSingleton<DefferedExecution>.Instance().Execute(()=>{
 			Destroy(gameObject);
 			GameAction.RemoveListener(GameAction.Type.taskLaunched, OnTaskLaunched);
+			GameAction.RemoveListener(GameAction.Type.hideThink, OnThinkHided);
+			GameAction.RemoveListener(GameAction.Type.showThink, OnThinkShow);
 			GameAction.RemoveListener(GameAction.Type.taskFinished, OnTaskFinished);
 			GameAction.RemoveChecker(IsActionAllowed);
 

@@ -61,6 +61,8 @@ public class Spider : MonoBehaviour
         {
             GameAction.TriggerAction(GameAction.Type.spiderFled);
             Destroy(gameObject);
+            // Destroy waits for the frame's end; further physics steps this frame skip it.
+            enabled = false;
         }
         
     }

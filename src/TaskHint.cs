@@ -229,7 +229,7 @@ public class TaskHint: MonoBehaviour
 		}
 		for (int i = 0; i < currentDresses.Count; i ++) {
 			MaskedSprite maskedSprite = currentDresses [i].GetComponent <MaskedSprite> ();
-			if (maskedSprite != null) {
+			if (maskedSprite != null && !maskedSprites.Contains (maskedSprite)) {
 				maskedSprites.Add (maskedSprite);
 			}
 		}
@@ -343,7 +343,7 @@ public class TaskHint: MonoBehaviour
 			}
 
 			for (int i = 0; i < maskedSprites2.Count; i ++) {
-				maskedSprites2 [i].SetBlend (1 - timeCount);
+				maskedSprites2 [i].SetBlend (blend * (1 - timeCount));
 			}
 			
 			yield return null;

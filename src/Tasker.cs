@@ -429,7 +429,7 @@ public class Tasker : MonoSingleton<Tasker> {
 		MonoSingleton<AudioPlayer>.Instance().Play(shineSound);
 		Vector2 pos = shine.anchoredPosition;
 		pos.y = -1920;
-		shine.transform.position = pos;
+		shine.anchoredPosition = pos;
 		yield return null;
 		// At 3840 units per second, the sweep from -1920 to 1920 takes about one second.
 		while (pos.y < 1920) {

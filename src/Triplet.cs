@@ -56,7 +56,7 @@ public struct Triplet : IComparer<Triplet> {
 		return t1.CompareTo (t2);
 	}
 
-	public string ToString() {
+	public override string ToString() {
 		return "(" + i1 + ", " + i2 + ", " + i3 + ")";
 	}
 }

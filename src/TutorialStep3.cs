@@ -26,6 +26,8 @@ public class TutorialStep3 : TutorialStep
     protected override void _OnStepStart()
     {
         btnContinue.SetActive(true);
+        // Set with the button shown, so a press before the wait below is kept.
+        waiting = true;
     }
 
     protected override IEnumerator _Step()
@@ -40,7 +42,6 @@ public class TutorialStep3 : TutorialStep
         // The exclamations loop until Continue, then are stopped explicitly.
         MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().exclamations, true, true);
         yield return new WaitForSeconds(0.5f);
-        waiting = true;
         while (waiting)
             yield return null;
         MonoSingleton<AudioPlayer>.Instance().Stop(MonoSingleton<Sounds>.Instance().exclamations);

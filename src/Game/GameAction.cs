@@ -163,23 +163,24 @@ namespace Game
 		/// </summary>
 		public static void TriggerAction(Type type, List<object> parameters)
 		{
-			for (int i = 0; i < anyActionListeners.Count; i++)
+			// A copy is walked, so the next listener still runs when one removes itself during the
+			// call.
+			List<Action<Type, List<object>>> anyActs = new List<Action<Type, List<object>>>(anyActionListeners);
+			for (int i = 0; i < anyActs.Count; i++)
 			{
-				if (anyActionListeners [i] != null)
-					anyActionListeners [i].Invoke(type, parameters);
+				if (anyActs [i] != null)
+					anyActs [i].Invoke(type, parameters);
 			}
 
 
 			List<Action<List<object>>> acts = null;
 
 			if (listeners.ContainsKey(type))
-				acts = listeners [type];
+				acts = new List<Action<List<object>>>(listeners [type]);
 
 			if (acts == null)
 				return;
 			
-			// Count is read again on every pass, so a listener added during dispatch is invoked in
-			// the same call.
 			for (int i = 0; i < acts.Count; i++)
 			{
 				if (acts [i] != null)
@@ -346,17 +347,20 @@ namespace Game
 			if (type == Type.none)
 				return;
 			
-			for (int i = 0; i < anyActionListeners.Count; i++)
+			// A copy is walked, so the next listener still runs when one removes itself during the
+			// call.
+			List<Action<Type, List<object>>> anyActs = new List<Action<Type, List<object>>>(anyActionListeners);
+			for (int i = 0; i < anyActs.Count; i++)
 			{
-				if (anyActionListeners [i] != null)
-					anyActionListeners [i].Invoke(type, parameters);
+				if (anyActs [i] != null)
+					anyActs [i].Invoke(type, parameters);
 			}
 
 
 			List<Action<List<object>>> acts = null;
 
 			if (listeners.ContainsKey(type))
-				acts = listeners [type];
+				acts = new List<Action<List<object>>>(listeners [type]);
 
 			if (acts == null)
 				return;
