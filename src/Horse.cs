@@ -239,8 +239,9 @@ public class Horse : MonoSingleton<Horse> {
     {
 		Debug.Log ("Trigger enter");
         // Remembers the last ticket that entered; a non-ticket collider leaves it as it is.
-        if (other.GetComponent<Ticket>() != null)
-            currTicket = other.GetComponent<Ticket>();
+        Ticket entered = other.GetComponent<Ticket>();
+        if (entered != null)
+            currTicket = entered;
     }
 
     void OnTriggerExit2D(Collider2D other)
