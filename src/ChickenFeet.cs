@@ -8,10 +8,10 @@ public class ChickenFeet : Mutation
     public override void Enable(bool init)
     {
         PlayerPrefs.SetInt(name, 1);
-        MonoSingleton<Duck>.Instance().ApplyMutation(chickenFoot1, init);
-        MonoSingleton<Duck>.Instance().ApplyMutation(chickenFoot2, init);
+        Duck.Instance().ApplyMutation(chickenFoot1, init);
+        Duck.Instance().ApplyMutation(chickenFoot2, init);
         // Re-dresses after both parts are applied so the new feet show.
-        MonoSingleton<Duck>.Instance().DressUp();
+        Duck.Instance().DressUp();
     }
 
     public override void Disable(bool init)

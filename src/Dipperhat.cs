@@ -44,7 +44,7 @@ public class Dipperhat : SecretContent
         {
             // Resets after dressing in case this DressUp raises itemDressed again with the hat,
             // which zeroes points anyway.
-            MonoSingleton<Duck>.Instance().DressUp(dipperhat, true);
+            Duck.Instance().DressUp(dipperhat, true);
             points = 0;
         }
     }

@@ -92,7 +92,7 @@ public class Egg : MonoBehaviour {
             return;
         }
 
-        MonoSingleton<AudioPlayer>.Instance().Play( boomSound, false, false, 1);
+        AudioPlayer.Instance().Play( boomSound, false, false, 1);
 
         if (create)
         {
@@ -110,7 +110,7 @@ public class Egg : MonoBehaviour {
         {
             if ( baloons > 0 )
             {
-                MonoSingleton<GameController>.Instance().AddMoney( baloons );
+                GameController.Instance().AddMoney( baloons );
             }
 
             // With oneRandomPrefab one entry is picked; otherwise every entry spawns. An empty

@@ -31,7 +31,7 @@ public class Exuviation : MonoBehaviour
     public virtual void OnMouseDown()
     {
         // The default skin has nothing to drag off.
-        if (MonoSingleton<Duck>.Instance().skin == defaultSkin)
+        if (Duck.Instance().skin == defaultSkin)
         {
             return;
         }
@@ -67,8 +67,8 @@ public class Exuviation : MonoBehaviour
             paint = Instantiate(paintPref);
 
             // Stored before swapping, so a short drop or destruction mid-drag can restore it.
-            storedSkin = MonoSingleton<Duck>.Instance().skin;
-            MonoSingleton<Duck>.Instance().ApplySkin( defaultSkin );
+            storedSkin = Duck.Instance().skin;
+            Duck.Instance().ApplySkin( defaultSkin );
 
             dragging = true;
 
@@ -99,7 +99,7 @@ public class Exuviation : MonoBehaviour
         pointerDown = false;
         if (!dragging)
         {
-            MonoSingleton<Duck>.Instance().ShowThink(true);
+            Duck.Instance().ShowThink(true);
             return;
         }
 
@@ -114,13 +114,13 @@ public class Exuviation : MonoBehaviour
         // the clouds.
         if (Vector3.Distance(paint.transform.position, startPos) > 1)
         {
-            MonoSingleton<Duck>.Instance().Exuviate();
+            Duck.Instance().Exuviate();
             Destroy(paint.gameObject);
-            MonoSingleton<GameController>.Instance().Clouds(paint.transform.position);
+            GameController.Instance().Clouds(paint.transform.position);
         }
         else
         {
-            MonoSingleton<Duck>.Instance().ApplySkin(storedSkin);
+            Duck.Instance().ApplySkin(storedSkin);
             Destroy(paint.gameObject);
         }
 
@@ -132,7 +132,7 @@ public class Exuviation : MonoBehaviour
         // Destroyed mid-drag: put the outfit back and remove the copy.
         if (dragging)
         {
-            MonoSingleton<Duck>.Instance().ApplySkin(storedSkin);
+            Duck.Instance().ApplySkin(storedSkin);
             Destroy(paint.gameObject);
         }
     }

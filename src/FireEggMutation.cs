@@ -11,9 +11,9 @@ public class FireEggMutation : Mutation
         PlayerPrefs.SetInt(name, 1);
         for (int i = 0; i < mutationsList.Length; i++)
         {
-            MonoSingleton<Duck>.Instance().ApplyMutation(mutationsList[i], init);
+            Duck.Instance().ApplyMutation(mutationsList[i], init);
         }
-        MonoSingleton<Duck>.Instance().DressUp();
+        Duck.Instance().DressUp();
     }
 
     public override void Disable(bool init)

@@ -15,12 +15,12 @@ public class FireFlask : MutationFlask
     public override void OnEat()
     {    
         Debug.Log("Fire flask eaten");
-        Mutation m = MonoSingleton<MutationsController>.Instance().GetMutation(mutationName);
+        Mutation m = MutationsController.Instance().GetMutation(mutationName);
         if (m != null) {
-            MonoSingleton<DefferedExecution>.Instance().Execute(delegate { 
-                MonoSingleton<Duck>.Instance().ApplyMutation(m, false, true);
+            DefferedExecution.Instance().Execute(delegate { 
+                Duck.Instance().ApplyMutation(m, false, true);
                 // Redresses after the mutation so the new look includes it.
-                MonoSingleton<Duck>.Instance().DressUp();
+                Duck.Instance().DressUp();
             }, 1);
         }
     }

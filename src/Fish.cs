@@ -23,7 +23,7 @@ public class Fish : MonoBehaviour {
         // Starts hidden. The button stays disabled until the balloon is out.
         fish.gameObject.SetActive( false );
         balloon.gameObject.SetActive( false );
-        MonoSingleton< Bearm >.Instance().RegisterFish( this );
+        Bearm.Instance().RegisterFish( this );
 
         sr = fish.GetComponent< SpriteRenderer >();
 
@@ -46,7 +46,7 @@ public class Fish : MonoBehaviour {
         fish.gameObject.SetActive( true );
         balloon.gameObject.SetActive( true );
 
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().fishShow, false, false, 1);
+        AudioPlayer.Instance().Play(Sounds.Instance().fishShow, false, false, 1);
 
         // Clears a pending Hide, so a quick Hide then Show doesn't replay hiding.
         fish.ResetTrigger("Hide");
@@ -80,7 +80,7 @@ public class Fish : MonoBehaviour {
         balloon.ResetTrigger("Hide");
         balloon.SetTrigger("Show");
 
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().fishTalk, true, true, 1);
+        AudioPlayer.Instance().Play(Sounds.Instance().fishTalk, true, true, 1);
     }
 
     public void Hide( bool dontShowAgain = false )
@@ -96,8 +96,8 @@ public class Fish : MonoBehaviour {
         // Must run while showing is still true. Its restarted talk loop is stopped just below.
         Release();
 
-        MonoSingleton<AudioPlayer>.Instance().Stop(MonoSingleton<Sounds>.Instance().fishTalk);
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().fishHide, false, false, 1);
+        AudioPlayer.Instance().Stop(Sounds.Instance().fishTalk);
+        AudioPlayer.Instance().Play(Sounds.Instance().fishHide, false, false, 1);
 
         CancelInvoke("ShowBallon");
         balloon.ResetTrigger("Show");
@@ -158,8 +158,8 @@ public class Fish : MonoBehaviour {
 
         sr.sprite = popEyedFish;
 
-        MonoSingleton<AudioPlayer>.Instance().Stop(MonoSingleton<Sounds>.Instance().fishTalk);
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().fishTouch, false, false, 1);
+        AudioPlayer.Instance().Stop(Sounds.Instance().fishTalk);
+        AudioPlayer.Instance().Play(Sounds.Instance().fishTouch, false, false, 1);
     }
 
     public void Release()
@@ -177,7 +177,7 @@ public class Fish : MonoBehaviour {
 
             if (showing)
             {
-                MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().fishTalk, true, true, 1);
+                AudioPlayer.Instance().Play(Sounds.Instance().fishTalk, true, true, 1);
             }
         }
     }

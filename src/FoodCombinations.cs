@@ -67,7 +67,7 @@ public class FoodCombinations : MonoSingleton<FoodCombinations>
     public void Apply(Triplet t) {
 
         if (combinationsList.ContainsKey(t)) {
-            MonoSingleton<Duck>.Instance().DressUp(combinationsList[t].dress, true);
+            Duck.Instance().DressUp(combinationsList[t].dress, true);
         }
     }
 

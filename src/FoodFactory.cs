@@ -143,7 +143,7 @@ public class FoodFactory : MonoBehaviour
             inst.canEat = true;
 
             // Money is spent only when the food is actually released onto the field.
-            MonoSingleton<GameController>.Instance().SpendMoney(inst.price);
+            GameController.Instance().SpendMoney(inst.price);
         }
     }
 }

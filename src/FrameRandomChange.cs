@@ -18,7 +18,7 @@ public class FrameRandomChange : MonoBehaviour, ISpriteAnimationSynchronized
 
     void Start()
     {
-        MonoSingleton<SpriteAnimationSynchronizer>.Instance().Add(this);
+        SpriteAnimationSynchronizer.Instance().Add(this);
 
         sa = GetComponent<SpriteAnimator>();
         sr = GetComponent<SpriteRenderer>();
@@ -59,14 +59,14 @@ public class FrameRandomChange : MonoBehaviour, ISpriteAnimationSynchronized
 
     void OnDestroy()
     {
-        MonoSingleton<SpriteAnimationSynchronizer>.Instance().Remove(this);
+        SpriteAnimationSynchronizer.Instance().Remove(this);
     }
 
     void SetCounter()
     {
         // Waits 3 to 5 times the synchronizer speed, truncated; for example speed 10 gives 30 to
         // 49 frames.
-        counter = (int)(UnityEngine.Random.Range(3f, 5f) * MonoSingleton<SpriteAnimationSynchronizer>.Instance().speed);
+        counter = (int)(UnityEngine.Random.Range(3f, 5f) * SpriteAnimationSynchronizer.Instance().speed);
     }
 
 }

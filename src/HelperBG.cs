@@ -38,14 +38,14 @@ public class HelperBG : MonoBehaviour {
             return;
 
         lblBacksToOpen.text = "x" + (data[food].backsToOpen - 
-            MonoSingleton<Tasker>.Instance().GetCurrentTaskNum() + 1);
+            Tasker.Instance().GetCurrentTaskNum() + 1);
 
         foodIcon.SetSprites(data[food].sprites);
         
         // The first callback only hides the popup.
-        MonoSingleton<Popup>.Instance().SetCallbacks(() => {
-            MonoSingleton<Popup>.Instance().HideAnimated();
+        Popup.Instance().SetCallbacks(() => {
+            Popup.Instance().HideAnimated();
         }, null);
-        MonoSingleton<Popup>.Instance().ShowAnimated(this.gameObject);
+        Popup.Instance().ShowAnimated(this.gameObject);
     }
 }

@@ -95,12 +95,12 @@ public class HorseProphet : MonoBehaviour {
 		ticket1.transform.position = ticket1StartPos;
 		ticket2.transform.position = ticket2StartPos;
 
-		Task task = MonoSingleton<Tasker>.Instance().GetCurrentTask();
+		Task task = Tasker.Instance().GetCurrentTask();
 		// Copy so removing already worn dresses leaves the task list untouched; i-- keeps the
 		// index on the next item.
 		List<Dress> dresses = new List<Dress>(task.dresses);
 		for (int i = 0; i < dresses.Count; i++) {
-			if (MonoSingleton<Duck>.Instance().IsDressed(dresses[i])) {
+			if (Duck.Instance().IsDressed(dresses[i])) {
 				dresses.RemoveAt(i);
 				i--;
 			}

@@ -23,7 +23,7 @@ public class ImageAnimator : MonoBehaviour, ISpriteAnimationSynchronized
         if (img == null)
         {
             img = GetComponent<Image>();
-            MonoSingleton<SpriteAnimationSynchronizer>.Instance().Add(this);
+            SpriteAnimationSynchronizer.Instance().Add(this);
         }
     }
     public void SetSprites(List<Sprite> list)
@@ -42,7 +42,7 @@ public class ImageAnimator : MonoBehaviour, ISpriteAnimationSynchronized
         if (img == null)
         {
             img = GetComponent<Image>();
-            MonoSingleton<SpriteAnimationSynchronizer>.Instance().Add(this);
+            SpriteAnimationSynchronizer.Instance().Add(this);
         }
 
         if (sprites.Count <= 0)
@@ -90,6 +90,6 @@ public class ImageAnimator : MonoBehaviour, ISpriteAnimationSynchronized
 
     void OnDestroy()
     {
-        MonoSingleton<SpriteAnimationSynchronizer>.Instance().Remove(this);
+        SpriteAnimationSynchronizer.Instance().Remove(this);
     }
 }

@@ -149,17 +149,17 @@ public class InflateController : MonoBehaviour
             // States 0–8 index into states, so the list needs at least 9 entries.
             if (currState < 9)
             {
-                MonoSingleton<Duck>.Instance().ApplyState(states[currState]);
+                Duck.Instance().ApplyState(states[currState]);
             }
             else
             {
-                MonoSingleton<Duck>.Instance().DressUp();
+                Duck.Instance().DressUp();
             }
             prevState = currState;
             // Fart sound and visual stop at the top state and when deflated.
             if (currState == 8 || currState == 9)
             {
-                MonoSingleton<AudioPlayer>.Instance().Stop(fartSound);
+                AudioPlayer.Instance().Stop(fartSound);
                 farter.SetActive(false);
                 CancelInvoke("FartSound");
             }
@@ -167,9 +167,9 @@ public class InflateController : MonoBehaviour
             if (currState == 9 && poo)
             {
                 pooAnim.SetActive(true);
-                MonoSingleton<DefferedExecution>.Instance().Execute(() => 
+                DefferedExecution.Instance().Execute(() => 
                 {
-                    MonoSingleton<AudioPlayer>.Instance().Play(pooSound, false, false, 1f);
+                    AudioPlayer.Instance().Play(pooSound, false, false, 1f);
                 }, 0.2f);
             }
 
@@ -200,13 +200,13 @@ public class InflateController : MonoBehaviour
             {
                 return;
             }
-            MonoSingleton<AudioPlayer>.Instance().Stop(fartSound);
+            AudioPlayer.Instance().Stop(fartSound);
             farter.SetActive(false);
             CancelInvoke("FartSound");
             // The fart is delayed 0.25 s and cancelled by the next tap, so rapid tapping keeps it
             // from playing.
             Invoke("FartSound", 0.25f);
-            MonoSingleton<AudioPlayer>.Instance().Play(quakeSound, false, true, 1f);
+            AudioPlayer.Instance().Play(quakeSound, false, true, 1f);
             timer = tapCoolDown;
             if (pressure <= 0)
             {
@@ -229,7 +229,7 @@ public class InflateController : MonoBehaviour
     void FartSound()
     {
         farter.SetActive(true);
-        MonoSingleton<AudioPlayer>.Instance().Play(fartSound, false, true, 1f);
+        AudioPlayer.Instance().Play(fartSound, false, true, 1f);
     }
 
 
@@ -239,9 +239,9 @@ public class InflateController : MonoBehaviour
         pressure = 0;
         inflating = true;
         running = true;
-        MonoSingleton<Duck>.Instance().DressUp();
-        MonoSingleton<Duck>.Instance().SetPos(duckPos);
-        MonoSingleton<GameController>.Instance().ShowTapButton();
+        Duck.Instance().DressUp();
+        Duck.Instance().SetPos(duckPos);
+        GameController.Instance().ShowTapButton();
     }
 
     public void EndInflateStep()

@@ -21,7 +21,7 @@ public class Mouth : MonoBehaviour, ISpriteAnimationSynchronized
 
     private void Start()
     {
-        MonoSingleton<SpriteAnimationSynchronizer>.Instance().Add(this);
+        SpriteAnimationSynchronizer.Instance().Add(this);
         sa = GetComponent<SpriteAnimator>();
         sr = GetComponent<SpriteRenderer>();
         storedMouth.Clear();
@@ -50,7 +50,7 @@ public class Mouth : MonoBehaviour, ISpriteAnimationSynchronized
             sr.sprite = sa.sprites[currFrame];
             if (!onlyAnimate)
             {
-                if (!MonoSingleton<GameController>.Instance().Eat(food))
+                if (!GameController.Instance().Eat(food))
                 {
                     this.Invoke("_Spit", 1f);
                 }

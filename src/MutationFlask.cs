@@ -70,7 +70,7 @@ public class MutationFlask : MonoBehaviour
         Debug.Log("Flask eaten");
 
         // Effects apply one second after eating.
-        MonoSingleton<DefferedExecution>.Instance().Execute(delegate { 
+        DefferedExecution.Instance().Execute(delegate { 
             if (oneOfThem)
             {
                 // Starts at a random index and steps forward to the first mutation the duck lacks;
@@ -78,24 +78,24 @@ public class MutationFlask : MonoBehaviour
                 int i = UnityEngine.Random.Range(0, mutations.Count);
                 int tries = 0;
 
-                while (tries < mutations.Count && MonoSingleton<Duck>.Instance().HaveMutation(mutations[i]))
+                while (tries < mutations.Count && Duck.Instance().HaveMutation(mutations[i]))
                 {
                     i = (i + 1) % mutations.Count;
                     tries++;
                 }
 
                 if (tries < mutations.Count)
-                    MonoSingleton<Duck>.Instance().ApplyMutation(mutations[i], false, true);
+                    Duck.Instance().ApplyMutation(mutations[i], false, true);
             } 
             else
             {
                 for (int i = 0; i < mutations.Count; i++)
                 {
-                    MonoSingleton<Duck>.Instance().ApplyMutation(mutations[i], false, true);
+                    Duck.Instance().ApplyMutation(mutations[i], false, true);
                 }
             }
 
-            MonoSingleton<Duck>.Instance().DressUp();
+            Duck.Instance().DressUp();
         }, 1);
 
     }

@@ -18,7 +18,7 @@ public class MutationsController : MonoSingleton<MutationsController>
             // only on this startup path.
             if (PlayerPrefs.GetInt(mutations[i].name, 0) == 1)
             {
-                MonoSingleton<Duck>.Instance().ApplyMutation(mutations[i], true, true);
+                Duck.Instance().ApplyMutation(mutations[i], true, true);
 
             }
         }

@@ -46,7 +46,7 @@ public class NewTutorial : MonoBehaviour
             // All saved prefs are wiped when the tutorial starts over, and money is reset to 1.
             PlayerPrefs.DeleteAll();
             CMoney.SetMoney(1);
-            MonoSingleton<UI>.Instance().SetMoney(1);
+            UI.Instance().SetMoney(1);
             PlayerPrefs.Save();
 
             StartCoroutine(Cycle());
@@ -55,8 +55,8 @@ public class NewTutorial : MonoBehaviour
         }
         else
         {
-            MonoSingleton<Duck>.Instance().DressUp();
-            MonoSingleton<Duck>.Instance().SetPos(new Vector3(0, -2.0625f, 0));
+            Duck.Instance().DressUp();
+            Duck.Instance().SetPos(new Vector3(0, -2.0625f, 0));
 
             // Lets Block finish at once, without running the tutorial.
             waiting = false;

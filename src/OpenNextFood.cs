@@ -7,6 +7,6 @@ public class OpenNextFood : MonoBehaviour
     /// </summary>
     public void Open()
     {
-        MonoSingleton<GameController>.Instance().OpenNextFood();
+        GameController.Instance().OpenNextFood();
     }
 }

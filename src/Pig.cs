@@ -118,7 +118,7 @@ public class Pig : MonoSingleton<Pig>
         {
             return;
         }
-        MonoSingleton<AudioPlayer>.Instance().Stop(snoreSound);
+        AudioPlayer.Instance().Stop(snoreSound);
         gameObject.SetActive(false);
 
         showing = false;
@@ -147,7 +147,7 @@ public class Pig : MonoSingleton<Pig>
         Dress d = currComb.GetDress();
         ApplyDress(d);
 
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().clickSound);
+        AudioPlayer.Instance().Play(Sounds.Instance().clickSound);
 
         if (opened)
         {
@@ -164,9 +164,9 @@ public class Pig : MonoSingleton<Pig>
         if (numLocks < 0)
         {
             Triplet t = currComb.GetCombination();
-            Food f1 = MonoSingleton<AllFoods>.Instance().GetFood(t.i1);
-            Food f2 = MonoSingleton<AllFoods>.Instance().GetFood(t.i2);
-            Food f3 = MonoSingleton<AllFoods>.Instance().GetFood(t.i3);
+            Food f1 = AllFoods.Instance().GetFood(t.i1);
+            Food f2 = AllFoods.Instance().GetFood(t.i2);
+            Food f3 = AllFoods.Instance().GetFood(t.i3);
 
             int price = f1.price + f2.price + f3.price;
 
@@ -230,7 +230,7 @@ public class Pig : MonoSingleton<Pig>
             lock3.Close();
         }
 
-        MonoSingleton<AudioPlayer>.Instance().Play(cupboardComeSFX);
+        AudioPlayer.Instance().Play(cupboardComeSFX);
         cupboard.Come();
         Sleep();
     }
@@ -250,7 +250,7 @@ public class Pig : MonoSingleton<Pig>
         lock2.gameObject.SetActive(false);
         lock3.gameObject.SetActive(false);
 
-        MonoSingleton<AudioPlayer>.Instance().Play(cupboardOpenSFX);
+        AudioPlayer.Instance().Play(cupboardOpenSFX);
         cupboard.Open();
 
         yield return new WaitForSeconds(0.5f);
@@ -259,7 +259,7 @@ public class Pig : MonoSingleton<Pig>
 
     IEnumerator CloseCupboard()
     {
-        MonoSingleton<AudioPlayer>.Instance().Play(cupboardCloseSFX);
+        AudioPlayer.Instance().Play(cupboardCloseSFX);
         cupboard.Close();
         btnWearOn.SetActive(false);
         yield return new WaitForSeconds(0.6f);
@@ -306,7 +306,7 @@ public class Pig : MonoSingleton<Pig>
     {
         currLock.Close();
 
-        MonoSingleton<AudioPlayer>.Instance().Play(snoreSound, true, true, 1);
+        AudioPlayer.Instance().Play(snoreSound, true, true, 1);
         pig.SetTrigger("Sleep");
         // Sorting orders 2511 and 2509 place the pig above or below the cups when sleeping or
         // standing.
@@ -371,8 +371,8 @@ public class Pig : MonoSingleton<Pig>
     {
         canSelectCup = false;
         yield return null;
-        MonoSingleton<AudioPlayer>.Instance().Stop(snoreSound);
-        MonoSingleton<AudioPlayer>.Instance().Play(gruntSound);
+        AudioPlayer.Instance().Stop(snoreSound);
+        AudioPlayer.Instance().Play(gruntSound);
         // The key is shown under a random cup, but the later guess ignores which cup was picked.
         int cup = Random.Range(0, cups.Count);
         key.transform.position = cups[cup].transform.position + keyShift;
@@ -389,7 +389,7 @@ public class Pig : MonoSingleton<Pig>
         shine.color = c;
         yield return new WaitForSeconds(1f);
 
-        MonoSingleton<AudioPlayer>.Instance().Play(cupDownSFX);
+        AudioPlayer.Instance().Play(cupDownSFX);
         while (c.a > 0)
         {
             yield return null;
@@ -408,10 +408,10 @@ public class Pig : MonoSingleton<Pig>
         {
             cups[i].gameObject.SetActive(false);
         }
-        MonoSingleton<AudioPlayer>.Instance().Play(cupsMixSFX, true, true);
+        AudioPlayer.Instance().Play(cupsMixSFX, true, true);
         mixingcups.gameObject.SetActive(true);
         yield return new WaitForSeconds(2);
-        MonoSingleton<AudioPlayer>.Instance().Stop(cupsMixSFX);
+        AudioPlayer.Instance().Stop(cupsMixSFX);
 
         ShowCups();
     }
@@ -437,7 +437,7 @@ public class Pig : MonoSingleton<Pig>
             return;
         }
         canSelectCup = false;
-        MonoSingleton<AudioPlayer>.Instance().Play(cupUpSFX);
+        AudioPlayer.Instance().Play(cupUpSFX);
         cup.Open();
         keyFound = IsGuessed();
         if (keyFound)
@@ -450,14 +450,14 @@ public class Pig : MonoSingleton<Pig>
             StartCoroutine(PlaySound(loseSFX));
             Instantiate(plus3Prefab, cup.transform.position, Quaternion.identity);
             // A miss pays 3 coins as consolation.
-            MonoSingleton<GameController>.Instance().AddMoney(3);
+            GameController.Instance().AddMoney(3);
         }
     }
 
     IEnumerator PlaySound(AudioClip sfx)
     {
         yield return new WaitForSeconds(0.5f);
-        MonoSingleton<AudioPlayer>.Instance().Play(sfx);
+        AudioPlayer.Instance().Play(sfx);
     }
 
     /// <summary>
@@ -546,7 +546,7 @@ public class Pig : MonoSingleton<Pig>
             yield return null;
         }
         key2.SetActive(false);
-        MonoSingleton<AudioPlayer>.Instance().Play(unlockSFX);
+        AudioPlayer.Instance().Play(unlockSFX);
         currLock.Open();
         yield return new WaitForSeconds(1f);
         numLocks--;
@@ -564,7 +564,7 @@ public class Pig : MonoSingleton<Pig>
             Sleep();
             yield break;
         }
-        MonoSingleton<AudioPlayer>.Instance().Play(cupboardUnlockSFX);
+        AudioPlayer.Instance().Play(cupboardUnlockSFX);
         cupboard.Unlock();
         currComb.Open();
         yield return new WaitForSeconds(0.5f);
@@ -597,8 +597,8 @@ public class Pig : MonoSingleton<Pig>
 
     public void WearOn()
     {
-        Dress d = MonoSingleton<FoodCombinations>.Instance().GetDress(currComb.GetCombination());
-        MonoSingleton<Duck>.Instance().DressUp(d, true);
+        Dress d = FoodCombinations.Instance().GetDress(currComb.GetCombination());
+        Duck.Instance().DressUp(d, true);
         StartCoroutine(CloseCupboard());
     }
 

@@ -44,7 +44,7 @@ public class QuestTutorial : MonoBehaviour
 	void Start()
 	{	
 		// Only the tutorial for the current task stays alive.
-		if(MonoSingleton<Tasker>.Instance().GetCurrentTask() != task)
+		if(Tasker.Instance().GetCurrentTask() != task)
 		{
 			Destroy(gameObject);
 			return;
@@ -135,7 +135,7 @@ public class QuestTutorial : MonoBehaviour
 		if(!GameAction.Allowed(actionType, parameters) || !allowedActions.Contains(actionType))
 		{
 			if(actionType != GameAction.Type.fishSlap && actionType != GameAction.Type.giraffe)
-				MonoSingleton<Bearm>.Instance().Do();
+				Bearm.Instance().Do();
 			
 			return false;
 		}
@@ -148,7 +148,7 @@ public class QuestTutorial : MonoBehaviour
 		anim.SetTrigger("move2");
 
 		// Cleanup waits 1 s so the move2 animation can play.
-		MonoSingleton<DefferedExecution>.Instance().Execute(()=>{
+		DefferedExecution.Instance().Execute(()=>{
 			Destroy(gameObject);
 			GameAction.RemoveListener(GameAction.Type.taskLaunched, OnTaskLaunched);
 			GameAction.RemoveListener(GameAction.Type.hideThink, OnThinkHided);
@@ -186,11 +186,11 @@ public class QuestTutorial : MonoBehaviour
 		questSprites.Clear();
 		whiteSprites.Clear();
 
-		currentSkin = MonoSingleton<Duck>.Instance().GetDress(Slot.Type.skin) as Skin;
+		currentSkin = Duck.Instance().GetDress(Slot.Type.skin) as Skin;
 
 		for(int i = 0; i<dresses.Count; ++i)
 		{
-			Dress d = MonoSingleton<Duck>.Instance().GetDress(dresses[i].slotType);
+			Dress d = Duck.Instance().GetDress(dresses[i].slotType);
 			
 			if(d != null)
 			{
@@ -206,10 +206,10 @@ public class QuestTutorial : MonoBehaviour
 
 		// The skin is switched while placing each set of dresses, then restored, so the placed
 		// pieces match that skin.
-		MonoSingleton<Duck>.Instance().ApplySkin(whiteSkin.skin);
+		Duck.Instance().ApplySkin(whiteSkin.skin);
 		for(int i = 0; i<whiteDresses.Count; ++i)
 		{
-			Dress d = MonoSingleton<Duck>.Instance().PlaceDress(whiteDresses[i]);
+			Dress d = Duck.Instance().PlaceDress(whiteDresses[i]);
 			
 			if(d != null)
 			{
@@ -229,10 +229,10 @@ public class QuestTutorial : MonoBehaviour
 			}
 		}
 
-		MonoSingleton<Duck>.Instance().ApplySkin(skin.skin);
+		Duck.Instance().ApplySkin(skin.skin);
 		for(int i = 0; i<dresses.Count; ++i)
 		{
-			Dress d = MonoSingleton<Duck>.Instance().PlaceDress(dresses[i]);
+			Dress d = Duck.Instance().PlaceDress(dresses[i]);
 			
 			if(d != null)
 			{
@@ -250,7 +250,7 @@ public class QuestTutorial : MonoBehaviour
 			}
 		}
 
-		MonoSingleton<Duck>.Instance().ApplySkin(currentSkin.skin);
+		Duck.Instance().ApplySkin(currentSkin.skin);
 
 		float qa = 0.8f;
 
@@ -355,7 +355,7 @@ public class QuestTutorial : MonoBehaviour
 		}
 
 		// Re-dresses the duck after the preview copies are destroyed.
-		MonoSingleton<Duck>.Instance().DressUp();
+		Duck.Instance().DressUp();
 
 		allowedActions.Remove(GameAction.Type.none);
 	}
@@ -368,7 +368,7 @@ public class QuestTutorial : MonoBehaviour
 	{
 		// If the task had already launched before enabling, the fish intro is skipped and the
 		// tutorial goes straight to step 3.
-		if(MonoSingleton<Tasker>.Instance().GetCurrentTask() == task && task.launched)
+		if(Tasker.Instance().GetCurrentTask() == task && task.launched)
 		{
 			anim.SetTrigger("move");
 			step = 3;

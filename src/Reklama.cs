@@ -93,11 +93,11 @@ public class Reklama : MonoBehaviour {
         {
             return;
         }
-        MonoSingleton<GameController>.Instance().Clouds(new Vector3(recPos.position.x, recPos.position.y, 0));
+        GameController.Instance().Clouds(new Vector3(recPos.position.x, recPos.position.y, 0));
         if (revenue == Revenue.plus15)
         {
             Instantiate(plus15Anim, (Vector2)new Vector2(recPos.position.x, recPos.position.y), Quaternion.identity);
-            MonoSingleton<GameController>.Instance().AddMoney(15);
+            GameController.Instance().AddMoney(15);
         }
         else
         {

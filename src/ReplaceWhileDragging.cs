@@ -11,7 +11,7 @@ public class ReplaceWhileDragging : MonoBehaviour
     /// </summary>
     public void OnBeginDrag()
     {
-        dressInst = MonoSingleton<Duck>.Instance().PlaceDress(dress);
+        dressInst = Duck.Instance().PlaceDress(dress);
     }
 
     public void OnDrop()
@@ -21,6 +21,6 @@ public class ReplaceWhileDragging : MonoBehaviour
 
     public void DressUp()
     {
-        MonoSingleton<Duck>.Instance().DressUp(dress, false);
+        Duck.Instance().DressUp(dress, false);
     }
 }

@@ -66,7 +66,7 @@ public class Sharer : MonoBehaviour
 	{
 		while(firstShare)
 		{
-			if(!plus20Image.activeSelf && MonoSingleton<Tasker>.Instance().GetCurrentTaskNum() > 1)
+			if(!plus20Image.activeSelf && Tasker.Instance().GetCurrentTaskNum() > 1)
 			{
 				plus20Image.SetActive(true);
 			}
@@ -127,7 +127,7 @@ public class Sharer : MonoBehaviour
 			plus20Image.SetActive(false);
 
 			Instantiate(plus20Prefab, plus20Image.transform.position, Quaternion.identity);
-			MonoSingleton<GameController>.Instance().AddMoney(20);
+			GameController.Instance().AddMoney(20);
 		}
 	}
 
@@ -193,7 +193,7 @@ public class Sharer : MonoBehaviour
 		if(isProcessing)
 			return;
 		
-		MonoSingleton<AudioPlayer>.Instance().Play(sound, false, false, 1);
+		AudioPlayer.Instance().Play(sound, false, false, 1);
 		
 		states.Clear();
 

@@ -23,9 +23,9 @@ public class Skin : Dress
 		onDuck = true;
 		
 		if(clouds)
-			MonoSingleton<GameController>.Instance().CloudsBody(transform.position);
+			GameController.Instance().CloudsBody(transform.position);
 
-		MonoSingleton<Duck>.Instance().ApplySkin(skin);
+		Duck.Instance().ApplySkin(skin);
 		GameAction.TriggerAction(GameAction.Type.applySkin, new object[] {this});
 	}
 }

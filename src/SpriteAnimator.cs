@@ -25,7 +25,7 @@ public class SpriteAnimator : MonoBehaviour, ISpriteAnimationSynchronized
 
 	void Start()
 	{
-		MonoSingleton<SpriteAnimationSynchronizer>.Instance().Add(this);
+		SpriteAnimationSynchronizer.Instance().Add(this);
 	}
 
 	/// <summary>
@@ -104,6 +104,6 @@ public class SpriteAnimator : MonoBehaviour, ISpriteAnimationSynchronized
 
 	private void OnDestroy()
 	{
-		MonoSingleton<SpriteAnimationSynchronizer>.Instance().Remove(this);
+		SpriteAnimationSynchronizer.Instance().Remove(this);
 	}
 }

@@ -111,7 +111,7 @@ public class SpriteButton : MonoBehaviour
 		
 		if (sfx != null)
 		{
-			MonoSingleton<AudioPlayer>.Instance().Play(sfx, false);
+			AudioPlayer.Instance().Play(sfx, false);
 		}
 
 		if(animate)

@@ -243,8 +243,8 @@ public class Tasker : MonoSingleton<Tasker> {
 			nowDressed.Add(dress);
 
 			yield return new WaitForSeconds(0.5f);
-			MonoSingleton<Duck>.Instance().ShowThink(false);
-			MonoSingleton<Duck>.Instance().HappyJump();
+			Duck.Instance().ShowThink(false);
+			Duck.Instance().HappyJump();
 
 			if (currPage != currTask) {
 				yield return new WaitForSeconds(0.5f);
@@ -285,19 +285,19 @@ public class Tasker : MonoSingleton<Tasker> {
 
 				bool waiting = true; //ждать нажатия окошка
 
-				MonoSingleton<Popup>.Instance().SetCallbacks(
+				Popup.Instance().SetCallbacks(
 					delegate(){ 
-						MonoSingleton<AudioPlayer>.Instance().Play(click, false, true, 1f);
-						MonoSingleton<GameController>.Instance().AddMoney(100); 
+						AudioPlayer.Instance().Play(click, false, true, 1f);
+						GameController.Instance().AddMoney(100); 
 						waiting = false; 
 					}, null);
-				MonoSingleton<Popup>.Instance().ShowAnimated(sprites);
+				Popup.Instance().ShowAnimated(sprites);
 
 				// Holds here until the popup callback has paid the 100 coins.
 				while (waiting) {
 					yield return null;
 				}
-				MonoSingleton<Popup>.Instance().HideAnimated();
+				Popup.Instance().HideAnimated();
 
 				yield return new WaitForSeconds(0.7f);
 
@@ -375,8 +375,8 @@ public class Tasker : MonoSingleton<Tasker> {
 	}
 
 	private void HappyJump() {
-		MonoSingleton<Duck>.Instance().ShowThink(false);
-		MonoSingleton<Duck>.Instance().HappyJump();
+		Duck.Instance().ShowThink(false);
+		Duck.Instance().HappyJump();
 	}
 
 	public void Undressed(Dress dress) {
@@ -410,7 +410,7 @@ public class Tasker : MonoSingleton<Tasker> {
 				PlayerPrefs.SetInt("pixel", currentTask.pixelization);
 				yield return PixelizeCoroutine(startPixelize, currentTask.pixelization);
 			} else {
-				MonoSingleton<AudioPlayer>.Instance().Play(pixelizeSound);
+				AudioPlayer.Instance().Play(pixelizeSound);
 			}
 		}
 		yield return null;
@@ -426,7 +426,7 @@ public class Tasker : MonoSingleton<Tasker> {
 
 
 	private IEnumerator Shine() {
-		MonoSingleton<AudioPlayer>.Instance().Play(shineSound);
+		AudioPlayer.Instance().Play(shineSound);
 		Vector2 pos = shine.anchoredPosition;
 		pos.y = -1920;
 		shine.anchoredPosition = pos;
@@ -444,9 +444,9 @@ public class Tasker : MonoSingleton<Tasker> {
 		if (targetpixelize < 1) targetpixelize = 1;
 
 		if (startPixelize > targetpixelize) {
-			MonoSingleton<AudioPlayer>.Instance().Play(unpixelizeSound);
+			AudioPlayer.Instance().Play(unpixelizeSound);
 		} else {
-			MonoSingleton<AudioPlayer>.Instance().Play(pixelizeSound);
+			AudioPlayer.Instance().Play(pixelizeSound);
 		}
 
 		pixelizer.pixelation = startPixelize;
@@ -472,7 +472,7 @@ public class Tasker : MonoSingleton<Tasker> {
 
 		// Equal values already returned, so this runs only when the blur increased.
 		if (startPixelize <= targetpixelize) {
-			MonoSingleton<Bearm>.Instance().Do();
+			Bearm.Instance().Do();
 		}
 	}
 
@@ -618,7 +618,7 @@ public class Tasker : MonoSingleton<Tasker> {
 		if (turningPage) return;
 		if (currPage + 1 >= tasks.Count) return;
 		Task nextTask = tasks[currPage + 1];
-		MonoSingleton<AudioPlayer>.Instance().Play(click, false, true, 1f);
+		AudioPlayer.Instance().Play(click, false, true, 1f);
 
 		StartCoroutine(OpenPage(currPage + 1));
 	}
@@ -628,7 +628,7 @@ public class Tasker : MonoSingleton<Tasker> {
 		if (turningPage) return;
 		if (currPage <= 0) return;
 		Task nextTask = tasks[currPage - 1];
-		MonoSingleton<AudioPlayer>.Instance().Play(click, false, true, 1f);
+		AudioPlayer.Instance().Play(click, false, true, 1f);
 		StartCoroutine(OpenPage(currPage - 1));
 	}
 

@@ -100,7 +100,7 @@ public class TutorialStep : MonoBehaviour
 
             // These three actions are refused silently, without the Bearm feedback.
             if (actionType != GameAction.Type.fishSlap && actionType != GameAction.Type.giraffe && actionType != GameAction.Type.getDailyPrize)
-                MonoSingleton<Bearm>.Instance().Do();
+                Bearm.Instance().Do();
             return false;
         }
 

@@ -32,7 +32,7 @@ public class TutorialStep1 : TutorialStep
         yield return new WaitForSeconds(1.0f);
 
         duckPeepOut.SetActive(true);
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().duckShow, false, true);
+        AudioPlayer.Instance().Play(Sounds.Instance().duckShow, false, true);
         while (work)
             yield return null;
 

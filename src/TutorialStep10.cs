@@ -42,12 +42,12 @@ public class TutorialStep10 : TutorialStep
 
     protected override IEnumerator _Step()
     {
-        MonoSingleton<GameController>.Instance().ShowTapButton();
+        GameController.Instance().ShowTapButton();
 
         combinationBoxTween.SetActive(true);
        
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().combnationBoxComes1);
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().combnationBoxComes2);
+        AudioPlayer.Instance().Play(Sounds.Instance().combnationBoxComes1);
+        AudioPlayer.Instance().Play(Sounds.Instance().combnationBoxComes2);
         // Stop is the only thing that clears this first wait; ShopOpened is meant for the second.
         while (waiting)
             yield return null;
@@ -80,7 +80,7 @@ public class TutorialStep10 : TutorialStep
         yield return null;
 
         btnShop.SetActive(true);
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().shopButtonComes);
+        AudioPlayer.Instance().Play(Sounds.Instance().shopButtonComes);
         // t advances at scale per second, so with scale 2 the curve plays over about 0.5 s. t is
         // never reset.
         while (t < 1)

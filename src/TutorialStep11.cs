@@ -21,7 +21,7 @@ public class TutorialStep11 : TutorialStep
         if (skip)
             return;
 
-        animator = MonoSingleton<Duck>.Instance().GetComponent<DuckAnimator>();
+        animator = Duck.Instance().GetComponent<DuckAnimator>();
         hand.SetActive(false);
         hand2.SetActive(false);
 	}
@@ -55,8 +55,8 @@ public class TutorialStep11 : TutorialStep
         yield return new WaitForSeconds(0.5f);
 
         waiting = true;
-		MonoSingleton<DefferedExecution>.Instance().Execute(() => {
-			MonoSingleton<AudioPlayer>.Instance().Play(quakSound);
+		DefferedExecution.Instance().Execute(() => {
+			AudioPlayer.Instance().Play(quakSound);
 		}, 0.2f);
         // The final wait ends only when the animation's callback runs.
         animator.Play(happy, 1, (f) => { waiting = false; });

@@ -49,7 +49,7 @@ public class TutorialStep14 : TutorialStep
             yield return null;
 
         popup.SetTrigger("Show");
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().tutoralPassed);
+        AudioPlayer.Instance().Play(Sounds.Instance().tutoralPassed);
         // Set before the delay, so a Finsh during the 0.5 s is overwritten only if it came
         // earlier; the close button appears afterwards.
         waiting = true;
@@ -65,7 +65,7 @@ public class TutorialStep14 : TutorialStep
 
         // The coins are awarded only after the popup is closed.
         CMoney.Add(100);
-        MonoSingleton<UI>.Instance().SetMoney(CMoney.GetMoney(), true);
+        UI.Instance().SetMoney(CMoney.GetMoney(), true);
 
         yield return new WaitForSeconds(0.5f);
     }
@@ -89,7 +89,7 @@ public class TutorialStep14 : TutorialStep
 
     public void Finsh()
     {
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().clickSound, false, true);
+        AudioPlayer.Instance().Play(Sounds.Instance().clickSound, false, true);
         waiting = false;
     }
 }

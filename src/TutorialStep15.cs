@@ -35,12 +35,12 @@ public class TutorialStep15 : TutorialStep
         yield return new WaitForSeconds(0.5f);
 
         // The popup's own close calls Finsh, the same as the close button.
-        MonoSingleton<Popup>.Instance().SetCallbacks(() => {
+        Popup.Instance().SetCallbacks(() => {
             Finsh();
         }, null);
 
-        MonoSingleton<Popup>.Instance().ShowAnimated(sprites);
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().tutoralPassed);
+        Popup.Instance().ShowAnimated(sprites);
+        AudioPlayer.Instance().Play(Sounds.Instance().tutoralPassed);
         // Set after the callbacks are registered; a close during the 0.5 s delay still ends the
         // wait.
         waiting = true;
@@ -52,13 +52,13 @@ public class TutorialStep15 : TutorialStep
             yield return null;
 
         Instantiate(plus100, Vector3.zero, Quaternion.identity);
-        MonoSingleton<Popup>.Instance().HideAnimated();
+        Popup.Instance().HideAnimated();
         for (int i = 0; i < showInTheEnd.Count; i++)
             showInTheEnd[i].SetActive(true);
         close.SetActive(false);
 
         CMoney.Add(100);
-        MonoSingleton<UI>.Instance().SetMoney(CMoney.GetMoney(), true);
+        UI.Instance().SetMoney(CMoney.GetMoney(), true);
 
         yield return new WaitForSeconds(0.5f);
     }
@@ -69,7 +69,7 @@ public class TutorialStep15 : TutorialStep
 
     public void Finsh()
     {
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().clickSound, false, true);
+        AudioPlayer.Instance().Play(Sounds.Instance().clickSound, false, true);
         waiting = false;
     }
 }

@@ -32,19 +32,19 @@ public class TutorialStep3 : TutorialStep
 
     protected override IEnumerator _Step()
     {
-        MonoSingleton<Duck>.Instance().Quak();
+        Duck.Instance().Quak();
         yield return new WaitForSeconds(0.5f);
-        MonoSingleton<Duck>.Instance().Poo();
+        Duck.Instance().Poo();
         yield return new WaitForSeconds(1.05f);
         duckKing.SetActive(true);
         hands.gameObject.SetActive(true);
 
         // The exclamations loop until Continue, then are stopped explicitly.
-        MonoSingleton<AudioPlayer>.Instance().Play(MonoSingleton<Sounds>.Instance().exclamations, true, true);
+        AudioPlayer.Instance().Play(Sounds.Instance().exclamations, true, true);
         yield return new WaitForSeconds(0.5f);
         while (waiting)
             yield return null;
-        MonoSingleton<AudioPlayer>.Instance().Stop(MonoSingleton<Sounds>.Instance().exclamations);
+        AudioPlayer.Instance().Stop(Sounds.Instance().exclamations);
         hands.Hide();
 
         // Gives the Hide trigger 0.1 s before the hands are deactivated.

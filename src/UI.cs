@@ -84,7 +84,7 @@ public class UI : MonoSingleton<UI>
 
         // Foods 0 to 2 are always available. Each count above 3 unlocks one more of indices 3, 4
         // and 5.
-        int avaliableLocks = MonoSingleton<GameController>.Instance().avaliableFoods;
+        int avaliableLocks = GameController.Instance().avaliableFoods;
         if (avaliableLocks > 3)
         {
             lock1.gameObject.SetActive(false);
@@ -100,7 +100,7 @@ public class UI : MonoSingleton<UI>
             lock3.gameObject.SetActive(false);
             foods[5].opened = true;
         }
-        SetMoney(MonoSingleton<GameController>.Instance().Money());
+        SetMoney(GameController.Instance().Money());
 
         if (PlayerPrefs.GetInt("musicOffOn", 0) == 1)
         {
@@ -706,7 +706,7 @@ public class UI : MonoSingleton<UI>
         {
             OfferDiscount();
         }
-        SetMoney(MonoSingleton<GameController>.Instance().Money());
+        SetMoney(GameController.Instance().Money());
     }
         
     public Text lblPrice1;
@@ -743,7 +743,7 @@ public class UI : MonoSingleton<UI>
         {
             PlayerPrefs.SetInt("GoToSocial" + i, 1);
             Instantiate(bonusPrefab, imgBonus[i].transform.position, Quaternion.identity);
-            MonoSingleton<GameController>.Instance().AddMoney(20);
+            GameController.Instance().AddMoney(20);
             imgBonus[i].gameObject.SetActive(false);
         }
     }
