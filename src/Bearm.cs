@@ -22,7 +22,7 @@ public class Bearm : MonoSingleton<Bearm>
 	// Use this for initialization
 	void Start ()
 	{
-		GameAction.AddChecker(new GameAction.AllowenceChecker(Checker));
+		GameAction.AddChecker(Checker);
 	}
 	
 	// Update is called once per frame

@@ -64,7 +64,7 @@ public class Duck : MonoSingleton<Duck>
         mutation.Enable(init);
 
         if (!init && sound)
-            AudioPlayer.Instance().Play(newDressSound, false, false, 1f);
+            AudioPlayer.Instance().Play(newDressSound);
 
         if (!init && slotsList.ContainsKey(mutation.slotType))
             GameController.Instance().Clouds(slotsList[mutation.slotType].transform.position);
@@ -228,7 +228,7 @@ public class Duck : MonoSingleton<Duck>
     public void DressUp(Dress dress, bool clouds)
     {
         if (clouds)
-            AudioPlayer.Instance().Play(newDressSound, false, false, 1f);
+            AudioPlayer.Instance().Play(newDressSound);
 
         if (clouds && dresses.ContainsKey(dress.slotType))
         {
@@ -350,7 +350,7 @@ public class Duck : MonoSingleton<Duck>
         if (!dresses.ContainsKey(dress.slotType))
             return;
 
-        AudioPlayer.Instance().Play(undressSound, false, false, 1f);
+        AudioPlayer.Instance().Play(undressSound);
 
         GameAction.TriggerAction(GameAction.Type.itemUndressed, dresses[dress.slotType].prefab);
 
@@ -591,7 +591,7 @@ public class Duck : MonoSingleton<Duck>
     /// </summary>
     public void Exuviate()
     {
-        AudioPlayer.Instance().Play(undressSound, false, false, 1f);
+        AudioPlayer.Instance().Play(undressSound);
 
         if (dresses.ContainsKey(Slot.Type.skin))
         {
@@ -620,7 +620,7 @@ public class Duck : MonoSingleton<Duck>
 
     public void Quak()
     {
-        AudioPlayer.Instance().Play(quakSound, false, false, 1f);
+        AudioPlayer.Instance().Play(quakSound);
 
         foreach (Dress d in dresses.Values)
         {
@@ -636,7 +636,7 @@ public class Duck : MonoSingleton<Duck>
         if (anim != null)
         {
             anim.Play(happy, 1, null);
-            AudioPlayer.Instance().Play(quakSound, false, false, 1f);
+            AudioPlayer.Instance().Play(quakSound);
         }
     }
 
@@ -645,7 +645,7 @@ public class Duck : MonoSingleton<Duck>
         pooAnim.SetActive(true);
         DefferedExecution.Instance().Execute(() =>
         {
-            AudioPlayer.Instance().Play(pooSound, false, false, 1f);
+            AudioPlayer.Instance().Play(pooSound);
         }, 0.2f);
     }
 

@@ -92,7 +92,7 @@ public class Egg : MonoBehaviour {
             return;
         }
 
-        AudioPlayer.Instance().Play( boomSound, false, false, 1);
+        AudioPlayer.Instance().Play( boomSound );
 
         if (create)
         {

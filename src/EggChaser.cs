@@ -25,7 +25,7 @@ public class EggChaser : MonoBehaviour
 		if (target == null)
         {
             // Parked off screen while no Egg exists.
-            transform.position = new Vector3(10, 00f, 00f);
+            transform.position = new Vector3(10, 0f, 0f);
 
             Egg egg = FindObjectOfType<Egg>();
             if (egg != null)

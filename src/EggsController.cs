@@ -55,7 +55,7 @@ public class EggsController : MonoSingleton<EggsController> {
         // createNow forces one specific prefab a single time, then goes back to −1.
         if ( createNow >= 0 && createNow < eggPref.Length )
         {
-            go = Instantiate( eggPref[ createNow ], (Vector2)(Vector3)(new Vector2( 0, 4 )), Quaternion.identity ).gameObject;
+            go = Instantiate( eggPref[ createNow ], new Vector2( 0, 4 ), Quaternion.identity ).gameObject;
             createNow = -1;
         }
 
@@ -65,7 +65,7 @@ public class EggsController : MonoSingleton<EggsController> {
         {
             if ( eggPref[ i ].IsCreated( doubleChance ) )
             {
-                go = Instantiate(eggPref[i], (Vector2)(Vector3)(new Vector2(0, 4)), Quaternion.identity).gameObject;
+                go = Instantiate(eggPref[i], new Vector2(0, 4), Quaternion.identity).gameObject;
             }
         }
 

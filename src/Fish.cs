@@ -46,7 +46,7 @@ public class Fish : MonoBehaviour {
         fish.gameObject.SetActive( true );
         balloon.gameObject.SetActive( true );
 
-        AudioPlayer.Instance().Play(Sounds.Instance().fishShow, false, false, 1);
+        AudioPlayer.Instance().Play(Sounds.Instance().fishShow);
 
         // Clears a pending Hide, so a quick Hide then Show doesn't replay hiding.
         fish.ResetTrigger("Hide");
@@ -80,7 +80,7 @@ public class Fish : MonoBehaviour {
         balloon.ResetTrigger("Hide");
         balloon.SetTrigger("Show");
 
-        AudioPlayer.Instance().Play(Sounds.Instance().fishTalk, true, true, 1);
+        AudioPlayer.Instance().Play(Sounds.Instance().fishTalk, true, true);
     }
 
     public void Hide( bool dontShowAgain = false )
@@ -97,7 +97,7 @@ public class Fish : MonoBehaviour {
         Release();
 
         AudioPlayer.Instance().Stop(Sounds.Instance().fishTalk);
-        AudioPlayer.Instance().Play(Sounds.Instance().fishHide, false, false, 1);
+        AudioPlayer.Instance().Play(Sounds.Instance().fishHide);
 
         CancelInvoke("ShowBallon");
         balloon.ResetTrigger("Show");
@@ -159,7 +159,7 @@ public class Fish : MonoBehaviour {
         sr.sprite = popEyedFish;
 
         AudioPlayer.Instance().Stop(Sounds.Instance().fishTalk);
-        AudioPlayer.Instance().Play(Sounds.Instance().fishTouch, false, false, 1);
+        AudioPlayer.Instance().Play(Sounds.Instance().fishTouch);
     }
 
     public void Release()
@@ -177,7 +177,7 @@ public class Fish : MonoBehaviour {
 
             if (showing)
             {
-                AudioPlayer.Instance().Play(Sounds.Instance().fishTalk, true, true, 1);
+                AudioPlayer.Instance().Play(Sounds.Instance().fishTalk, true, true);
             }
         }
     }

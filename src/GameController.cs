@@ -88,7 +88,7 @@ public class GameController : MonoSingleton<GameController>
 
 		UI.Instance().SetMoney(money, false);
 
-		AudioPlayer.Instance().Play(mainTheme, true, true, 1f);
+		AudioPlayer.Instance().Play(mainTheme, true, true);
 	}
 
 	List<int> eatenFood = new List<int>();
@@ -118,7 +118,7 @@ public class GameController : MonoSingleton<GameController>
 
 	public void Spit()
 	{
-		AudioPlayer.Instance().Play(spitSound, false, false, 1f);
+		AudioPlayer.Instance().Play(spitSound);
 		spitAnim.SetActive(true);
 	}
 
@@ -134,7 +134,7 @@ public class GameController : MonoSingleton<GameController>
 	public bool Eat(Food food, bool init = false)
 	{
 		if (!init)
-			AudioPlayer.Instance().Play(eatSound, false, true, 1f);
+			AudioPlayer.Instance().Play(eatSound, false, true);
 
 		// -1 is refused and only announces pooEaten. -2 is accepted but is not stored in the
 		// combination.

@@ -48,7 +48,7 @@ public class Giraffe : MonoBehaviour
 			while (!Game.GameAction.Allowed(Game.GameAction.Type.giraffe))
 				yield return new WaitForSeconds(10);
 
-			AudioPlayer.Instance().Play(blablabla, false, false, 1f);
+			AudioPlayer.Instance().Play(blablabla);
 
 			if (Random.Range(0f, 1f) < 0.5f)
 			{
@@ -135,7 +135,7 @@ public class Giraffe : MonoBehaviour
 		touched = true;
 
 		AudioPlayer.Instance().Stop(blablabla);
-		AudioPlayer.Instance().Play(wilhelmScream, false, false, 1f);
+		AudioPlayer.Instance().Play(wilhelmScream);
 
 		sr.sprite = toasted;
 

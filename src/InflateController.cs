@@ -34,7 +34,7 @@ public class InflateController : MonoBehaviour
 
     void Start()
     {
-        GameAction.AddChecker(new GameAction.AllowenceChecker(Checker));
+        GameAction.AddChecker(Checker);
     }
 
     bool Checker(GameAction.Type type, List<object> parameters = null)
@@ -169,7 +169,7 @@ public class InflateController : MonoBehaviour
                 pooAnim.SetActive(true);
                 DefferedExecution.Instance().Execute(() => 
                 {
-                    AudioPlayer.Instance().Play(pooSound, false, false, 1f);
+                    AudioPlayer.Instance().Play(pooSound);
                 }, 0.2f);
             }
 
@@ -206,7 +206,7 @@ public class InflateController : MonoBehaviour
             // The fart is delayed 0.25 s and cancelled by the next tap, so rapid tapping keeps it
             // from playing.
             Invoke("FartSound", 0.25f);
-            AudioPlayer.Instance().Play(quakeSound, false, true, 1f);
+            AudioPlayer.Instance().Play(quakeSound, false, true);
             timer = tapCoolDown;
             if (pressure <= 0)
             {
@@ -229,7 +229,7 @@ public class InflateController : MonoBehaviour
     void FartSound()
     {
         farter.SetActive(true);
-        AudioPlayer.Instance().Play(fartSound, false, true, 1f);
+        AudioPlayer.Instance().Play(fartSound, false, true);
     }
 
 

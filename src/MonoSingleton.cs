@@ -27,7 +27,7 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 
             if (!inited)
             {
-                ((object)instance as MonoSingleton<T>).Init();
+                (instance as MonoSingleton<T>).Init();
             }
         }
 

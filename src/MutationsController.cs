@@ -11,7 +11,7 @@ public class MutationsController : MonoSingleton<MutationsController>
 
     public void Initialize()
     {
-        GameAction.AddListener(GameAction.Type.mutationApplied, new System.Action<List<object>>(OnMutationApplied));
+        GameAction.AddListener(GameAction.Type.mutationApplied, OnMutationApplied);
         for (int i = 0; i < mutations.Count; i++)
         {
             // Only a saved value of 1 re-applies a mutation. The extra true argument is passed

@@ -29,7 +29,7 @@ public class Number : MonoBehaviour
         timer += Time.deltaTime;
         if (timer >= animLength)
         {
-            UnityEngine.Object.Destroy(gameObject);
+            Destroy(gameObject);
             return;
         }
         // t runs from 0 to just under 1, so both curves are sampled over [0,1).

@@ -306,7 +306,7 @@ public class Pig : MonoSingleton<Pig>
     {
         currLock.Close();
 
-        AudioPlayer.Instance().Play(snoreSound, true, true, 1);
+        AudioPlayer.Instance().Play(snoreSound, true, true);
         pig.SetTrigger("Sleep");
         // Sorting orders 2511 and 2509 place the pig above or below the cups when sleeping or
         // standing.

@@ -96,12 +96,12 @@ public class Reklama : MonoBehaviour {
         GameController.Instance().Clouds(new Vector3(recPos.position.x, recPos.position.y, 0));
         if (revenue == Revenue.plus15)
         {
-            Instantiate(plus15Anim, (Vector2)new Vector2(recPos.position.x, recPos.position.y), Quaternion.identity);
+            Instantiate(plus15Anim, new Vector2(recPos.position.x, recPos.position.y), Quaternion.identity);
             GameController.Instance().AddMoney(15);
         }
         else
         {
-            Instantiate(x2Anim, (Vector2)new Vector2(recPos.position.x, recPos.position.y), Quaternion.identity);
+            Instantiate(x2Anim, new Vector2(recPos.position.x, recPos.position.y), Quaternion.identity);
             pump.Activate();
         }
     }

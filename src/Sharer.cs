@@ -193,7 +193,7 @@ public class Sharer : MonoBehaviour
 		if(isProcessing)
 			return;
 		
-		AudioPlayer.Instance().Play(sound, false, false, 1);
+		AudioPlayer.Instance().Play(sound);
 		
 		states.Clear();
 

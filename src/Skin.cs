@@ -26,6 +26,6 @@ public class Skin : Dress
 			GameController.Instance().CloudsBody(transform.position);
 
 		Duck.Instance().ApplySkin(skin);
-		GameAction.TriggerAction(GameAction.Type.applySkin, new object[] {this});
+		GameAction.TriggerAction(GameAction.Type.applySkin, this);
 	}
 }

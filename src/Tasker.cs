@@ -268,7 +268,7 @@ public class Tasker : MonoSingleton<Tasker> {
 			yield return PixelizeCoroutine(startPixelize, currentTask.pixelization);
 
 			if (justLaunched) {
-				GameAction.TriggerAction(GameAction.Type.taskLaunched, new System.Object[] { currentTask });
+				GameAction.TriggerAction(GameAction.Type.taskLaunched, currentTask);
 			}
 			if (nowDressed.Count == currentTask.dresses.Count) {
 				// Forbid answers false to every check while registered. It is removed only after
@@ -287,7 +287,7 @@ public class Tasker : MonoSingleton<Tasker> {
 
 				Popup.Instance().SetCallbacks(
 					delegate(){ 
-						AudioPlayer.Instance().Play(click, false, true, 1f);
+						AudioPlayer.Instance().Play(click, false, true);
 						GameController.Instance().AddMoney(100); 
 						waiting = false; 
 					}, null);
@@ -313,10 +313,10 @@ public class Tasker : MonoSingleton<Tasker> {
 					// The old index is saved. Finishing task 3 stores 3, and Init restores
 					// currTask 4.
 					PlayerPrefs.SetInt("numTask", currTask - 1);
-					GameAction.TriggerAction(GameAction.Type.taskFinished, new System.Object[] { currentTask.taskName});
+					GameAction.TriggerAction(GameAction.Type.taskFinished, currentTask.taskName);
 				} else {
-					GameAction.TriggerAction(GameAction.Type.taskFinished, new System.Object[] { currentTask.taskName});
-					GameAction.TriggerAction(GameAction.Type.allTasksFinished, new System.Object[] { tasks.Count });
+					GameAction.TriggerAction(GameAction.Type.taskFinished, currentTask.taskName);
+					GameAction.TriggerAction(GameAction.Type.allTasksFinished, tasks.Count);
 				}
 			}
 		}
@@ -618,7 +618,7 @@ public class Tasker : MonoSingleton<Tasker> {
 		if (turningPage) return;
 		if (currPage + 1 >= tasks.Count) return;
 		Task nextTask = tasks[currPage + 1];
-		AudioPlayer.Instance().Play(click, false, true, 1f);
+		AudioPlayer.Instance().Play(click, false, true);
 
 		StartCoroutine(OpenPage(currPage + 1));
 	}
@@ -628,7 +628,7 @@ public class Tasker : MonoSingleton<Tasker> {
 		if (turningPage) return;
 		if (currPage <= 0) return;
 		Task nextTask = tasks[currPage - 1];
-		AudioPlayer.Instance().Play(click, false, true, 1f);
+		AudioPlayer.Instance().Play(click, false, true);
 		StartCoroutine(OpenPage(currPage - 1));
 	}
 

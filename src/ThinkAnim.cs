@@ -24,7 +24,7 @@ public class ThinkAnim : MonoBehaviour {
 	public void Show(Sprite[] sprites) {
 		if (!GameAction.Allowed(GameAction.Type.showThink)) return;
 		if (showing) return;
-		AudioPlayer.Instance().Play(thinkSound, false, true, 1f);
+		AudioPlayer.Instance().Play(thinkSound, false, true);
 		GameAction.TriggerAction(GameAction.Type.showThink);
 		showing = true;
 		StartCoroutine(AnimCoroutine());

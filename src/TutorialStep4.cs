@@ -22,7 +22,7 @@ public class TutorialStep4 : TutorialStep
 	protected override void _OnStepStart()
     {
         this.gameObject.SetActive(true);
-        AudioPlayer.Instance().Play(Sounds.Instance().tapComes, false, false, 1f);
+        AudioPlayer.Instance().Play(Sounds.Instance().tapComes);
     }
     protected override IEnumerator _Step()
     {

@@ -15,7 +15,7 @@ public class TutorialStep5 : TutorialStep
         float ratio = (float)Screen.width / (float)Screen.height;
         // At 9:16 the scale is 1.05; each 0.1875 of extra aspect ratio adds 0.34, so 3:4 (0.75)
         // gives 1.39.
-        float scale = 1.05f + (ratio - 9f / 16f) * 0.34000003f / 0.1875f;
+        float scale = 1.05f + (ratio - 9f / 16f) * (1.39f - 1.05f) / 0.1875f;
         moneyGUIAnim.transform.localScale = new Vector3(scale, scale, scale);
         moneyGUI.SetActive(false);
         // Placed from the real money panel's position, so that panel must already sit where it
@@ -26,7 +26,7 @@ public class TutorialStep5 : TutorialStep
     protected override void _OnStepStart()
     {
         moneyGUIAnim.SetActive(true);
-        AudioPlayer.Instance().Play(Sounds.Instance().moneyGUIComes, false, false, 1f);
+        AudioPlayer.Instance().Play(Sounds.Instance().moneyGUIComes);
     }
     protected override IEnumerator _Step()
     {

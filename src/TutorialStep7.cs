@@ -24,7 +24,7 @@ public class TutorialStep7 : TutorialStep
         fish.Show();
         // The deferred call checks skip, so if the step has already ended within 0.5 s the hand is
         // not shown.
-        DefferedExecution.Instance().Execute(new System.Action(() => { if (!skip) hand.SetActive(true); }), 0.5f);
+        DefferedExecution.Instance().Execute(() => { if (!skip) hand.SetActive(true); }, 0.5f);
         controller.StartBoomStep();
         yield return controller.BoomStep();
         controller.EndBoomStep();

@@ -43,6 +43,6 @@ public class TutorialStep8 : TutorialStep {
     {
         waiting = false;
         ducksTween.SetActive(false);
-        duck.SetActive(true);;
+        duck.SetActive(true);
     }
 }

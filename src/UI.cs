@@ -641,7 +641,7 @@ public class UI : MonoSingleton<UI>
             if (foods[i].foodPrefab.price > m || !foods[i].opened)
             {
                 foods[i].active = false;
-                foods[i].icon.color = new Color(1f, 1f, 1f, 0.3019608f);
+                foods[i].icon.color = new Color(1f, 1f, 1f, 77f / 255f);
             }
             else
             {
