@@ -44,10 +44,9 @@ public class CMoney
     static string CalculateHash(int money)
     {
         digits.Clear();
-        int m = money;
         // Digits are collected least significant first. A balance of 0 or a negative balance
         // yields no digits, so the hash is an empty string.
-        for (int a = m; a > 0; a = a / 10)
+        for (int a = money; a > 0; a = a / 10)
         {
             digits.Add((byte)(a % 10));
         }

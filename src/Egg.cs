@@ -117,13 +117,13 @@ public class Egg : MonoBehaviour {
             // list spawns nothing.
             if ( oneRandomPrefab && prefabs.Count > 0 )
             {
-                GameObject go = Instantiate( prefabs[ Random.Range( 0, prefabs.Count ) ], transform.position, Quaternion.identity );
+                Instantiate( prefabs[ Random.Range( 0, prefabs.Count ) ], transform.position, Quaternion.identity );
             }
             else
             {
                 for (int i = 0; i < prefabs.Count; i++)
                 {
-                    GameObject go = Instantiate(prefabs[i], transform.position, Quaternion.identity);
+                    Instantiate(prefabs[i], transform.position, Quaternion.identity);
                 }
             }
 

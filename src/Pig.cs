@@ -74,10 +74,6 @@ public class Pig : MonoSingleton<Pig>
 
     void Start()
     {
-        Canvas c = btnCloseJournal.GetComponentInParent<Canvas>();
-
-        Vector2 diagonal = new Vector2(btnClosePig.sprite.textureRect.width, btnClosePig.sprite.textureRect.height);
-        Vector2 size = diagonal / btnClosePig.sprite.pixelsPerUnit;
         gameObject.SetActive(false);
     }
 

@@ -41,12 +41,11 @@ public class Popup : MonoSingleton<Popup>
     {
         if (target != null && obj != null)
         {
-            obj.transform.position = target.position;
-            obj.transform.rotation = target.rotation;
+            obj.position = target.position;
+            obj.rotation = target.rotation;
             // Copies the scaler's scale instead of the item's own, so the object grows and shrinks
             // with the pop-up animation.
-            Vector3 psize = new Vector3(scaler.localScale.x, scaler.localScale.y, scaler.localScale.z);
-            obj.transform.localScale = psize;
+            obj.localScale = scaler.localScale;
         }
     }
 

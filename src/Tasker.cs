@@ -617,7 +617,6 @@ public class Tasker : MonoSingleton<Tasker> {
 		if (!GameAction.Allowed(GameAction.Type.leafMenu, null)) return;
 		if (turningPage) return;
 		if (currPage + 1 >= tasks.Count) return;
-		Task nextTask = tasks[currPage + 1];
 		AudioPlayer.Instance().Play(click, false, true);
 
 		StartCoroutine(OpenPage(currPage + 1));
@@ -627,7 +626,6 @@ public class Tasker : MonoSingleton<Tasker> {
 		if (!GameAction.Allowed(GameAction.Type.leafMenu, null)) return;
 		if (turningPage) return;
 		if (currPage <= 0) return;
-		Task nextTask = tasks[currPage - 1];
 		AudioPlayer.Instance().Play(click, false, true);
 		StartCoroutine(OpenPage(currPage - 1));
 	}

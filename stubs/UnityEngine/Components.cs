@@ -14,8 +14,6 @@ namespace UnityEngine
 		public float pixelsPerUnit = 100;
 		public Texture2D texture = new Texture2D(100, 100);
 
-		public Rect textureRect { get { return rect; } }
-
 		public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0)); } }
 	}
 
