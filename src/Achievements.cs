@@ -41,9 +41,9 @@ public class Achievements : MonoBehaviour {
 	/// at the first unmet threshold.
 	/// </summary>
 	void CheckDucksAchievements () {
-		int num = PlayerPrefs.GetInt("UnstoredAchivements", 0);
+		int unstored = PlayerPrefs.GetInt("UnstoredAchivements", 0);
 		List<string> opened = new List<string>();
-		for (int i = 0; i < num; i ++) {
+		for (int i = 0; i < unstored; i ++) {
 			string id = PlayerPrefs.GetString("UnstoredAch"+i, string.Empty);
 			opened.Add(id);
 		}
@@ -87,8 +87,8 @@ public class Achievements : MonoBehaviour {
 		if (parameters.Count <= 0) return;
 		
 		// The first parameter must be a boxed int; only food 0 counts toward the worm total.
-		int num = (int)parameters[0];
-		if (num == 0) {
+		int food = (int)parameters[0];
+		if (food == 0) {
 			int worms = PlayerPrefs.GetInt("TotalWorms", 0);
 			worms ++;
 			PlayerPrefs.SetInt("TotalWorms", worms);

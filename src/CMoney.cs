@@ -50,7 +50,7 @@ public class CMoney
         {
             digits.Add((byte)(a % 10));
         }
-        string hash = SystemInfo.deviceUniqueIdentifier;
+        string deviceId = SystemInfo.deviceUniqueIdentifier;
         int length = digits.Count;
         string result = string.Empty;
         byte val = (byte)length;
@@ -62,7 +62,7 @@ public class CMoney
         {
             // Indexes the device identifier by digit position, so it needs at least as many
             // characters as the value has digits.
-            val += System.Convert.ToByte(hash[length - 1 - a]);
+            val += System.Convert.ToByte(deviceId[length - 1 - a]);
             byte b = System.Convert.ToByte(System.Convert.ToChar(digits[a] ^ val));
             // Each byte is appended as its decimal text, not as a character.
             result += b;

@@ -55,8 +55,8 @@ public class Compability : MonoSingleton<Compability>
 		}
 		if (PlayerPrefs.GetInt("BuildNumber", -1) <= 40)
 		{
-			var nomTask = 1 + PlayerPrefs.GetInt("numTask", 0);
-			if (nomTask > 10)
+			var taskNum = 1 + PlayerPrefs.GetInt("numTask", 0);
+			if (taskNum > 10)
 			{
 				PlayerPrefs.SetInt("ant", 1);
 			}

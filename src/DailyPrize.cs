@@ -73,19 +73,19 @@ public class DailyPrize : MonoBehaviour
 
         System.DateTime sysTime = System.DateTime.Now;
 
-        int pm = parsedTime.Year;
-        int prev_mo = parsedTime.Month;
-        int pd = parsedTime.Day;
+        int prevYear = parsedTime.Year;
+        int prevMonth = parsedTime.Month;
+        int prevDay = parsedTime.Day;
 
-        int sd = sysTime.Year;
-        int cm = sysTime.Month;
-        int cd = sysTime.Day;
+        int currYear = sysTime.Year;
+        int currMonth = sysTime.Month;
+        int currDay = sysTime.Day;
 
-        if (sd > pm)
+        if (currYear > prevYear)
             return true;
-        if (cm > prev_mo)
+        if (currMonth > prevMonth)
             return true;
-        if (cd > pd)
+        if (currDay > prevDay)
             return true;
 
         return false;

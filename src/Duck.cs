@@ -148,15 +148,15 @@ public class Duck : MonoSingleton<Duck>
 
         if (parameter.dress != null)
         {
-            Mutation temp = null;
+            Mutation mutation = null;
             if (mutations.ContainsKey(slot.type))
-                temp = mutations[slot.type];
+                mutation = mutations[slot.type];
 
-            Dress t2 = parameter.dress;
-            if (temp != null)
-                t2 = temp.GetMutation(t2);
+            Dress dress = parameter.dress;
+            if (mutation != null)
+                dress = mutation.GetMutation(dress);
 
-            DressUpInternal(t2, false);
+            DressUpInternal(dress, false);
         }
     }
 
@@ -177,15 +177,15 @@ public class Duck : MonoSingleton<Duck>
 
             if (parameter.dress != null)
             {
-                Mutation temp = null;
+                Mutation mutation = null;
                 if (mutations.ContainsKey(parameter.slot))
-                    temp = mutations[parameter.slot];
+                    mutation = mutations[parameter.slot];
 
-                Dress t2 = parameter.dress;
-                if (temp != null)
-                    t2 = temp.GetMutation(t2);
+                Dress dress = parameter.dress;
+                if (mutation != null)
+                    dress = mutation.GetMutation(dress);
 
-                DressUpInternal(t2, false);
+                DressUpInternal(dress, false);
             }
 
             Slot slot = slotsList[parameter.slot];
@@ -202,12 +202,12 @@ public class Duck : MonoSingleton<Duck>
     /// </summary>
     public void DressUpInvisible(Dress dress)
     {
-        Mutation temp = null;
+        Mutation mutation = null;
         if (mutations.ContainsKey(dress.slotType))
-            temp = mutations[dress.slotType];
+            mutation = mutations[dress.slotType];
 
-        if (temp != null)
-            dress = temp.GetMutation(dress);
+        if (mutation != null)
+            dress = mutation.GetMutation(dress);
 
         if (nowDressed.ContainsKey(dress.slotType))
         {
@@ -257,12 +257,12 @@ public class Duck : MonoSingleton<Duck>
     /// </summary>
     void DressUpInternal(Dress dress, bool clouds)
     {
-        Mutation temp = null;
+        Mutation mutation = null;
         if (mutations.ContainsKey(dress.slotType))
-            temp = mutations[dress.slotType];
+            mutation = mutations[dress.slotType];
 
-        if (temp != null)
-            dress = temp.GetMutation(dress);
+        if (mutation != null)
+            dress = mutation.GetMutation(dress);
 
         if (dresses.ContainsKey(dress.slotType))
         {
@@ -286,16 +286,16 @@ public class Duck : MonoSingleton<Duck>
         }
         else
         {
-            Dress temp2 = Dress.Create(dress);
+            Dress clone = Dress.Create(dress);
 
             if (slotsList.ContainsKey(dress.slotType))
             {
-                temp2.transform.SetParent(slotsList[dress.slotType].transform);
-                temp2.transform.localScale = Vector3.one;
+                clone.transform.SetParent(slotsList[dress.slotType].transform);
+                clone.transform.localScale = Vector3.one;
             }
-            dresses.Add(dress.slotType, temp2);
-            temp2.Apply(clouds);
-            temp2.ApplySkin(skin);
+            dresses.Add(dress.slotType, clone);
+            clone.Apply(clouds);
+            clone.ApplySkin(skin);
 
             if (clouds)
                 GameAction.TriggerAction(GameAction.Type.itemDressed, dress);

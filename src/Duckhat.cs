@@ -33,18 +33,18 @@ public class Duckhat : SecretContent
 		if (parameters.Count <= 0)
 			return;
 
-		int? dn = parameters[0] as int?;
-		if (dn == null)
+		int? state = parameters[0] as int?;
+		if (state == null)
 			return;
 
-		if (dn == 1 && prevState == 9)
+		if (state == 1 && prevState == 9)
 		{
 			points++;
 		}
-		else if (dn == 0 && prevState == 1)
+		else if (state == 0 && prevState == 1)
 		{
 		}
-		else if (dn == 9 && prevState == 0)
+		else if (state == 9 && prevState == 0)
 		{
 		}
 		else
@@ -52,7 +52,7 @@ public class Duckhat : SecretContent
 			points = 0;
 		}
 
-		prevState = dn;
+		prevState = state;
 
 		// Six unbroken 9→1 steps award the hat; counting stops until it is removed.
 		if (points == 6)

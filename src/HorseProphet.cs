@@ -112,18 +112,18 @@ public class HorseProphet : MonoBehaviour {
 
 		currentDress = dresses [UnityEngine.Random.Range (0, dresses.Count)];
 
-		Sprite dress;
+		Sprite sprite;
 		// Skins use the monochrome material, other dresses the colorless one until Colorize.
 		if (currentDress is Skin) {
-			dress = (currentDress as Skin).skin;
+			sprite = (currentDress as Skin).skin;
             dressImage.material = monochromeMaterial;
 		} else {
 			SpriteRenderer sr = currentDress.GetComponent<SpriteRenderer>();
-			dress = sr.sprite;
+			sprite = sr.sprite;
 			dressImage.material = colorlessMaterial;
 		}
         
-		dressImage.sprite = dress;
+		dressImage.sprite = sprite;
 
 		anim.SetTrigger ("Idle");
 

@@ -31,7 +31,7 @@ public class Popup : MonoSingleton<Popup>
         target = item.transform;
     }
 
-    Transform obj;
+    Transform shownObject;
 
     /// <summary>
     /// Runs after Update so a shown GameObject follows the animated item slot and scaler each
@@ -39,13 +39,13 @@ public class Popup : MonoSingleton<Popup>
     /// </summary>
     void LateUpdate()
     {
-        if (target != null && obj != null)
+        if (target != null && shownObject != null)
         {
-            obj.position = target.position;
-            obj.rotation = target.rotation;
+            shownObject.position = target.position;
+            shownObject.rotation = target.rotation;
             // Copies the scaler's scale instead of the item's own, so the object grows and shrinks
             // with the pop-up animation.
-            obj.localScale = scaler.localScale;
+            shownObject.localScale = scaler.localScale;
         }
     }
 
@@ -101,7 +101,7 @@ public class Popup : MonoSingleton<Popup>
         // Ignored while shown; call Hide or HideAnimated first.
         if (showing)
             return;
-        obj = null;
+        shownObject = null;
         item.gameObject.SetActive(true);
         ianimator.sprites.Clear();
         // With no sprites it returns before dimming or animating, and showing stays false. The
@@ -125,7 +125,7 @@ public class Popup : MonoSingleton<Popup>
         if (showing)
             return;
         // go must not be null. Its transform is then moved onto the item slot by LateUpdate.
-        obj = go.transform;
+        shownObject = go.transform;
         item.gameObject.SetActive(false);
         ianimator.sprites.Clear();
         SwitchOnBlack();
@@ -148,7 +148,7 @@ public class Popup : MonoSingleton<Popup>
     {
         if (showing)
             return;
-        obj = null;
+        shownObject = null;
         item.gameObject.SetActive(true);
         ianimator.sprites.Clear();
         if (sprites == null || sprites.Count < 1)
@@ -169,7 +169,7 @@ public class Popup : MonoSingleton<Popup>
     {
         if (showing)
             return;
-        obj = go.transform;
+        shownObject = go.transform;
         item.gameObject.SetActive(false);
         SwitchOnBlack();
         ResetTriggers();

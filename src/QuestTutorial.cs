@@ -298,17 +298,17 @@ public class QuestTutorial : MonoBehaviour
 		{
 			timer += Time.deltaTime;
 
-			float min = -0.001f*(1 + pos/0.02f);
-			float max = 0.001f*(1 - pos/0.02f);
-			pos += UnityEngine.Random.Range(min, max);
+			float driftMin = -0.001f*(1 + pos/0.02f);
+			float driftMax = 0.001f*(1 - pos/0.02f);
+			pos += UnityEngine.Random.Range(driftMin, driftMax);
 
-			float min1 = 0.3f;
-			float max1 = 0.99f;
-			float avg = (min1+max1)/2;
+			float bandMin = 0.3f;
+			float bandMax = 0.99f;
+			float bandMid = (bandMin+bandMax)/2;
 			
-			float min2 = (pos - 0.07f)*(1 + (q - avg)/(avg - min1));
-			float max2 = (pos + 0.07f)*(1 + (q - avg)/(avg - max1));
-			q += UnityEngine.Random.Range(min2, max2);
+			float stepMin = (pos - 0.07f)*(1 + (q - bandMid)/(bandMid - bandMin));
+			float stepMax = (pos + 0.07f)*(1 + (q - bandMid)/(bandMid - bandMax));
+			q += UnityEngine.Random.Range(stepMin, stepMax);
 
 			for(int i = 0; i<questSprites.Count; ++i)
 			{

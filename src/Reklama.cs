@@ -10,7 +10,7 @@ public class Reklama : MonoBehaviour {
     private Revenue revenue;
 
     public static Reklama inst;
-    private bool s;
+    private bool adRequested;
 
     public  SpriteRenderer  revenueSR;
     public  Sprite          plus15;
@@ -40,7 +40,7 @@ public class Reklama : MonoBehaviour {
         {
             yield return new WaitForSeconds(delay);
             // Cleared each cycle so each offer can be taken once.
-            s = false;
+            adRequested = false;
             if (AdsController.Instance().IsAdReady(AdsProvider.AdType.unskipablevideo))
             {
                 // 90% 15 h, 10% x2
@@ -78,9 +78,9 @@ public class Reklama : MonoBehaviour {
     {
         // Reads the static instance, so every caller shares one flag and a second tap doesn't open
         // another video.
-        if (inst.s == false)
+        if (inst.adRequested == false)
         {
-            inst.s = true;
+            inst.adRequested = true;
             inst.StopStart();
             AdsController.Instance().ShowAd(AdsProvider.AdType.unskipablevideo, VideoFinished);
         }

@@ -14,7 +14,7 @@ public class TaskHint: MonoBehaviour
 	List <SpriteRenderer> currentDressesSprites = new List <SpriteRenderer> ();
 	List <SpriteRenderer> toShowDressesSprites = new List <SpriteRenderer> ();
 	List <SpriteRenderer> toHideDressesSprites = new List <SpriteRenderer> ();
-	List <SpriteRenderer> defaulDressestSprites = new List <SpriteRenderer> ();
+	List <SpriteRenderer> defaultDressesSprites = new List <SpriteRenderer> ();
 	public List <Dress> predictedDresses;
 
 	Skin currentSkin;
@@ -73,7 +73,7 @@ public class TaskHint: MonoBehaviour
 		currentDressesSprites.Clear ();
 		toShowDressesSprites.Clear ();
 		toHideDressesSprites.Clear ();
-		defaulDressestSprites.Clear ();
+		defaultDressesSprites.Clear ();
 
 		taskDresses.Clear ();
 
@@ -148,10 +148,10 @@ public class TaskHint: MonoBehaviour
 
 		// Default dresses are split out because they fade to full alpha, not to blendMax.
 		// Otherwise they would stay semi-transparent over the faded-out items.
-		List <Dress> toShowDresses2 = new List <Dress> ();
+		List <Dress> toShowDefaultDresses = new List <Dress> ();
 		for (int i = 0; i < toShowDresses.Count; i ++) {
 			if (defaultDresses.Contains (toShowDresses [i])) {
-				toShowDresses2.Add (toShowDresses [i]);
+				toShowDefaultDresses.Add (toShowDresses [i]);
 				toShowDresses.RemoveAt (i);
 				i --;
 			}
@@ -179,16 +179,16 @@ public class TaskHint: MonoBehaviour
 			}
 		}
 
-		List <Dress> toShowDressesInstances2 = new List <Dress> ();
-		List <SpriteRenderer> toShowDressesSprites2 = new List <SpriteRenderer> ();
-		for (int i = 0; i < toShowDresses2.Count; i ++) {
-			Dress dressInstance = Duck.Instance().PlaceDress (toShowDresses2 [i]);
+		List <Dress> toShowDefaultDressesInstances = new List <Dress> ();
+		List <SpriteRenderer> toShowDefaultDressesSprites = new List <SpriteRenderer> ();
+		for (int i = 0; i < toShowDefaultDresses.Count; i ++) {
+			Dress dressInstance = Duck.Instance().PlaceDress (toShowDefaultDresses [i]);
 			if (dressInstance != null) {
 				dressInstance.gameObject.name += "ToShow";
-				toShowDressesInstances2.Add (dressInstance);
+				toShowDefaultDressesInstances.Add (dressInstance);
 				SpriteRenderer spriteRenderer = dressInstance.GetComponent <SpriteRenderer> ();
 				if (spriteRenderer != null) {
-					toShowDressesSprites2.Add (spriteRenderer);
+					toShowDefaultDressesSprites.Add (spriteRenderer);
 					Color color = spriteRenderer.color;
 					color.a = 0;
 					spriteRenderer.color = color;
@@ -214,8 +214,8 @@ public class TaskHint: MonoBehaviour
 			}
 
 		}
-		for (int i = 0; i < toShowDressesInstances2.Count; i ++) {
-			MaskedSprite maskedSprite = toShowDressesInstances2 [i].GetComponent <MaskedSprite> ();
+		for (int i = 0; i < toShowDefaultDressesInstances.Count; i ++) {
+			MaskedSprite maskedSprite = toShowDefaultDressesInstances [i].GetComponent <MaskedSprite> ();
 			if (maskedSprite != null) {
 				maskedSprites.Add (maskedSprite);
 			}
@@ -271,10 +271,10 @@ public class TaskHint: MonoBehaviour
 			for (int i = 0; i < maskedSprites2.Count; i ++) {
 				maskedSprites2 [i].SetBlend (blendMax * (1 - blend));
 			}
-			for (int i = 0; i < toShowDressesSprites2.Count; i ++) {
-				Color color = toShowDressesSprites2 [i].color;
+			for (int i = 0; i < toShowDefaultDressesSprites.Count; i ++) {
+				Color color = toShowDefaultDressesSprites [i].color;
 				color.a = 1 - blend;
-				toShowDressesSprites2 [i].color = color;
+				toShowDefaultDressesSprites [i].color = color;
 			}
 
 			yield return null;
@@ -290,21 +290,21 @@ public class TaskHint: MonoBehaviour
 			
 			// The random walk range is biased back toward zero as delta grows. At delta 0.02 the
 			// range is [-0.002, 0], and at -0.02 it is [0, 0.002], so delta drifts around zero.
-			float r1 = -0.001f * (1 + (delta / 0.02f));
-			float r2 = 0.001f * (1 - (delta / 0.02f));
+			float driftMin = -0.001f * (1 + (delta / 0.02f));
+			float driftMax = 0.001f * (1 - (delta / 0.02f));
 			
-			delta += UnityEngine.Random.Range(r1, r2);
+			delta += UnityEngine.Random.Range(driftMin, driftMax);
 
-			float x1 = 0.3f;
-			float y1 = 0.99f;
-			float xy = (x1 + y1) / 2;
+			float bandMin = 0.3f;
+			float bandMax = 0.99f;
+			float bandMid = (bandMin + bandMax) / 2;
 			// The blend step is biased toward the band between 0.3 and 0.99. Both scale factors
 			// are 1 at the midpoint 0.645. At blend 0.3 the upper factor is about 1.5 and the
 			// lower is 0. At 0.99 the lower is 2 and the upper is 0, which pushes blend back
 			// inside the band.
-			float r3 = (delta - 0.07f) * (1 + ((blend - xy) / (xy - x1)));
-			float r4 = (delta + 0.07f) * (1 + ((blend - xy) / (xy - y1)));
-			blend += UnityEngine.Random.Range(r3, r4);
+			float stepMin = (delta - 0.07f) * (1 + ((blend - bandMid) / (bandMid - bandMin)));
+			float stepMax = (delta + 0.07f) * (1 + ((blend - bandMid) / (bandMid - bandMax)));
+			blend += UnityEngine.Random.Range(stepMin, stepMax);
 			for (int i = 0; i < toShowDressesSprites.Count; i ++) {
 				Color color = toShowDressesSprites [i].color;
 				color.a = blend;
@@ -336,10 +336,10 @@ public class TaskHint: MonoBehaviour
 				toShowDressesSprites [i].color = color;
 			}
 
-			for (int i = 0; i < toShowDressesSprites2.Count; i ++) {
-				Color color = toShowDressesSprites2 [i].color;
+			for (int i = 0; i < toShowDefaultDressesSprites.Count; i ++) {
+				Color color = toShowDefaultDressesSprites [i].color;
 				color.a = 1 - timeCount;
-				toShowDressesSprites2 [i].color = color;
+				toShowDefaultDressesSprites [i].color = color;
 			}
 
 			for (int i = 0; i < maskedSprites2.Count; i ++) {
@@ -352,8 +352,8 @@ public class TaskHint: MonoBehaviour
 		for (int i = 0; i < toShowDressesInstances.Count; i ++) {
 			Destroy (toShowDressesInstances [i].gameObject);
 		}
-		for (int i = 0; i < toShowDressesInstances2.Count; i ++) {
-			Destroy (toShowDressesInstances2 [i].gameObject);
+		for (int i = 0; i < toShowDefaultDressesInstances.Count; i ++) {
+			Destroy (toShowDefaultDressesInstances [i].gameObject);
 		}
 		for (int i = 0; i < maskedSprites2.Count; i ++) {
 			Destroy (maskedSprites2 [i]);

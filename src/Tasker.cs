@@ -58,19 +58,19 @@ public class Tasker : MonoSingleton<Tasker> {
 		// Every task before the current one is written as launched and finished, so CheckTask
 		// below reads it as opened.
 		for (int i = 0; i < currTask; i++) {
-			string task1 = tasks[i].key1;
-			string task2 = tasks[i].key2;
-			PlayerPrefs.SetInt(task1, 1);
-			PlayerPrefs.SetInt(task2, 1);
+			string launchedKey = tasks[i].key1;
+			string finishedKey = tasks[i].key2;
+			PlayerPrefs.SetInt(launchedKey, 1);
+			PlayerPrefs.SetInt(finishedKey, 1);
 		}
 
-		string task11 = tasks[currTask].key1;
-		string task22 = tasks[currTask].key2;
-		if (PlayerPrefs.GetInt(task11, 0) == 1) {
-			PlayerPrefs.SetInt(task11, 1);
+		string currentLaunchedKey = tasks[currTask].key1;
+		string currentFinishedKey = tasks[currTask].key2;
+		if (PlayerPrefs.GetInt(currentLaunchedKey, 0) == 1) {
+			PlayerPrefs.SetInt(currentLaunchedKey, 1);
 		}
 		// The current task is never restored as finished, even if its key2 was saved.
-		PlayerPrefs.SetInt(task22, 0);
+		PlayerPrefs.SetInt(currentFinishedKey, 0);
 
 		currPage = PlayerPrefs.GetInt("page", 0);
 		// The saved value reaches the pixelizer only through line 75. CheckTask further down

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class TimeScaler : MonoBehaviour {
 
 	public Text lbl;
-	private int s = 2;
+	private int speedStep = 2;
 
 	// Use this for initialization
 	void Start () {
@@ -17,10 +17,10 @@ public class TimeScaler : MonoBehaviour {
 	}
 
 	public void Switch() {
-		// s cycles 0, 1, 2, giving 0.1x, 0.55x and 1.0x. It starts at 2, so the first press gives
-		// 0.1x.
-		s = (s + 1) % 3;
-		Time.timeScale = 0.45f * s + 0.1f;
+		// speedStep cycles 0, 1, 2, giving 0.1x, 0.55x and 1.0x. It starts at 2, so the first
+		// press gives 0.1x.
+		speedStep = (speedStep + 1) % 3;
+		Time.timeScale = 0.45f * speedStep + 0.1f;
 		lbl.text = Time.timeScale + "x";
 	}
 

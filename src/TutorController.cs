@@ -12,7 +12,7 @@ public class TutorController : MonoBehaviour {
     private bool drag, dragDress;
     private Vector3 refV;
     private Vector3 DragStartPos;
-    private bool l;
+    private bool dressLoopStarted;
 
     void Awake()
     {
@@ -138,10 +138,11 @@ public class TutorController : MonoBehaviour {
         gameObject.transform.eulerAngles = new Vector3(0, 0, 0);
         gameObject.transform.position = hatPos.position ;
 
-        // l starts the dress loop only once, so later calls just reposition the hand.
-        if (!l)
+        // dressLoopStarted starts the dress loop only once, so later calls just reposition the
+        // hand.
+        if (!dressLoopStarted)
         {
-            l = true;
+            dressLoopStarted = true;
             Hand[0].SetActive(false);
             StartCoroutine("DressUpDragAndDrop");
         }
