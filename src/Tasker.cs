@@ -50,8 +50,8 @@ public class Tasker : MonoSingleton<Tasker> {
 	protected override void Init() {
 		base.Init();
 
-		// "numTask" holds the finished task's index (see line 275), so 1 is added back. The result
-		// is clamped to 1..tasks.Count - 1. With 5 tasks and a saved 7, currTask becomes 4.
+		// "numTask" holds the finished task's index (see DressedCoroutine), so 1 is added back. The
+		// result is clamped to 1..tasks.Count - 1. With 5 tasks and a saved 7, currTask becomes 4.
 		currTask = 1 + PlayerPrefs.GetInt("numTask", 0);
 		if (currTask < 1) currTask = 1;
 		if (currTask > tasks.Count - 1) currTask = tasks.Count - 1;
@@ -73,8 +73,8 @@ public class Tasker : MonoSingleton<Tasker> {
 		PlayerPrefs.SetInt(currentFinishedKey, 0);
 
 		currPage = PlayerPrefs.GetInt("page", 0);
-		// The saved value reaches the pixelizer only through line 75. CheckTask further down
-		// resets every task's pixelization to 1 or 51.
+		// The saved value reaches the pixelizer only when currPage is currTask, just below.
+		// CheckTask further down resets every task's pixelization to 1 or 51.
 		tasks[currPage].pixelization = PlayerPrefs.GetInt("pixel", 1);
 		CheckChains();
 

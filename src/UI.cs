@@ -334,7 +334,7 @@ public class UI : MonoSingleton<UI>
         }
         else if (currSection == SelectedSection.options)
         {
-            // optionsPage is never set to 2 in the shown code, so only 1 to 0 is reached.
+            // optionsPage is never set to 2, so only 1 to 0 is reached.
             if (optionsPage == 2)
             {
                 optionsPosition = -2178;
